@@ -1,0 +1,6 @@
+using UnityEngine;
+
+//recurso usado en el sistema de eventos del juego
+public class CameraFocusControlledEndEvent : GameStandardEvent
+{
+}

@@ -1,0 +1,12 @@
+	/// <summary>
+	/// EXIT is 0, and the values follow declaration order.
+	/// </summary>
+	public enum DeathMenuItemID
+	{
+		EXIT,
+		EXIT_YES,
+		EXIT_NO,
+		RESTART,
+		CONTINUE,
+		BACK
+	}

@@ -1,0 +1,15 @@
+public enum FIREFLY_BEHAVIOURS
+{
+	/// <summary>
+	/// FOLLOW_CHARACTER is 0, so an unset behaviour reads as following.
+	/// </summary>
+	FOLLOW_CHARACTER,
+	WANDER_BATHROOM,
+	WANDER_FLUORESCENT,
+	WANDER_MAIN_ROOM,
+	WANDER_OFFICE,
+	WANDER_ATTIC,
+	WANDER_GREENHOUSE,
+	FIREFLY_HIDDEN,
+	WANDER_GARBAGE
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Event with no payload, queued through the game event system.
+/// </summary>
+public class FastForwardEvent : GameStandardEvent {
+	public FastForwardEvent() {
+	}
+}

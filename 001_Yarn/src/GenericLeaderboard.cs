@@ -1,0 +1,23 @@
+/// <summary>
+/// Does nothing: scores are dropped and every leaderboard id is empty.
+/// </summary>
+public class GenericLeaderboard : LeaderboardsWrapper.ILeaderboardPlatform
+{
+    public GenericLeaderboard()
+    {
+        
+    }
+
+    public void Initialize()
+    {
+    }
+
+    public void UpdateLeaderboard(Gamelogic.Extensions.Leaderboard leaderboard, int score)
+    {
+    }
+
+	public string GetLeaderboardId(Gamelogic.Extensions.Leaderboard leaderboard)
+    {
+        return string.Empty;
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Data-less event queued by MonsterEvents.OnMonsterAnimationEnds.
+/// </summary>
+public class MonsterAnimationFinishedEvent : GameStandardEvent
+{
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Data-less event queued by MonsterEvents.OnMonsterTakesQuinn.
+/// </summary>
+public class MonsterTakesQuinnEvent : GameStandardEvent
+{
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+/// <summary>
+/// Carries no data; the event type alone is the signal.
+/// </summary>
+public class XboxShowChatControls : GameStandardEvent {
+	public XboxShowChatControls() { }
+}

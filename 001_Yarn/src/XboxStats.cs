@@ -1,0 +1,26 @@
+using UnityEngine;
+using Users;
+using UnityAOT;
+using ConsoleUtils;
+using TextSystems;
+#if UNITY_XBOXONE
+
+public class XboxStats : StatsWrapper.IStatPlatform {
+
+	public XboxStats() {
+	}
+	
+	public void GetAllStats()
+	{
+	}
+	public string GetStat(string STAT_ID) {
+		return string.Empty;
+	}	
+	public void UpdateStat(string STAT_ID, int total) {
+	}
+
+	public void OnCurrentUserLoggedOut(int currentUserID) {
+	}
+
+}
+#endif

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public static class GoogleOverlayStatus
+{
+	public static bool isActive;
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+[System.Serializable]
+public class PerfectOverride
+{
+    public int referenceOrthographicSize;
+    public int spriteScale;
+    public float referencePixelsPerUnit;
+}
