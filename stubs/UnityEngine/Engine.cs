@@ -36,6 +36,8 @@ namespace UnityEngine
 		public static int exceptionCount;
 		/// <summary>The folder of the saved data (PlayerPrefs, save files, persistent and cache paths); set by the host.</summary>
 		public static string DataFolder = ".";
+		/// <summary>The engine's Resources folder (Resources/ at the root, copied beside the program).</summary>
+		public static string ResourcesFolder = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources");
 		/// <summary>Called once the player closes the game, after OnApplicationQuit (PlayerPrefs are written).</summary>
 		public static event Action OnQuit;
 		/// <summary>Raised by Reset, so that the stand-ins forget their state (tweens, input, loaded data).</summary>
