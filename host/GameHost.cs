@@ -40,7 +40,14 @@ namespace Host
 			Frames(1);
 		}
 
-		public void Frames(int n) { for (int i = 0; i < n && !HasQuit; i++) Engine.Step(FrameTime); }
+		public void Frames(int n)
+		{
+			for (int i = 0; i < n && !HasQuit; i++)
+			{
+				Engine.Step(FrameTime);
+				if (Application.quitRequested) Quit();
+			}
+		}
 
 		public void Wait(float seconds) { Frames(Math.Max(1, (int)Math.Ceiling(seconds / FrameTime - 1e-4))); }
 
