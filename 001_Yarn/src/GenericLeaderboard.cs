@@ -12,11 +12,11 @@ public class GenericLeaderboard : LeaderboardsWrapper.ILeaderboardPlatform
     {
     }
 
-    public void UpdateLeaderboard(Gamelogic.Extensions.Leaderboard leaderboard, int score)
+    public void UpdateLeaderboard(Leaderboard leaderboard, int score)
     {
     }
 
-	public string GetLeaderboardId(Gamelogic.Extensions.Leaderboard leaderboard)
+	public string GetLeaderboardId(Leaderboard leaderboard)
     {
         return string.Empty;
     }
