@@ -6,6 +6,7 @@ namespace Host
 	{
 		public static bool Handle(GameHost host, string verb, string arg)
 		{
+			if (verb == "pad") return PadInput.Press(host, arg);
 			return false;
 		}
 	}

@@ -1,0 +1,5 @@
+// Stand-in for the GIF recorder (PygmyMonkey.GifCreator): RecorderParameters, named by the first commit's ITexture.
+namespace PygmyMonkey.GifCreator
+{
+	public class RecorderParameters { }
+}
