@@ -94,25 +94,18 @@ namespace UnityEngine
 			get { return GameObject.FindGameObjectsWithTag("MainCamera").Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled); }
 		}
 
-		float UnitsPerPixel { get { return orthographicSize * 2 / ScreenSize.height; } }
+		float UnitsPerPixel { get { return orthographicSize * 2 / Screen.height; } }
 		public Vector3 ScreenToWorldPoint(Vector3 p)
 		{
 			Vector3 c = transform.position;
 			float k = UnitsPerPixel;
-			return new Vector3(c.x + (p.x - ScreenSize.width / 2f) * k, c.y + (p.y - ScreenSize.height / 2f) * k, c.z + p.z);
+			return new Vector3(c.x + (p.x - Screen.width / 2f) * k, c.y + (p.y - Screen.height / 2f) * k, c.z + p.z);
 		}
 		public Vector3 WorldToScreenPoint(Vector3 p)
 		{
 			Vector3 c = transform.position;
 			float k = UnitsPerPixel;
-			return new Vector3((p.x - c.x) / k + ScreenSize.width / 2f, (p.y - c.y) / k + ScreenSize.height / 2f, p.z - c.z);
+			return new Vector3((p.x - c.x) / k + Screen.width / 2f, (p.y - c.y) / k + Screen.height / 2f, p.z - c.z);
 		}
-	}
-
-	/// <summary>The screen size the cameras map over (until the Screen stand-in is joined here).</summary>
-	static class ScreenSize
-	{
-		internal static int width { get { return 1920; } }
-		internal static int height { get { return 1080; } }
 	}
 }
