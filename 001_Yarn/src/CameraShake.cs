@@ -26,7 +26,7 @@ public class CameraShake : MonoBehaviour
 
 	private void OnCameraShakeEvent(InterludeShakeEvent e) {
 		switch (e.eventID) {
-			case InterludeShakeEvent.EventID.STANDUP:
+			case InterludeShakeEvent.EventID.STRONG_SHAKE:
 				DoShake(1.0f, 25);
 				break;
 		}

@@ -44,13 +44,13 @@ public class CatAnimation : MonoBehaviour
         {
             // FINISHED_ANIMATION is what advances the selector's task list; an animation clip
             // without this event stalls the cat.
-            case InterludeAnimationEvent.EventID.FINISHED_ANIMATION:
+            case InterludeAnimationEvent.EventID.FINISHED:
                 {
                     FinishedAnimation();
                 }
                 break;
 
-            case InterludeAnimationEvent.EventID.END_POSITION:
+            case InterludeAnimationEvent.EventID.CHECK_END_POSITION:
                 {
                     CheckEndPositionFlag();
                 }

@@ -132,7 +132,7 @@ public class CharacterActionSelector : MonoBehaviour
     {
         switch (e.eventID)
         {
-            case (InterludeCameraEvent.EventID.END_INCRIPTION):
+            case (InterludeCameraEvent.EventID.RS_ABYSS_FALLING):
                 CharacterFalling charFalling = gameObject.GetComponent<CharacterFalling>();
                 charFalling.doFalling();
                 break;

@@ -71,27 +71,27 @@ public class CharacterAnimation : MonoBehaviour
     {
         switch (e.eventID)
         {
-            case (InterludeAnimationEvent.EventID.EndAnimation):
+            case (InterludeAnimationEvent.EventID.FINISHED):
                 FinishedAnimation();
                 break;
-            case (InterludeAnimationEvent.EventID.CheckEndPosition):
+            case (InterludeAnimationEvent.EventID.CHECK_END_POSITION):
                 CheckEndPositionFlag();
                 break;
             // The position is saved before the finished callback, so the action selector's next
             // task starts from the new position.
-            case (InterludeAnimationEvent.EventID.SaveObject):
+            case (InterludeAnimationEvent.EventID.FINISHED_SAVE_END_POSITION):
                 // Save the endPosition before
                 SaveEndPosition();
                 // Change the current room
                 FinishedAnimation();
                 break;
-            case (InterludeAnimationEvent.EventID.SaveEndPosition):
+            case (InterludeAnimationEvent.EventID.SAVE_END_POSITION):
                 // Save the current position so we can change the room to the output of that position
                 SaveEndPosition();
                 break;
             // The order is save, notify, then move. The character is moved only after listeners
             // have reacted to the finish.
-            case (InterludeAnimationEvent.EventID.ChangeEndPosition):
+            case (InterludeAnimationEvent.EventID.FINISHED_AND_FORCE_END_POSITION):
                 // Save the endPosition before
                 SaveEndPosition();
                 // Change the current room
@@ -99,11 +99,11 @@ public class CharacterAnimation : MonoBehaviour
                 // Apply the end position if required
                 CheckEndPositionFlag();
                 break;
-            case (InterludeAnimationEvent.EventID.ChangeSortingLayerToForeground):
+            case (InterludeAnimationEvent.EventID.BOOK_TABLE_OVER_CHARACTER):
                 sacredBookOnTable.sortingLayerName = "Foreground";
                 break;
 
-            case (InterludeAnimationEvent.EventID.ChangeSortingLayerToEnvironment):
+            case (InterludeAnimationEvent.EventID.BOOK_TABLE_UNDER_CHARACTER):
                 sacredBookOnTable.sortingLayerName = "Environment";
                 break;
 
@@ -114,13 +114,13 @@ public class CharacterAnimation : MonoBehaviour
     {
         switch(e.eventID)
         {
-            case (InterludeCharacterPositionEvent.CharacterPositionEventID.AttichFinishEnters):
+            case (InterludeCharacterPositionEvent.CharacterPositionEventID.ATTIC_FINISH_ENTERS):
                 forcePosition = true;
                 positionForced = attichFinishEntersPosition.position;
                 scaleForced = attichFinishEntersPosition.localScale;
                 break;
 
-            case (InterludeCharacterPositionEvent.CharacterPositionEventID.AttichAbyssFinalStart):
+            case (InterludeCharacterPositionEvent.CharacterPositionEventID.ABYSS_FINISH_FIRST_ANIMATION):
                 forcePosition = true;
                 positionForced = abyssFinalStartAnimationPosition.position;
                 scaleForced = abyssFinalStartAnimationPosition.localScale;

@@ -1,23 +1,5 @@
 using UnityEngine;
 
-public enum MovementType
-{
-    Walk,
-    WalkStealth,
-    WalkWithBook,
-    WalkHard,
-    WalkFast,
-    Run,
-    Crawl,
-    SlowWalk_1,
-    SlowWalk_2,
-    WalkFreeze,
-    RunFinal,
-    WalkMirrors,
-    WalkWithRemote,
-    WalkLookAround
-}
-
 /// <summary>
 /// Moves the character along x toward a target at a speed picked by movementType. It faces the way
 /// it travels by flipping localScale.x. Speeds are local units per second, signed by direction.
@@ -166,17 +148,17 @@ public class CharacterMovement : MonoBehaviour
     {
         switch( e.eventID ) 
         {
-            case InterludeMovementEvent.EventID.stopMovingEvent:
+            case InterludeMovementEvent.EventID.RESUME_MOVEMENT_TO_TARGET:
                 ResumeMovingInLastEndPosition();
                 break;
             
-            case InterludeMovementEvent.EventID.addMovement1Event :
+            case InterludeMovementEvent.EventID.STOP_SPEED :
                 float speed2 = K_SPEED_SLOW_WALK_2;
                 speed2 *= currentDirection;
                 currentSpeed = speed2;
                 break;
             
-            case InterludeMovementEvent.EventID.addMovement2Event :
+            case InterludeMovementEvent.EventID.SPEED_TO_30 :
                 float speed1 = K_SPEED_SLOW_WALK_1;
                 speed1 *= currentDirection;
                 currentSpeed = speed1;

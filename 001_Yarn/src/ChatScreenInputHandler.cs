@@ -326,7 +326,7 @@ public class ChatScreenInputHandler : MonoBehaviour {
 
                     // The first direction with nothing focused picks a default button and does not
                     // step from a null one.
-                    if (directionNormal != InputController.Direction.NONE && currentFocusedButton == null) {
+                    if (directionNormal != InputController.Direction.None && currentFocusedButton == null) {
                         buttonToFocus = GetDefaultFocusButton(directionNormal);
 
                     } else {
@@ -456,7 +456,7 @@ public class ChatScreenInputHandler : MonoBehaviour {
 
                     InputController.Direction directionNormal = InputController.instance.WasPressedDirection(true);
 
-                    if (directionNormal != InputController.Direction.NONE && currentFocusedButton == null) {
+                    if (directionNormal != InputController.Direction.None && currentFocusedButton == null) {
                         buttonToFocus = GetDefaultFocusButton(directionNormal);
 
                     } else {

@@ -24,11 +24,11 @@ public class DeathByArcade : MonoBehaviour
     {
         switch (e.eventID)
         {
-            case InterludeAnimationEvent.EventID.startFire:
+            case InterludeAnimationEvent.EventID.DEATH_ARCADE_START_ARCADE_LOOP:
                 AudioClip loopFire = (AudioClip)Resources.Load("Sound/Effects/DeathByArcade_RetroLoop");
                 loopAudioID = AudioManager.PlayEffect(loopFire, 2f, true, 1f);
                 break;
-            case InterludeAnimationEvent.EventID.stopFire:
+            case InterludeAnimationEvent.EventID.DEATH_ARCADE_FINISH_ARCADE_LOOP:
                 // Only the ID from the latest startFire is kept, so this stops that loop.
                 AudioManager.StopEffect(loopAudioID);
                 break;

@@ -28,7 +28,7 @@ public class DeathByFireStatues : MonoBehaviour {
     {
         switch (e.eventID)
         {
-            case InterludeAnimationEvent.EventID.startFireEvent:
+            case InterludeAnimationEvent.EventID.DEATH_FIRE_STATUES_START_FIRE_LOOP:
                 {
                     AudioClip loopFire = (AudioClip)Resources.Load("Sound/Effects/DeathByFire_FireLoop");
                     loopAudioID = AudioManager.PlayEffect(loopFire, 2f, true, 1f);

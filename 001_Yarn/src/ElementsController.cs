@@ -114,22 +114,22 @@ public class ElementsController : MonoBehaviour
     {
         switch (e.eventID) 
         {
-            case InterludeAnimationEvent.EventID.FIRE_FLY_OFFICE:
+            case InterludeAnimationEvent.EventID.CHANGE_FIREFLY_SPOT_TO_OFFICE:
                 this.firefly.GetComponent<SteeringBehavior>().MoveToOffice();
                 break;
-            case InterludeAnimationEvent.EventID.FIRE_FLY_BATHROOM:
+            case InterludeAnimationEvent.EventID.CHANGE_FIREFLY_SPOT_TO_BATHROOM:
                 this.firefly.GetComponent<SteeringBehavior>().MoveToBathroom();
                 break;
-            case InterludeAnimationEvent.EventID.FIRE_FLY_PRYING_GARBAGE:
+            case InterludeAnimationEvent.EventID.CHANGE_FIREFLY_SPOT_TO_GARBAGE:
                 this.firefly.GetComponent<SteeringBehavior>().MoveToGarbage();
                 break;
-            case InterludeAnimationEvent.EventID.FIRE_FLY_ATTIC:
+            case InterludeAnimationEvent.EventID.MOVE_FIREFLY_TO_ATTIC:
                 this.firefly.GetComponent<SteeringBehavior>().MoveToAttic();
                 break;
-            case InterludeAnimationEvent.EventID.FIRE_FLY_TO_ATTIC_FROM_OFFICE:
+            case InterludeAnimationEvent.EventID.MOVE_FIREFLY_TO_ATTIC_FROM_OFFICE:
                 this.firefly.GetComponent<SteeringBehavior>().MoveToAtticFromOffice();
                 break;
-            case InterludeAnimationEvent.EventID.FIRE_FLY_WALL:
+            case InterludeAnimationEvent.EventID.MOVE_FIREFLY_TO_WALL_FROM_ATTIC:
                 this.firefly.GetComponent<SteeringBehavior>().MoveToWallFromAttic();
                 break;
         }

@@ -12,7 +12,16 @@
         FLOOR_GARBAGE,
         FLOOR_MINUS_5,
         BASEMENT,
-        FLOOR_MINUS_6
+        FLOOR_MINUS_6,
+        TOP_HOUSE,
+        OFFICE_LAY_OUT,
+        ALL,
+        HOUSE,
+        DUNES,
+        LABYRINTH,
+        TUNNEL,
+        UPPER_PART,
+        LABYRINTH_END
     }
 
 	/// <summary>

@@ -42,16 +42,16 @@ public class FountainController : MonoBehaviour {
 
     void OnInterludeAnimationEvent(InterludeAnimationEvent e) {
         switch (e.eventID) {
-            case InterludeAnimationEvent.EventID.FOUNTAIN_LEFT_ON:
+            case InterludeAnimationEvent.EventID.DEATH_FOUNTAIN_CHORRO_LEFT:
                 chorroLeft.SetActive(true);
                 break;
-            case InterludeAnimationEvent.EventID.FOUNTAIN_CENTER_ON:
+            case InterludeAnimationEvent.EventID.DEATH_FOUNTAIN_CHORRO_CENTER:
                 // The centre jet also hides the faucets object; the other two jets leave it as it
                 // is.
                 chorroCenter.SetActive(true);
                 faucets.SetActive(false);
                 break;
-            case InterludeAnimationEvent.EventID.FOUNTAIN_RIGHT_ON:
+            case InterludeAnimationEvent.EventID.DEATH_FOUNTAIN_CHORRO_RIGHT:
                 chorroRight.SetActive(true);
                 break;
         }

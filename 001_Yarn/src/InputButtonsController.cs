@@ -288,7 +288,7 @@ public class InputButtonsController : MonoBehaviour {
 
 
 		switch (e.buttonPosition) {
-		case ButtonPosition.PositionLeft:
+		case ButtonPosition.Left:
 			leftFeedbackButton.HighlightButton ();
 			activeButton = leftFeedbackButton;
 			// Pressing the same button a second time in one feedback disables it. The counters
@@ -298,7 +298,7 @@ public class InputButtonsController : MonoBehaviour {
 				leftFeedbackButton.DisableButton ();
 			}
 			break;
-		case ButtonPosition.PositionCenter:
+		case ButtonPosition.Center:
 			centerFeedbackButton.HighlightButton ();
 			activeButton = centerFeedbackButton;
 			numClicksCenterButton++;
@@ -306,7 +306,7 @@ public class InputButtonsController : MonoBehaviour {
 				centerFeedbackButton.DisableButton ();
 			}
 			break;
-		case ButtonPosition.PositionRight:
+		case ButtonPosition.Right:
 			rightFeedbackButton.HighlightButton ();
 			activeButton = rightFeedbackButton;
 			numClicksRightButton++;

@@ -167,7 +167,7 @@ public class InputTextController : MonoBehaviour
 
 	void OnSentenceUpdated(SentenceUpdateEvent e)
 	{
-		if (e.updateType == (int)SentenceUpdateTypes.Generic || e.updateType == (int)SentenceUpdateTypes.ClearChat)
+		if (e.updateType == (int)SentenceUpdateEvent.SentenceUpdateState.WRITING_EVENT || e.updateType == (int)SentenceUpdateEvent.SentenceUpdateState.START_WRITING)
 		{
 			checkInputWidth = true;
 		}

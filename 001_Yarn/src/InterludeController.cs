@@ -203,7 +203,7 @@ public class InterludeController : MonoBehaviour {
             }
 
             LoadActionSequence(currentInterludeInfo.sceneId);
-            EventManager.Instance.QueueEvent(new SceneEvent(SceneEvent.ID.SCENE_LOADED));
+            EventManager.Instance.QueueEvent(new SceneEvent((int)SceneEvent.SceneEventType.SCENE_START, (int)SceneEvent.SceneType.INTERLUDE_SCENE));
         } else {
             // Done-once Yarn variables are reset only when a timed interlude starts.
             FlowController.instance.variableStorage.ResetDoneOnceVariables();
@@ -294,7 +294,7 @@ public class InterludeController : MonoBehaviour {
 
         // When called from Initialize, SCENE_LOADED is queued twice, once here and once after the
         // return.
-        EventManager.Instance.QueueEvent(new SceneEvent(SceneEvent.ID.SCENE_LOADED));
+        EventManager.Instance.QueueEvent(new SceneEvent((int)SceneEvent.SceneEventType.SCENE_START, (int)SceneEvent.SceneType.INTERLUDE_SCENE));
     }
 
     private void SetupSkyColor() {

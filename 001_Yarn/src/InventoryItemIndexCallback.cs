@@ -46,7 +46,7 @@ public class InventoryItemIndexCallback : MonoBehaviour {
 		Color bgColor = new Color (1f, 1f, 1f, 0.25f);
 		// Unowned items show a faint background with no icon, seen items a faint icon, and other
 		// states are fully opaque.
-		if(currentState == InventoryController.ItemState.NotInInventory) {
+		if(currentState == InventoryController.ItemState.NeverSeen) {
 			backgroundImage.color = bgColor;
 			itemImage.color = Color.clear;
 		} else if(currentState == InventoryController.ItemState.HasSeen){

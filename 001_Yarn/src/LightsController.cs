@@ -449,23 +449,23 @@ public class LightsController : MonoBehaviour
     {
         switch (e.eventID)
         {
-            case InterludeLightsEvent.EventID.COMPUTER_LIGHT_OFF:
+            case InterludeLightsEvent.EventID.COMPUTER_DISCONNECT:
                 ConfigureLight(GetLight(LightName.COMPUTER), false, Color.white);
                 break;
 
-            case InterludeLightsEvent.EventID.COMPUTER_LIGHT_SCENE_ALPHA_BREAK_COMPUTER_EFFECT:
+            case InterludeLightsEvent.EventID.COMPUTER_MALFUNCTION:
                 GetLight(LightName.COMPUTER).gameObject.AddComponent<LightEffector>().enabled = true;
                 GetLight(LightName.COMPUTER).gameObject.AddComponent<LightEffector>().forceActive = true;
                 break;
 
-            case InterludeLightsEvent.EventID.COMPUTER_LIGHT_FROM_WC: //From WC to Computer
+            case InterludeLightsEvent.EventID.BATHROOM_ON: //From WC to Computer
                 // The yellow bathroom light fades in immediately over 2 s. The white bathroom
                 // light waits 1 s, then takes 3 s.
                 ShowLight(GetLight(LightName.BATH_ROOM_YELLOW), 2f, 0f, LightIntensity.BathroomYellow);
                 ShowLight(GetLight(LightName.BATH_ROOM), 3f, 1f, LightIntensity.mediumLowLight);
                 break;
 
-            case InterludeLightsEvent.EventID.COMPUTER_LIGHT_MAIN_ROOM:
+            case InterludeLightsEvent.EventID.OFFICE_ON:
                 // The click sound is delayed 3.5 s to match the moment the stair point light
                 // starts its fade. The office lights follow 1 s later.
                 ShowLight(GetLight(LightName.OFFICE_LIGHT_POINT), 3f, 3.5f, LightIntensity.OfficeLightPoint);
@@ -477,7 +477,7 @@ public class LightsController : MonoBehaviour
                 GeneralAudioHolder.instance.PlayDelayedEffect(3.5f, "switchOn");
                 break;
 
-            case InterludeLightsEvent.EventID.COMPUTER_LIGHT_ON:
+            case InterludeLightsEvent.EventID.FIST_HIT_MONITOR:
                 // The rotation is applied on top of the stored original rather than the current
                 // rotation, so repeated ON events do not add up. X and Y are set to fixed local
                 // values, while Z keeps its original depth.
@@ -485,7 +485,7 @@ public class LightsController : MonoBehaviour
                 GetLight(LightName.COMPUTER).gameObject.transform.localPosition = new Vector3(-25.5f, -24.4f, originalComputerLightPosition.z);
                 break;
 
-            case InterludeLightsEvent.EventID.COMPUTER_LIGHT_BACK:
+            case InterludeLightsEvent.EventID.MONITOR_RESTORED:
                 // This undoes COMPUTER_LIGHT_ON by returning to the values captured in Start.
                 GetLight(LightName.COMPUTER).gameObject.transform.localRotation = originalComputerLightRotation;
                 GetLight(LightName.COMPUTER).gameObject.transform.localPosition = originalComputerLightPosition;
@@ -495,18 +495,18 @@ public class LightsController : MonoBehaviour
                 ShowLight(GetLight(LightName.OFFICE_LIGHT_POINT_2), 1f, 0, LightIntensity.OfficeLightPoint2);
                 break;
 
-            case InterludeLightsEvent.EventID.ATTIC_LIGHT_ON:
+            case InterludeLightsEvent.EventID.WALKING_STAIRS_UP_TO_ATTIC:
                 // ATTIC_2 comes up first. ATTIC starts its own 2 s fade as soon as ATTIC_2 is at
                 // full intensity.
                 ShowLight(GetLight(LightName.ATTIC_2), 2f, 0, LightIntensity.highLight);
                 ShowLight(GetLight(LightName.ATTIC), 2f, 2, LightIntensity.highLight);
                 break;
 
-            case InterludeLightsEvent.EventID.LIVINGROOM_FOCUS_OFF:
+            case InterludeLightsEvent.EventID.LIVINGROOM_TV_OFF:
                 ConfigureLight(GetLight(LightName.LIVINGROOM_FOCUS), false, Color.white);
                 break;
 
-            case InterludeLightsEvent.EventID.LIVINGROOM_FOCUS_ON:
+            case InterludeLightsEvent.EventID.LIVINGROOM_TV_ON_SNOW:
                 ConfigureLight(GetLight(LightName.LIVINGROOM_FOCUS), true, Color.white, LightIntensity.livingRoomFocusLight);
                 break;
 

@@ -121,7 +121,7 @@ public class LoadingController : MonoBehaviour
 
             PersistentDataController.instance.QuitPlayingCallback();
             EventManager.Instance.QueueEvent(new ChangeSceneEvent(2));
-            GeneralAudioHolder.instance.StopMusicWithTransition(TransitionType.FULL_TRANSITION, 1f);
+            GeneralAudioHolder.instance.StopMusicWithTransition(MusicTransitionTypes.FADE_IN_FADE_OUT, 1f);
         }
     }
 

@@ -40,7 +40,7 @@ public class LocustsController : MonoBehaviour
 
     void OnAnimationEvent(InterludeAnimationEvent e) {
         // Release only shows the object; it plays no animation state, unlike the battle-end path.
-        if (e.eventID == InterludeAnimationEvent.EventID.IA_ReleaseLocusts) {
+        if (e.eventID == InterludeAnimationEvent.EventID.LOCUST_EMERGING) {
             ReleaseTheLocusts();
         }
     }

@@ -22,7 +22,7 @@ public class MenuFader : MonoBehaviour
     void Awake()
     {
         // The menu opens by fading from black to clear, with no callback.
-        StartFade(FadeDirection.TransparentToOpaque, null);
+        StartFade(FadeDirection.FADE_OUT, null);
     }
 
     // Cleanup
@@ -43,7 +43,7 @@ public class MenuFader : MonoBehaviour
     public void DoFadeOutMenu()
     {
         // Fades to black, then loads the room scene.
-        StartFade(FadeDirection.OpaqueToTransparent, StartGame);
+        StartFade(FadeDirection.FADE_IN, StartGame);
     }
 
     private void StartGame()
@@ -56,12 +56,12 @@ public class MenuFader : MonoBehaviour
 
     private void StartFade(FadeDirection direction, EndFadeCallback endFade)
     {
-        if (direction == FadeDirection.OpaqueToTransparent)
+        if (direction == FadeDirection.FADE_IN)
         {
             fadeStartColor = Color.clear;
             fadeEndColor = Color.black;
         }
-        else if (direction == FadeDirection.TransparentToOpaque)
+        else if (direction == FadeDirection.FADE_OUT)
         {
             fadeStartColor = Color.black;
             fadeEndColor = Color.clear;

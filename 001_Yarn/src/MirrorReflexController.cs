@@ -20,7 +20,7 @@ public class MirrorReflexController : MonoBehaviour
     }
 
     void OnAnimationEvent(InterludeAnimationEvent e) {
-        if (e.eventID == InterludeAnimationEvent.EventID.IA_PlayReflex) {
+        if (e.eventID == InterludeAnimationEvent.EventID.MIRROR_REFLEX_START) {
             // Delays are in seconds from the event: the first mirror appears at 3s, the second at
             // 12s.
             DOVirtual.DelayedCall(3, () => { mirror1.SetActive(true); });

@@ -65,7 +65,7 @@ public class OpenVirtualKeyboardButtonScript : MonoBehaviour
 
         // The first direction press only reveals the hover highlight. Because of the else-if, an
         // Action1 press in that same frame is skipped.
-        if (direction != InputController.Direction.NONE && !hoverButton.gameObject.activeSelf)
+        if (direction != InputController.Direction.None && !hoverButton.gameObject.activeSelf)
         {
             hoverButton.gameObject.SetActive(true);
             hoverButton.DOFade(1, 0.3f);

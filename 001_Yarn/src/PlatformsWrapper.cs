@@ -188,7 +188,7 @@ public class PlatformsWrapper : MonoBehaviour
     /// </summary>
     void SetupPlatforms()
     {
-        platformType = Platform.APK;
+        platformType = Platform.ANDROID;
 
         platform = new AndroidPlatform();
     }

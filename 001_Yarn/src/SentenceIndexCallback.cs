@@ -56,7 +56,7 @@ public class SentenceIndexCallback : MonoBehaviour
         switch (LocalizationManager.CurrentLanguageCode)
         {
             case "ja":
-                if (DeviceDetector.deviceType == DeviceType.PHONE)
+                if (DeviceDetector.deviceType == DeviceType.Phone)
                 {
                     K_BASE_PREFERRED_HEIGHT = LocalizationController.instance.japaneseFontGroupConfiguration.phoneFont.SENTENCE_BASE_PREFERRED_HEIGHT;
                     K_DELTA_PREFERRED_HEIGHT = LocalizationController.instance.japaneseFontGroupConfiguration.phoneFont.SENTENCE_DELTA_PREFERRED_HEIGHT;
@@ -70,7 +70,7 @@ public class SentenceIndexCallback : MonoBehaviour
                 break;
             case "zh":
             case "zh-tw":
-                if (DeviceDetector.deviceType == DeviceType.PHONE)
+                if (DeviceDetector.deviceType == DeviceType.Phone)
                 {
                     K_BASE_PREFERRED_HEIGHT = LocalizationController.instance.chineseFontGroupConfiguration.phoneFont.SENTENCE_BASE_PREFERRED_HEIGHT;
                     K_DELTA_PREFERRED_HEIGHT = LocalizationController.instance.chineseFontGroupConfiguration.phoneFont.SENTENCE_DELTA_PREFERRED_HEIGHT;
@@ -83,7 +83,7 @@ public class SentenceIndexCallback : MonoBehaviour
                 text.lineSpacing = 0.9f;
                 break;
             case "ru":
-                if (DeviceDetector.deviceType == DeviceType.PHONE)
+                if (DeviceDetector.deviceType == DeviceType.Phone)
                 {
                     K_BASE_PREFERRED_HEIGHT = LocalizationController.instance.russianFontGroupConfiguration.phoneFont.SENTENCE_BASE_PREFERRED_HEIGHT;
                     K_DELTA_PREFERRED_HEIGHT = LocalizationController.instance.russianFontGroupConfiguration.phoneFont.SENTENCE_DELTA_PREFERRED_HEIGHT;
@@ -96,7 +96,7 @@ public class SentenceIndexCallback : MonoBehaviour
                 text.lineSpacing = 0.9f;
                 break;
             default:
-                if (DeviceDetector.deviceType == DeviceType.PHONE)
+                if (DeviceDetector.deviceType == DeviceType.Phone)
                 {
                     K_BASE_PREFERRED_HEIGHT = DeviceDetector.K_PHONE_SENTENCE_BASE_PREFERRED_HEIGHT;
                     K_DELTA_PREFERRED_HEIGHT = DeviceDetector.K_PHONE_SENTENCE_DELTA_PREFERRED_HEIGHT;
@@ -397,7 +397,7 @@ public class SentenceIndexCallback : MonoBehaviour
     {
         if (LocalizationManager.CurrentLanguageCode == "ja")
         {
-            if (DeviceDetector.deviceType == DeviceType.PHONE)
+            if (DeviceDetector.deviceType == DeviceType.Phone)
             {
                 RectTransform newItemMarkerRect = newItemMarker.GetComponent<RectTransform>();
                 newItemMarkerRect.sizeDelta = new Vector2(30, 11);
@@ -416,7 +416,7 @@ public class SentenceIndexCallback : MonoBehaviour
         }
         else if (LocalizationManager.CurrentLanguageCode == "ko")
         {
-            if (DeviceDetector.deviceType == DeviceType.PHONE)
+            if (DeviceDetector.deviceType == DeviceType.Phone)
             {
                 RectTransform newItemMarkerRect = newItemMarker.GetComponent<RectTransform>();
                 newItemMarkerRect.sizeDelta = new Vector2(17, 11);
@@ -437,7 +437,7 @@ public class SentenceIndexCallback : MonoBehaviour
         }
         else if (LocalizationManager.CurrentLanguageCode == "zh" || LocalizationManager.CurrentLanguageCode == "zh-tw")
         {
-            if (DeviceDetector.deviceType == DeviceType.PHONE)
+            if (DeviceDetector.deviceType == DeviceType.Phone)
             {
                 RectTransform newItemMarkerRect = newItemMarker.GetComponent<RectTransform>();
                 newItemMarkerRect.sizeDelta = new Vector2(13.5f, 11);
@@ -452,7 +452,7 @@ public class SentenceIndexCallback : MonoBehaviour
         }
         else if (LocalizationManager.CurrentLanguageCode == "de")
         {
-            if (DeviceDetector.deviceType == DeviceType.PHONE)
+            if (DeviceDetector.deviceType == DeviceType.Phone)
             {
                 RectTransform newItemMarkerRect = newItemMarker.GetComponent<RectTransform>();
                 newItemMarkerRect.sizeDelta = new Vector2(25f, 11);
@@ -472,7 +472,7 @@ public class SentenceIndexCallback : MonoBehaviour
         }
         else if (LocalizationManager.CurrentLanguageCode == "ru")
         {
-            if (DeviceDetector.deviceType == DeviceType.PHONE)
+            if (DeviceDetector.deviceType == DeviceType.Phone)
             {
                 RectTransform newItemMarkerRect = newItemMarker.GetComponent<RectTransform>();
                 newItemMarkerRect.sizeDelta = new Vector2(31, 11);
@@ -483,7 +483,7 @@ public class SentenceIndexCallback : MonoBehaviour
         }
         else if (LocalizationManager.CurrentLanguageCode == "fr")
         {
-            if (DeviceDetector.deviceType == DeviceType.PHONE)
+            if (DeviceDetector.deviceType == DeviceType.Phone)
             {
                 RectTransform newItemMarkerRect = newItemMarker.GetComponent<RectTransform>();
                 newItemMarkerRect.sizeDelta = new Vector2(22, 11);
@@ -494,7 +494,7 @@ public class SentenceIndexCallback : MonoBehaviour
         }
         else
         {
-            if (DeviceDetector.deviceType == DeviceType.PHONE)
+            if (DeviceDetector.deviceType == DeviceType.Phone)
             {
                 RectTransform newItemMarkerRect = newItemMarker.GetComponent<RectTransform>();
                 newItemMarkerRect.sizeDelta = new Vector2(16, 9);

@@ -56,7 +56,7 @@ public class ShowChapterTitle : MonoBehaviour {
 	}
 
 	void OnSentenceUpdateEvent (SentenceUpdateEvent e) {
-		if (e.updateType == (int)SentenceStatus.FINISHED) {
+		if (e.updateType == (int)SentenceUpdateEvent.SentenceUpdateState.END_WRITING_EVENT) {
 			// Only the first FINISHED event, the one from the title, starts the subtitle. Later
 			// finishes are ignored.
 			if (!subTitleShown) {

@@ -105,14 +105,14 @@ public class SimpleCameraEventsController : MonoBehaviour
             case "DS_DeathByKeyboardStuck":
             case "RS_PeelingWallpaper":
                 SetCameraMode(CameraMode.CHARACTER_FOLLOW);
-                SetCameraBoundary(boundariesArray[(int)BoundaryId.BEDROOM]);
+                SetCameraBoundary(boundariesArray[(int)BoundaryId.MAIN_ROOM]);
                 SetCameraCharacter(true);
                 break;
 
 
             case "DS_DeathByDisconnection":
                 SetCameraMode(CameraMode.FIXED);
-                SetCameraBoundary(boundariesArray[(int)BoundaryId.BEDROOM]);
+                SetCameraBoundary(boundariesArray[(int)BoundaryId.MAIN_ROOM]);
                 // FIXED plus SetCameraPosition places the guided camera on the spot and keeps the
                 // follow camera off.
                 SetCameraPosition(TargetId.MAIN_1);
@@ -208,14 +208,14 @@ public class SimpleCameraEventsController : MonoBehaviour
             case "RS_MoveFromGreenhouseToWall":
             case "DS_DeathByDestroyDeviceWall":
                 SetCameraMode(CameraMode.CHARACTER_FOLLOW);
-                SetCameraBoundary(boundariesArray[(int)BoundaryId.CLIMBING_WALL]);
+                SetCameraBoundary(boundariesArray[(int)BoundaryId.PLUS_WALL]);
                 SetCameraCharacter(true);
                 break;
 
             case "RS_WallCrumbles":
             case "RS_WallCheck":
                 SetCameraMode(CameraMode.FIXED);
-                SetCameraBoundary(boundariesArray[(int)BoundaryId.CLIMBING_WALL]);
+                SetCameraBoundary(boundariesArray[(int)BoundaryId.PLUS_WALL]);
                 SetCameraCharacter(true);
                 break;
 
@@ -463,7 +463,7 @@ public class SimpleCameraEventsController : MonoBehaviour
                 SetCameraTarget(TargetId.GREENHOUSE, 30);
                 break;
 
-            case InterludeCameraEvent.EventID.RS_LeaveBathroom:
+            case InterludeCameraEvent.EventID.RS_INTERLUDE_2_EVENT_1:
 
                 // Outside RS_Interlude2 this event is ignored.
                 if (currentInterludeId == "RS_Interlude2")
@@ -473,7 +473,7 @@ public class SimpleCameraEventsController : MonoBehaviour
                 }
                 break;
 
-            case InterludeCameraEvent.EventID.RS_EnterOffice:
+            case InterludeCameraEvent.EventID.RS_OFFICE_ENTERED:
                 SetCameraBoundary(null);
                 SetCameraTarget(TargetId.OFFICE, 100);
                 break;
@@ -491,14 +491,14 @@ public class SimpleCameraEventsController : MonoBehaviour
                 break;
 
 
-            case InterludeCameraEvent.EventID.RS_EnteringStairsUp:
+            case InterludeCameraEvent.EventID.RS_STAIRS_WALK_UP:
                 cameraGuided.isGuided = true;
                 SetCameraBoundary(null);
                 SetCameraTarget(TargetId.STAIRS_UP, 10);
                 break;
 
 
-            case InterludeCameraEvent.EventID.RS_RooftopMoonGlow:
+            case InterludeCameraEvent.EventID.RS_MOON_CONTEMPLATING:
                 // The moon is requested before the camera starts moving toward it.
                 EventManager.Instance.QueueEvent(new MoonRequestedEvent());
                 cameraGuided.isGuided = true;
@@ -518,7 +518,7 @@ public class SimpleCameraEventsController : MonoBehaviour
                 break;
 
 
-            case InterludeCameraEvent.EventID.RS_WalkDownLander:
+            case InterludeCameraEvent.EventID.RS_ROOFTOP_TO_WALL:
                 cameraGuided.isGuided = true;
                 SetCameraBoundary(null);
                 SetCameraTarget(TargetId.WALL, 100);
@@ -528,24 +528,24 @@ public class SimpleCameraEventsController : MonoBehaviour
 
                 break;
 
-            case InterludeCameraEvent.EventID.RS_Sledding:
+            case InterludeCameraEvent.EventID.RS_START_TOBOGGAN:
                 cameraGuided.isGuided = true;
                 SetCameraBoundary(null);
                 SetCameraTarget(TargetId.TOBOGGAN_END, 200);
                 break;
 
-            case InterludeCameraEvent.EventID.RS_WalkToKitchenFromWall:
+            case InterludeCameraEvent.EventID.RS_WALL_TO_KITCHEN:
                 SetCameraMode(CameraMode.CHARACTER_FOLLOW);
-                SetCameraBoundary(boundariesArray[(int)BoundaryId.CLIMBING_WALL]);
+                SetCameraBoundary(boundariesArray[(int)BoundaryId.PLUS_WALL]);
                 SetCameraCharacter(true);
                 break;
 
-            case InterludeCameraEvent.EventID.RS_EnterKitchenFromWall:
+            case InterludeCameraEvent.EventID.RS_GOTO_LEFT_KITCHEN:
                 cameraGuided.isGuided = true;
                 SetCameraBoundary(null);
                 SetCameraTarget(TargetId.KITCHEN_LEFT, 50);
                 break;
-            case InterludeCameraEvent.EventID.RS_PickKnob:
+            case InterludeCameraEvent.EventID.RS_GOTO_RIGHT_KITCHEN:
                 SetCameraTarget(TargetId.KITCHEN_RIGHT, 50);
                 break;
 
@@ -553,19 +553,19 @@ public class SimpleCameraEventsController : MonoBehaviour
                 SetCameraTarget(TargetId.KITCHEN_RIGHT, 300);
                 break;
 
-            case InterludeCameraEvent.EventID.RS_DunesDeath1:
+            case InterludeCameraEvent.EventID.RS_DUNES_DEATH_1:
                 SetCameraTarget(TargetId.DUNES_DEATH_1, 50);
                 break;
 
-            case InterludeCameraEvent.EventID.RS_DunesDeath2:
+            case InterludeCameraEvent.EventID.RS_DUNES_DEATH_2:
                 SetCameraTarget(TargetId.DUNES_DEATH_2, 25);
                 break;
 
-            case InterludeCameraEvent.EventID.RS_ExitDunesEnterGym:
+            case InterludeCameraEvent.EventID.RS_EXIT_DUNES_ENTER_GYM:
                 SetCameraTarget(TargetId.GYM_ENTER_FROM_DUNES, 75);
                 break;
 
-            case InterludeCameraEvent.EventID.RS_ExitFountainEnterPrayerRoom:
+            case InterludeCameraEvent.EventID.RS_EXIT_FOUNTAIN_ENTER_PRAYER:
                 SetCameraTarget(TargetId.PRAYERS_ENTE_FROM_FOUNTAIN, 75);
                 break;
 
@@ -581,7 +581,7 @@ public class SimpleCameraEventsController : MonoBehaviour
                 SetCameraTarget(TargetId.DUNES_DEATH_2, 20);
                 break;
 
-            case InterludeCameraEvent.EventID.RS_ExitLabyrinthSlideToBasement:
+            case InterludeCameraEvent.EventID.RS_SLIDE_TO_MIRRORS_START:
                 SetCameraTarget(TargetId.SLIDE_TO_MIRRORS_2, 85);
                 break;
 
@@ -589,7 +589,7 @@ public class SimpleCameraEventsController : MonoBehaviour
                 SetCameraTarget(TargetId.HALL_SPOT, 85);
                 break;
 
-            case InterludeCameraEvent.EventID.RS_LeaveLivingRoom:
+            case InterludeCameraEvent.EventID.RS_EXIT_LIVINGROOM:
                 SetCameraMode(CameraMode.CHARACTER_FOLLOW);
                 // With false the follow camera turns on from its current spot instead of snapping
                 // onto the character.
@@ -687,7 +687,7 @@ public class SimpleCameraEventsController : MonoBehaviour
     {
         switch (cinematicId)
         {
-            case CinematicId.MAIN_LAMB_LANTERN:
+            case CinematicId.OFFICE_AND_BACK:
                 yield return new WaitForSeconds(2);
                 SetCameraTarget(TargetId.OFFICE, 150);
 

@@ -28,9 +28,11 @@ public class StatsWrapper
         // swaps the handler.
         switch(PlatformsWrapper.instance.platformType)
         {
-            case Platform.xboxone:
+#if UNITY_XBOXONE
+            case Platform.XBOX:
                 current = new XboxStats();
                 break;
+#endif
             // Every platform other than Xbox One falls back to GenericStats.
             default:
                 current = new GenericStats();

@@ -44,7 +44,7 @@ public class TVSnowController : MonoBehaviour {
 				sp.sprite = TVKidnapper;
 			break;
 			// Turning the TV off shows the puzzle sprite; TVOff is not used here.
-			case InterludeAnimationEvent.EventID.ANIMATE_TV_OFF:
+			case InterludeAnimationEvent.EventID.TV_PUZZLE:
 				animator.enabled = false;
 				sp.sprite = TVPuzzle;
 				break;

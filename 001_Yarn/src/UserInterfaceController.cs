@@ -134,7 +134,7 @@ public class UserInterfaceController : MonoBehaviour {
 		{
 			case "ja":
 			{
-				if (DeviceDetector.deviceType == DeviceType.PHONE)
+				if (DeviceDetector.deviceType == DeviceType.Phone)
 				{
 					K_SENTENCE_HEIGHT_ONELINE = LocalizationController.instance.japaneseFontGroupConfiguration.phoneFont.SENTENCE_HEIGHT_ONELINE;
 					K_SENTENCE_HEIGHT_DELTA = LocalizationController.instance.japaneseFontGroupConfiguration.phoneFont.SENTENCE_HEIGHT_DELTA;
@@ -151,7 +151,7 @@ public class UserInterfaceController : MonoBehaviour {
 			case "zh":
 			case "zh-tw":
 			{
-				if (DeviceDetector.deviceType == DeviceType.PHONE)
+				if (DeviceDetector.deviceType == DeviceType.Phone)
 				{
 					K_SENTENCE_HEIGHT_ONELINE = LocalizationController.instance.chineseFontGroupConfiguration.phoneFont.SENTENCE_HEIGHT_ONELINE;
 					K_SENTENCE_HEIGHT_DELTA = LocalizationController.instance.chineseFontGroupConfiguration.phoneFont.SENTENCE_HEIGHT_DELTA;
@@ -167,7 +167,7 @@ public class UserInterfaceController : MonoBehaviour {
 			}
 			case "ru":
 			{
-				if (DeviceDetector.deviceType == DeviceType.PHONE)
+				if (DeviceDetector.deviceType == DeviceType.Phone)
 				{
 					K_SENTENCE_HEIGHT_ONELINE = LocalizationController.instance.russianFontGroupConfiguration.phoneFont.SENTENCE_HEIGHT_ONELINE;
 					K_SENTENCE_HEIGHT_DELTA = LocalizationController.instance.russianFontGroupConfiguration.phoneFont.SENTENCE_HEIGHT_DELTA;
@@ -183,7 +183,7 @@ public class UserInterfaceController : MonoBehaviour {
 			}
 			default:
 			{
-				if (DeviceDetector.deviceType == DeviceType.PHONE)
+				if (DeviceDetector.deviceType == DeviceType.Phone)
 				{
 					K_SENTENCE_HEIGHT_ONELINE = DeviceDetector.K_PHONE_SENTENCE_HEIGHT_ONELINE;
 					K_SENTENCE_HEIGHT_DELTA = DeviceDetector.K_PHONE_SENTENCE_HEIGHT_DELTA;
@@ -226,8 +226,8 @@ public class UserInterfaceController : MonoBehaviour {
 	}
 
 	void OnSceneEvent(SceneEvent e){
-		if(e.type == (int)SceneEvent.TypeOfScene.ChangeScene){
-			if(e.id == (int)SceneEvent.IDMENUS.SelectMenu){
+		if(e.type == (int)SceneEvent.SceneEventType.SCENE_CHANGE){
+			if(e.id == (int)SceneEvent.SceneType.SPLITSCREEN_MAIN_SCENE){
 				bondingController.ForceHideBonding();
 				saveDisconnectPrompt.HidePrompt();
 			}
@@ -290,7 +290,7 @@ public class UserInterfaceController : MonoBehaviour {
 				marginRight = -21f;
 
 
-				if (DeviceDetector.deviceType == DeviceType.PHONE)
+				if (DeviceDetector.deviceType == DeviceType.Phone)
 				{
 					marginRight = -35f;
 					print("Entramos en JA");
@@ -298,7 +298,7 @@ public class UserInterfaceController : MonoBehaviour {
 			}
 			else
 			{
-				if (DeviceDetector.deviceType == DeviceType.PHONE)
+				if (DeviceDetector.deviceType == DeviceType.Phone)
 				{
 					marginRight = -21f;
 				}

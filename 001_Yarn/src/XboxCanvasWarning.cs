@@ -24,7 +24,9 @@ public class XboxCanvasWarning : MonoBehaviour
     bool gamepadOk;
     bool internetOk;
 
+#if UNITY_XBOXONE
     XboxPlatform xboxPlatform;
+#endif
     public float SPEED = 0.5f;
 
     PlatformError platformError = PlatformError.None;
@@ -47,10 +49,10 @@ public class XboxCanvasWarning : MonoBehaviour
         OnlineState onlineState = OnlineState.Unknown;
         switch (xboxOneOnlineState)
         {
-            case ConsoleUtils.XboxOneOnlineState.Offline:
+            case ConsoleUtils.XboxOneOnlineState.XboxOneOnlineState_ConnectedOffline:
                 onlineState = OnlineState.Offline;
                 break;
-            case ConsoleUtils.XboxOneOnlineState.Online:
+            case ConsoleUtils.XboxOneOnlineState.XboxOneOnlineState_ConnectedOnline:
                 onlineState = OnlineState.Online;
                 break;
         }

@@ -1,9 +1,9 @@
+#if UNITY_XBOXONE
 using UnityEngine;
 using Users;
 using UnityAOT;
 using ConsoleUtils;
 using TextSystems;
-#if UNITY_XBOXONE
 
 public class XboxStats : StatsWrapper.IStatPlatform {
 

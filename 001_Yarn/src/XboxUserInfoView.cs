@@ -14,7 +14,7 @@ public class XboxUserInfoView : MonoBehaviour
     
     private void Awake()
     {
-		if (PlatformsWrapper.instance.platformType != PlatformsWrapper.PLATFORM.XBOX){
+		if (PlatformsWrapper.instance.platformType != Platform.XBOX){
        		Destroy(this.gameObject);
         }
 	}

@@ -18,7 +18,7 @@ public class XboxUserSelectionComponent : MonoBehaviour
     private float SPEED = 0.5f;
 
     private void Awake() {
-		if (PlatformsWrapper.instance.platformType != PlatformsWrapper.PLATFORM.XBOX){
+		if (PlatformsWrapper.instance.platformType != Platform.XBOX){
        		Destroy(this.gameObject);
         }    
     }

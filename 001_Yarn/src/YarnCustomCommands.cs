@@ -163,15 +163,15 @@ public class YarnCustomCommands : MonoBehaviour
 		// Any other transitionType plays nothing, but MusicStartedEvent is still queued.
 		if (transitionType == "FADE_OUT_FADE_IN") 
 		{
-			GeneralAudioHolder.instance.PlayMusic(soundId, musicVolume, true, GeneralAudioHolder.TransitionType.FADE_OUT_FADE_IN, transitionDurationValue);
+			GeneralAudioHolder.instance.PlayMusic(soundId, musicVolume, true, MusicTransitionTypes.FADE_IN_FADE_OUT, transitionDurationValue);
 		}
 		else if (transitionType == "CROSS_FADE") 
 		{
-			GeneralAudioHolder.instance.PlayMusic(soundId, musicVolume, true, GeneralAudioHolder.TransitionType.CROSSFADE, transitionDurationValue);
+			GeneralAudioHolder.instance.PlayMusic(soundId, musicVolume, true, MusicTransitionTypes.CROSS_FADE, transitionDurationValue);
 		}
 		else if (transitionType == "IMMEDIATE_CHANGE") 
 		{
-			GeneralAudioHolder.instance.PlayMusic(soundId, musicVolume, true, GeneralAudioHolder.TransitionType.IMMEDIATE_CHANGE, transitionDurationValue);
+			GeneralAudioHolder.instance.PlayMusic(soundId, musicVolume, true, MusicTransitionTypes.IMMEDIATE_CHANGE, transitionDurationValue);
 		}
         
         EventManager.Instance.QueueEvent(new MusicStartedEvent(soundId));
@@ -190,11 +190,11 @@ public class YarnCustomCommands : MonoBehaviour
 
 		if (transitionType == "FADE_OUT") 
 		{
-			GeneralAudioHolder.instance.StopMusicWithTransition (GeneralAudioHolder.TransitionType.FADE_OUT, transitionDurationValue); 
+			GeneralAudioHolder.instance.StopMusicWithTransition (MusicTransitionTypes.FADE_IN_FADE_OUT, transitionDurationValue); 
 		} 
 		else if (transitionType == "IMMEDIATE") 
 		{
-			GeneralAudioHolder.instance.StopMusicWithTransition (GeneralAudioHolder.TransitionType.IMMEDIATE_CHANGE, 0); 
+			GeneralAudioHolder.instance.StopMusicWithTransition (MusicTransitionTypes.IMMEDIATE_CHANGE, 0); 
 		}
 
         EventManager.Instance.QueueEvent(new MusicStoppedEvent());

@@ -200,7 +200,7 @@ public class AudioManager : MonoBehaviour
 	
 	#region PLAY FUNCTIONALITY
 	/// <summary>
-	/// transitionType must match an AUDIO_TRANSITION value. Any other value starts nothing, yet
+	/// transitionType must match a MusicTransitionTypes value. Any other value starts nothing, yet
 	/// still clears isMusicStopped.
 	/// </summary>
 	public static void PlayMusic(AudioClip aMusic, float aVolume = -1, bool aLoop = true, int transitionType = 1, float transitionDuration = 1) 
@@ -213,15 +213,15 @@ public class AudioManager : MonoBehaviour
 			Debug.LogWarning("AudioManager has not been initialized.");
 		}
 		//stops the current music and play the new one.
-		if(transitionType == (int)AUDIO_TRANSITION.FADE)
+		if(transitionType == MusicTransitionTypes.FADE_IN_FADE_OUT)
 		{
 			instance.StartCoroutine(FadeInFadeOutMusic(aMusic, aVolume, aLoop,transitionDuration));
 		}
-		else if(transitionType == (int)AUDIO_TRANSITION.CROSSFADE)
+		else if(transitionType == MusicTransitionTypes.CROSS_FADE)
 		{
 			instance.StartCoroutine(CrossFadeMusic(aMusic, aVolume, aLoop,transitionDuration));
 		}
-		else if(transitionType == (int)AUDIO_TRANSITION.IMMEDIATE)
+		else if(transitionType == MusicTransitionTypes.IMMEDIATE_CHANGE)
 		{
 			instance.StartCoroutine(ImmediateChange(aMusic, aVolume, aLoop,transitionDuration));
 		}
@@ -356,7 +356,7 @@ public class AudioManager : MonoBehaviour
 		return instance.isMusicStopped;	
 	}
 	
-	public static void StopMusicWithTransition(int transitionType = (int)AUDIO_TRANSITION.FADE, float transitionDuration = 0) 
+	public static void StopMusicWithTransition(int transitionType = MusicTransitionTypes.FADE_IN_FADE_OUT, float transitionDuration = 0) 
 	{
 		//stops the current music and play the new one.
 		if ( instance == null ) {
@@ -367,7 +367,7 @@ public class AudioManager : MonoBehaviour
 			return;	
 		}
 		// Every type except IMMEDIATE fades out.
-		if(transitionType != (int)AUDIO_TRANSITION.IMMEDIATE) {
+		if(transitionType != MusicTransitionTypes.IMMEDIATE_CHANGE) {
 			instance.StartCoroutine(FadeOutMusic(transitionDuration));
 		} else {
 			StopMusic();

@@ -78,6 +78,36 @@ public class PuzzleStartEvent : GameStandardEvent {
 /// </summary>
 public class SceneEvent : GameStandardEvent
 {
+	/// <summary>
+	/// Values of type. SCENE_CHANGE is raised with the id of the scene being left.
+	/// </summary>
+	public enum SceneEventType
+	{
+		SCENE_START,
+		SCENE_INTERACTION,
+		SCENE_END,
+		SCENE_CHANGE
+	}
+
+	/// <summary>
+	/// Values of id: the scene's build index. ENDING_SCENE matches no build index.
+	/// </summary>
+	public enum SceneType
+	{
+		INTRO_SCENE = 3,
+		MAIN_SCENE = 5,
+		SPLITSCREEN_MAIN_SCENE = 6,
+		CUTSCENE_SCENE = 7,
+		PESSOA_SENTENCE_SCENE = 8,
+		DEATH_SCENE = 9,
+		STATS_VIEW_SCENE = 10,
+		CHAPTER_SCENE = 11,
+		INTERLUDE_SCENE = 12,
+		CREDITS_SCENE = 28,
+		FINAL_SCENE = 29,
+		ENDING_SCENE = 30
+	}
+
 	public SceneEvent(int type, int id)
 	{
 		this.id = id;
@@ -127,6 +157,16 @@ public class SentenceShowEvent : GameStandardEvent
 }
 
 public class SentenceUpdateEvent : GameStandardEvent {
+
+	/// <summary>
+	/// Values of updateType; END_WRITING_EVENT is 2.
+	/// </summary>
+	public enum SentenceUpdateState
+	{
+		START_WRITING,
+		WRITING_EVENT,
+		END_WRITING_EVENT
+	}
 
 	public SentenceUpdateEvent(int updateType)
 	{

@@ -137,6 +137,13 @@ public class InterludeAnimationEvent : GameStandardEvent {
         OPEN_TUNNEL_HATCH,
         PREPARE_TO_FALL,
         FINISH_LEAVE_GREENHOUSE_WINDOW,
+        ANIMATE_TV_ON,
+        FIREFLY_GO_TO_FOREGROUND,
+        FIREFLY_GO_TO_BACKGROUND,
+        IA_RoomScriptedSceneEnds,
+        IA_SetJoaoStartIdle,
+        STOP_GIOCONDO_WALK,
+        ABYSS_SHOW,
     };
 
     public InterludeAnimationEvent(EventID eventID) {
@@ -177,6 +184,18 @@ public class InterludeCameraEvent : GameStandardEvent {
         RS_SLIDE_TO_MIRRORS_START,
         RS_EXIT_LIVINGROOM,
         RS_ENTER_GREENHOUSE_FROM_RIGHT,
+        RS_EnteringStairs,
+        RS_DoFollowCharacter,
+        RS_EnterGreenhouse_AfterSeeingAnubis,
+        RS_EnterGreenhouse_SmallThanks,
+        RS_GreenhouseTargetPlant,
+        RS_EnterFluorescentLights,
+        RS_FindDesktopAgain,
+        RS_ExitGymEnterDunes,
+        RS_ExitPrayerRoomEnterCorridor,
+        RS_ReachingMirrors,
+        RS_EnterLivingRoom,
+        RS_WalkPath,
     };
 
     public InterludeCameraEvent(EventID eventID) {
@@ -199,6 +218,9 @@ public class InterludeCatScriptedEvent : GameStandardEvent {
         RUN_AWAY,
         RUN_AWAY_FROM_BOOK_THROW,
         RUN_AWAY_FROM_WALL_CRUMBLING,
+        RUN_RIGHT,
+        RUN_LEFT,
+        RUN_CENTER,
     };
 
     public InterludeCatScriptedEvent(EventID eventID) {
@@ -248,7 +270,8 @@ public class InterludeLightsEvent : GameStandardEvent {
         ENTERS_FIREPLACE,
         LIVINGROOM_TV_OFF,
         LIVINGROOM_TV_ON_SNOW,
-        WALKING_STAIRS_UP_TO_ATTIC
+        WALKING_STAIRS_UP_TO_ATTIC,
+        TURN_OFF_STAIR_LIGHT
     };
 
     public InterludeLightsEvent(EventID eventID) {
@@ -304,4 +327,48 @@ public class ScriptedRoomSceneStartsEvent : GameStandardEvent {
         this.scriptedRoomSceneID = scriptedRoomSceneID;
     }
     public string scriptedRoomSceneID { get; private set; }
+};
+public class YarnCommandEvent : GameStandardEvent {
+    public YarnCommandEvent(string command) {
+        this.command = command;
+    }
+    public string command { get; private set; }
+};
+public class GiveItemSilentEvent : GameStandardEvent {
+    public GiveItemSilentEvent(string itemID) {
+        this.itemID = itemID;
+    }
+    public string itemID { get; private set; }
+};
+public class ActivateLanguageItemEvent : GameStandardEvent {
+    public ActivateLanguageItemEvent(string currentLanguage) {
+        this.currentLanguage = currentLanguage;
+    }
+    public string currentLanguage { get; private set; }
+};
+public class BrickInteractionEvent : GameStandardEvent {
+    public BrickInteractionEvent(BrickInteractionType type) {
+        this.type = type;
+    }
+    public BrickInteractionType type { get; private set; }
+};
+public class RotatorEvent : GameStandardEvent {
+    public RotatorEvent(ROTATOR_ID senderID, int anglePart, float angleDestination, float angleVariation, int screwDirection) {
+        this.senderID = senderID;
+        this.anglePart = anglePart;
+        this.angleDestination = angleDestination;
+        this.angleVariation = angleVariation;
+        this.screwDirection = screwDirection;
+    }
+    public ROTATOR_ID senderID { get; private set; }
+    public int anglePart { get; private set; }
+    public float angleDestination { get; private set; }
+    public float angleVariation { get; private set; }
+    public int screwDirection { get; private set; }
+};
+public class RotatorStoppedEvent : GameStandardEvent {
+    public RotatorStoppedEvent(ROTATOR_ID senderID) {
+        this.senderID = senderID;
+    }
+    public ROTATOR_ID senderID { get; private set; }
 };

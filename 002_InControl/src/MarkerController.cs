@@ -67,12 +67,12 @@ public class MarkerController : MonoBehaviour
     {
         switch (e.updateType)
         {
-            case SentenceUpdateType.SILENCE:
+            case (int)SentenceUpdateEvent.SentenceUpdateState.START_WRITING:
                 LeanTween.cancel(tweenID);
                 markerImage.color = markerInitialColor;
                 isSoundLoop = false;
                 break;
-            case SentenceUpdateType.KEY_SENTENCE:
+            case (int)SentenceUpdateEvent.SentenceUpdateState.END_WRITING_EVENT:
                 isSoundLoop = true;
                 // A ping-pong loop never completes, so OnFlickering may never be called from here.
                 tweenID = LeanTween.alpha(gameObject, .25f, .5f).setLoopPingPong().setOnComplete(OnFlickering).uniqueId;

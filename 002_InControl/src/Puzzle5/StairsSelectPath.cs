@@ -57,7 +57,7 @@ namespace Puzzle5 {
 		}
 
 		void FadeOut () {
-			StartFade (FadeDirection.FADE_TO_BLACK, FadeIn);
+			StartFade (FadeDirection.FADE_IN, FadeIn);
 		}
 
 		/// <summary>
@@ -65,7 +65,7 @@ namespace Puzzle5 {
 		/// </summary>
 		void FadeIn () {
 			selectPathFrame.SetActive (false);
-			StartFade (FadeDirection.FADE_TO_TRANSPARENT, StartGame);
+			StartFade (FadeDirection.FADE_OUT, StartGame);
 		}
 
 		void ShowEndMessage () {
@@ -78,10 +78,10 @@ namespace Puzzle5 {
 
 		void StartFade (FadeDirection direction, EndFadeCallback endFade) {
 
-			if (direction == FadeDirection.FADE_TO_BLACK) {
+			if (direction == FadeDirection.FADE_IN) {
 				fadeStartColor = Color.clear;
 				fadeEndColor = Color.black;
-			} else if (direction == FadeDirection.FADE_TO_TRANSPARENT) {
+			} else if (direction == FadeDirection.FADE_OUT) {
 				fadeStartColor = Color.black;
 				fadeEndColor = Color.clear;
 			}

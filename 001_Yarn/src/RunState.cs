@@ -1,0 +1,4 @@
+public enum RunState
+{
+    PRE_RUNNING
+}

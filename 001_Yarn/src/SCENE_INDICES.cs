@@ -1,0 +1,7 @@
+/// <summary>
+/// Build indices of scenes.
+/// </summary>
+public enum SCENE_INDICES
+{
+    MAINMENU = 2
+}

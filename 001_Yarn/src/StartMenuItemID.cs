@@ -1,0 +1,37 @@
+/// <summary>
+/// Id of a start-menu item, set in the inspector: add new members only at the end.
+/// </summary>
+public enum StartMenuItemID
+{
+    YES,
+    NO,
+    ENGLISH,
+    JAPANESE,
+    SOUTH_KOREAN,
+    CATALAN,
+    SPANISH,
+    CHINESE,
+    RUSSIAN,
+    FRENCH,
+    GERMAN,
+    PORTUGUESE,
+    CHINESE_TRADITIONAL,
+    ITALIAN,
+    TEXT_SPEED_SLOW,
+    TEXT_SPEED_NORMAL,
+    TEXT_SPEED_FAST,
+    SHOW_ACHIEVEMENTS,
+    LOAD_CLOUD_GAME,
+    SAVE_CLOUD_GAME,
+    REMOVE_CLOUD_DATA,
+    GAME_CENTER_ACHIEVEMENTS,
+    GAME_CENTER_LEADERBOARDS,
+    REPORT_LEADERBOARD,
+    NO_TIME_AWAY,
+    TIME_AWAY_SHORT,
+    TIME_AWAY_MEDIUM,
+    TIME_AWAY_LONG,
+    TIME_AWAY_EXCESSIVE_1,
+    TIME_AWAY_EXCESSIVE_2,
+    TIME_AWAY_EXCESSIVE_3
+}
