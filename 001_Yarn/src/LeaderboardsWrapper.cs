@@ -25,8 +25,8 @@ public class LeaderboardsWrapper
 	{
 		// The phones report through the social service (iOSLeaderboard goes through Social);
 		// every other platform falls back to GenericLeaderboard.
-		Platform platformType = PlatformsWrapper.instance != null ? PlatformsWrapper.instance.platformType : Platform.APK;
-		if (platformType == Platform.APK || platformType == Platform.ANDROID || platformType == Platform.iOS)
+		Platform platformType = PlatformsWrapper.instance != null ? PlatformsWrapper.instance.platformType : Platform.ANDROID;
+		if (platformType == Platform.ANDROID || platformType == Platform.iOS)
 		{
 			current = new iOSLeaderboard();
 		}

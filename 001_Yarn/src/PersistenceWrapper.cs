@@ -44,8 +44,8 @@ public class PersistenceWrapper
 	{
 		// Read once, like StatsWrapper: Android keeps the local files and a cloud slot; other
 		// platforms only the local files.
-		Platform platformType = PlatformsWrapper.instance != null ? PlatformsWrapper.instance.platformType : Platform.APK;
-		if (platformType == Platform.APK || platformType == Platform.ANDROID)
+		Platform platformType = PlatformsWrapper.instance != null ? PlatformsWrapper.instance.platformType : Platform.ANDROID;
+		if (platformType == Platform.ANDROID)
 		{
 			current = new AndroidPersistence();
 		}
