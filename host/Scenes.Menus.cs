@@ -1,0 +1,8 @@
+// The boot screen (placeholder until the menus land).
+namespace Host
+{
+	public static partial class Scenes
+	{
+		static void BootScreen() { }
+	}
+}
