@@ -18,7 +18,7 @@ namespace Users
 
 namespace ConsoleUtils
 {
-	public enum XboxOneOnlineState { Offline, Online }
+	public enum XboxOneOnlineState { XboxOneOnlineState_ConnectedOffline, XboxOneOnlineState_ConnectedOnline }
 }
 
 namespace TextSystems { }
