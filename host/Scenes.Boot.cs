@@ -5,7 +5,7 @@ namespace Host
 	{
 		static void Scene0()
 		{
-			Make("EventManager");
+			Make("EventManager").AddComponent<EventManager>();
 			BootScreen();
 		}
 	}
