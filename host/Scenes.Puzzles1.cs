@@ -13,7 +13,7 @@ namespace Host
 		/// it on the elements holder anchored to the screen's bottom, the hint spot and the feather prefab.</summary>
 		static void Scene17()
 		{
-			MainCamera();
+			PuzzleCamera();
 			GameObject holder = Make("Puzzle06Holder");
 			holder.tag = "puzzle06Holder";
 			holder.transform.localScale = new Vector3(5, 5, 1);
@@ -99,7 +99,7 @@ namespace Host
 		/// number keys Button0..Button9 and the colour keys RedButton, GreenButton, YellowButton, BlueButton.</summary>
 		static void Scene23()
 		{
-			MainCamera();
+			PuzzleCamera();
 			GameObject canvas = UI("Canvas");
 			canvas.AddComponent<Canvas>();
 
@@ -132,6 +132,15 @@ namespace Host
 			}
 
 			Make("PuzzleTeletextController").AddComponent<PuzzleTeletextController>();
+		}
+
+		/// <summary>The scene's camera, tagged MainCamera.</summary>
+		static void PuzzleCamera()
+		{
+			GameObject camera = Make("Main Camera");
+			camera.tag = "MainCamera";
+			camera.transform.position = new Vector3(0, 0, -10);
+			camera.AddComponent<Camera>();
 		}
 
 		static PagePrefab Page(int number, bool locked, string name, System.Action<GameObject> build)
@@ -198,7 +207,7 @@ namespace Host
 		/// its holder, the four lamps, the centre button CompassActionButton and the arrow shown on the win.</summary>
 		static void Scene24()
 		{
-			MainCamera();
+			PuzzleCamera();
 			GameObject root = Make("Compass");
 			PuzzleCompassController puzzle = root.AddComponent<PuzzleCompassController>();
 			puzzle.mapaMundiImage = Make("MapaMundi", root.transform).AddComponent<SpriteRenderer>();
@@ -256,7 +265,7 @@ namespace Host
 		/// try lights, the gate, the motor, the coals and the envelope.</summary>
 		static void Scene25()
 		{
-			MainCamera();
+			PuzzleCamera();
 			GameObject root = Make("Furnace");
 			InputFurnaceController input = root.AddComponent<InputFurnaceController>();
 			FurnaceGamepadController gamepad = root.AddComponent<FurnaceGamepadController>();

@@ -44,6 +44,7 @@ namespace Game.Tests
 			Assert.True(BricksController.instance.isGameEnded);
 			host.Wait(12);
 			Assert.Equal(new[] { 6 }, ended);
+			Assert.Equal(0, Engine.exceptionCount);
 		}
 
 		static void TypePage(GameHost host, int page)
@@ -92,6 +93,7 @@ namespace Game.Tests
 			Assert.NotNull(Object.FindObjectOfType<WinContent>());
 			host.Wait(8);
 			Assert.Equal(new[] { 11 }, ended);
+			Assert.Equal(0, Engine.exceptionCount);
 		}
 
 		static void SetParts(GameHost host, string types)
@@ -122,6 +124,7 @@ namespace Game.Tests
 			Assert.Equal("movement_green", lights[0].GetComponent<SpriteRenderer>().sprite.name);
 			host.Wait(7);
 			Assert.Equal(new[] { 14 }, ended);
+			Assert.Equal(0, Engine.exceptionCount);
 		}
 
 		/// <summary>Turns the rule steps to the left (the ring goes along), brings the ring back to 0 unless told not
@@ -157,6 +160,7 @@ namespace Game.Tests
 			Heading(host, 9);
 			host.Wait(3.5f);
 			Assert.Equal(new[] { 13 }, ended);
+			Assert.Equal(0, Engine.exceptionCount);
 		}
 
 		[Theory]
@@ -171,6 +175,7 @@ namespace Game.Tests
 			GameSettings.instance.isDebugMode = true;
 			Run(host, "key B", "wait 12");
 			Assert.Equal(new[] { puzzleID }, ended);
+			Assert.Equal(0, Engine.exceptionCount);
 		}
 	}
 }
