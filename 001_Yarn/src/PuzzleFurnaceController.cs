@@ -77,7 +77,6 @@ public class PuzzleFurnaceController : MonoBehaviour {
             }
         }
 
-        PlaySoundFx("furnace_lever");
         furnaceMovements.AddMovement();
         tries++;
 

@@ -76,7 +76,6 @@ public class PuzzleTeletextController : MonoBehaviour
 
     public void DoFailRiddle()
     {
-        PlaySoundFx("puzzle_tv_error");
         ShowLockedPage(errorPage);
     }
 
