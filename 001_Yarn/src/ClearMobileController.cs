@@ -73,6 +73,10 @@ public class ClearMobileController : MonoBehaviour, IContentMobileController{
 		selectedItemID = itemID;
 		switch (this.selectedItemID) {
 		case StartMenuItemID.YES:
+			if (warningResertGame != null) {
+				this.warningResertGame.Show ();
+				break;
+			}
 			StartMenuController.instance.DoClearData();
 			this.Deactivate ();
 			break;
@@ -81,10 +85,6 @@ public class ClearMobileController : MonoBehaviour, IContentMobileController{
 			break;
 		default:
 			break;
-		}
-		// Runs after any choice, including YES and NO, whenever a warning panel is assigned.
-		if (warningResertGame != null) {
-			this.warningResertGame.Show ();
 		}
 
 	}

@@ -120,6 +120,7 @@ public class CloudMobileController : MonoBehaviour, IContentMobileController
             // Runs before DoCloudToLocal, which moves the .txt files in the temporary cache into
             // persistent storage.
             iCloudManager.UserCloudSaveFileToLocal();
+            PersistenceWrapper.Instance.GetCurrent().RetrieveSavedData(delegate { });
 
             // Copiamos la cloud en nuestro local
             DoCloudToLocal();
@@ -129,6 +130,8 @@ public class CloudMobileController : MonoBehaviour, IContentMobileController
         {
             warningCloud.Hide(0);
             warningCloud.ShowLoading();
+            PlatformsWrapper.instance.OpenCloudSave();
+            OnFilesSavedToCloudCallback(PlatformsWrapper.instance.isUserLoggedIn(), string.Empty);
 
         }
         else if (selectedItemID == StartMenuItemID.REMOVE_CLOUD_DATA)

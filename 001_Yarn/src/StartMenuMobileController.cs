@@ -106,7 +106,6 @@ public class StartMenuMobileController : MonoBehaviour {
 		}
 
         Debug.Log("1 StartMenuMobileController - Initialize");
-		var canvasList = FindObjectsOfType<CanvasTest>();
 
         if (PlatformsWrapper.instance != null)
         {
