@@ -1,6 +1,9 @@
 // Stand-in for the Unity engine (UnityEngine.Social, UnityEngine.SocialPlatforms): sign-in answers one local user;
-// no platform service is behind it, so every report answers false.
+// the achievements' progress is kept in the data folder (achievements.txt, "id=percent" lines); scores answer false.
 using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 
 namespace UnityEngine.SocialPlatforms
 {
@@ -10,6 +13,13 @@ namespace UnityEngine.SocialPlatforms
 		string id { get; }
 		string userName { get; }
 		void Authenticate(Action<bool> callback);
+	}
+
+	public interface IAchievement
+	{
+		string id { get; }
+		double percentCompleted { get; }
+		bool completed { get; }
 	}
 }
 
@@ -27,6 +37,36 @@ namespace UnityEngine
 		static LocalUser user = new LocalUser();
 		static Social() { Engine.OnReset += () => user = new LocalUser(); }
 		public static SocialPlatforms.ILocalUser localUser { get { return user; } }
+		class Achievement : SocialPlatforms.IAchievement
+		{
+			public string id { get; set; }
+			public double percentCompleted { get; set; }
+			public bool completed { get { return percentCompleted >= 100; } }
+		}
+
+		static string AchievementsFile { get { return Path.Combine(Engine.DataFolder, "achievements.txt"); } }
+
+		static Dictionary<string, double> ReadAchievements()
+		{
+			if (!File.Exists(AchievementsFile)) return new Dictionary<string, double>();
+			return File.ReadAllLines(AchievementsFile).Select(l => l.Split('=')).ToDictionary(p => p[0], p => double.Parse(p[1], System.Globalization.CultureInfo.InvariantCulture));
+		}
+
+		public static void LoadAchievements(Action<SocialPlatforms.IAchievement[]> callback)
+		{
+			callback(ReadAchievements().Select(p => (SocialPlatforms.IAchievement)new Achievement { id = p.Key, percentCompleted = p.Value }).ToArray());
+		}
+
+		public static void ReportProgress(string achievementID, double progress, Action<bool> callback)
+		{
+			if (!user.authenticated) { if (callback != null) callback(false); return; }
+			Dictionary<string, double> all = ReadAchievements();
+			double old;
+			all[achievementID] = all.TryGetValue(achievementID, out old) ? Math.Max(old, progress) : progress;
+			File.WriteAllLines(AchievementsFile, all.Select(p => p.Key + "=" + p.Value.ToString(System.Globalization.CultureInfo.InvariantCulture)));
+			if (callback != null) callback(true);
+		}
+
 		public static void ReportScore(long score, string board, Action<bool> callback) { if (callback != null) callback(false); }
 		public static void ShowAchievementsUI() { }
 		public static void ShowLeaderboardUI() { }
