@@ -43,6 +43,7 @@ public class DeathScript : MonoBehaviour
 	public void FadeInChapterSelection()
 	{
 		SetShown(false, SPEED);
+		chapterSelectorFader.chapterSelectorScrollRect.RefillCells();
 		chapterSelectorFader.DoFadeOutBlackImage();
 	}
 

@@ -1327,6 +1327,9 @@ public class FlowController : MonoBehaviour
         Transform holderTransform = GameObject.FindGameObjectWithTag("Holder").transform;
         GameObject environmentSceneObj = Instantiate(Resources.Load("Prefabs/DeathScenes/Environment/" + environmentPrefab)) as GameObject;
         environmentSceneObj.transform.SetParent(holderTransform, false);
+        // The death plays from the environment's clip; its last frame starts the kill scene (OnEnd).
+        currentMovieClip = environmentSceneObj.GetComponentInChildren<GAFMovieClip>();
+        if (currentMovieClip != null) currentMovieClip.addTrigger(OnEnd, currentMovieClip.getFramesCount());
     }
 
     void LoadCutScene(string sceneId)

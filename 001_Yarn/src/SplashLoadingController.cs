@@ -2,8 +2,9 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The boot screen of scene 0. It shows the loading text and starts the platform, which retrieves
-/// the saved data, asks for permissions and then opens scene 1.
+/// The splash shown while the game loads. At boot (scene 0) it starts the platform, which
+/// retrieves the saved data, asks for permissions and then opens the splash view (scene 1); there,
+/// with the data in, the menu loads.
 /// </summary>
 public class SplashLoadingController : MonoBehaviour
 {
@@ -12,7 +13,15 @@ public class SplashLoadingController : MonoBehaviour
 	void Start()
 	{
 		ShowLoadingText();
-		PlatformsWrapper.instance.Initialize();
+		if (PlatformsWrapper.instance.isDataRetrieved)
+		{
+			PlatformsWrapper.instance.OnMenuStartedLoading();
+			EventManager.Instance.QueueEvent(new ChangeSceneEvent(2));
+		}
+		else
+		{
+			PlatformsWrapper.instance.Initialize();
+		}
 	}
 
 	public void ShowLoadingText()
