@@ -114,9 +114,9 @@ namespace Host
 		}
 
 		/// <summary>A panel of the content area, faded out until its item opens it.</summary>
-		static T Panel<T>(string name, Transform parent) where T : Component
+		static T Panel<T>(string name, Transform parent, params string[] except) where T : Component
 		{
-			T panel = Add<T>(name, parent);
+			T panel = Auto(UI(name, parent).AddComponent<T>(), except);
 			panel.gameObject.AddComponent<CanvasGroup>().alpha = 0;
 			return panel;
 		}
@@ -156,7 +156,7 @@ namespace Host
 
 		static BrightnessMenuController BrightnessPanel(Transform parent)
 		{
-			BrightnessMenuController panel = Panel<BrightnessMenuController>("BrightnessPanel", parent);
+			BrightnessMenuController panel = Panel<BrightnessMenuController>("BrightnessPanel", parent, "slider");
 			Localized(UI("Title", panel.transform).AddComponent<Text>(), "UI/[BRIGHTNESS]");
 			panel.brightnessSlider.name = "BrightnessSlider";
 			panel.slider = panel.brightnessSlider;
@@ -168,7 +168,7 @@ namespace Host
 
 		static GameObject BrightnessButton(string name, int direction, BrightnessMenuController panel)
 		{
-			BrightnessChangeButton button = Add<BrightnessChangeButton>(name, panel.transform);
+			BrightnessChangeButton button = Auto(UI(name, panel.transform).AddComponent<BrightnessChangeButton>(), "brightnessSlider");
 			button.brightnessSlider = panel.brightnessSlider;
 			button.brightnessMenuController = panel;
 			button.direction = direction;
