@@ -1,0 +1,145 @@
+// The puzzle scenes of lights (13), spheres (19), maze (21), cryptex inventory (22) and final battle (27): the objects
+// each puzzle's code looks up, wired as the scene would. Art is a blank placeholder named after what it shows.
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+namespace Host
+{
+	public static partial class Scenes
+	{
+		static SpriteRenderer Sprite2D(string name, Transform parent, string sprite, float x, float y, float alpha = 1)
+		{
+			SpriteRenderer r = Make(name, parent).AddComponent<SpriteRenderer>();
+			r.transform.localPosition = new Vector3(x, y, 0);
+			r.sprite = new Sprite(sprite);
+			r.color = new Color(1, 1, 1, alpha);
+			return r;
+		}
+
+		static Sprite[] Sprites(string prefix, int count)
+		{
+			Sprite[] sprites = new Sprite[count];
+			for (int i = 0; i < count; i++) sprites[i] = new Sprite(prefix + i);
+			return sprites;
+		}
+
+		static Button PuzzleButton(string name, Transform parent, UnityEngine.Events.UnityAction onClick)
+		{
+			GameObject go = UI(name, parent);
+			go.AddComponent<Image>().sprite = new Sprite(name);
+			Button b = go.AddComponent<Button>();
+			if (onClick != null) b.onClick.AddListener(onClick);
+			return b;
+		}
+
+		/// <summary>
+		/// Lights (puzzle_01): two halves of a fluorescent tube, each a front, a back and a handler, that the player
+		/// slides up and down until both line up. Halves start hidden at the bottom of their travel (front -24); a
+		/// one-frame push of a stick moves a half three art pixels.
+		/// </summary>
+		static void Scene13()
+		{
+			Transform root = Make("Puzzle01").transform;
+			ControllerPuzzle01 c = root.gameObject.AddComponent<ControllerPuzzle01>();
+			AlphaBlink blink = root.gameObject.AddComponent<AlphaBlink>();
+			blink.to_blink = new[] { Sprite2D("GlowLeft", root, "light_glow_left", -40, 0, 0.3f), Sprite2D("GlowRight", root, "light_glow_right", 40, 0, 0.3f) };
+			c.stickMovementSpeed = 360;
+			foreach (string side in new[] { "left", "right" })
+			{
+				float x = side == "left" ? -40 : 40;
+				Transform half = Make(side == "left" ? "LeftHalf" : "RightHalf", root).transform;
+				Set(c, side + "_front", Sprite2D("Front", half, "light_" + side + "_front", x, -24, 0).transform);
+				Set(c, side + "_back", Sprite2D("Back", half, "light_" + side + "_back", x, 39, 0).transform);
+				Transform handler = Make("Handler", half).transform;
+				handler.localPosition = new Vector3(x, -12, 0);
+				Set(c, side + "_handler", handler);
+				HalfFluorescent fluorescent = Sprite2D("Fluorescent", half, "fluorescent_" + side, x, 0, 0).gameObject.AddComponent<HalfFluorescent>();
+				fluorescent.codeGO = root.gameObject;
+				Set(c, "resolve_" + side, fluorescent);
+			}
+			GameObject hint = Make("Hint", root);
+			hint.tag = "puzzle01Hint";
+			hint.AddComponent<GAF.Core.GAFMovieClip>();
+		}
+
+		/// <summary>
+		/// Maze (puzzle_12): the view of the mirror maze (reflection, background, glass, the character from behind),
+		/// the compass, the texts, and the turn and advance buttons.
+		/// </summary>
+		static void Scene21()
+		{
+			GameObject canvas = UI("Puzzle12");
+			canvas.AddComponent<Canvas>();
+			ControllerPuzzle12 c = canvas.AddComponent<ControllerPuzzle12>();
+			canvas.AddComponent<GamepadMirrorsController>();
+			c.backgroundImage = UI("Background", canvas.transform).AddComponent<Image>();
+			c.reflectionsHolder = UI("Reflections", canvas.transform).AddComponent<CanvasGroup>();
+			c.mirrorGlassImage = UI("MirrorGlass", c.reflectionsHolder.transform).AddComponent<Image>();
+			c.quinnReflexImage = UI("QuinnReflex", c.reflectionsHolder.transform).AddComponent<Image>();
+			MirrorQuinnImage back = UI("QuinnBack", canvas.transform).AddComponent<MirrorQuinnImage>();
+			back.image = back.gameObject.AddComponent<Image>();
+			back.backSprite = back.image.sprite = new Sprite("quinn_back");
+			back.rightSprite = new Sprite("quinn_look_right");
+			back.leftSprite = new Sprite("quinn_look_left");
+			c.backQuinnImage = back;
+			c.hint = UI("Hint", canvas.transform);
+			c.hint.AddComponent<Image>();
+			c.hintImages = new[] { new Sprite("hint_1"), new Sprite("hint_2"), new Sprite("hint_3"), new Sprite("hint_4") };
+			c.frontQuinnImages = new FrontQuinnImages { sprites = Sprites("quinn_reflex_", 8) };
+			c.backgroundImages = new FrontQuinnImages { sprites = Sprites("background_entrance_", 15) };
+			c.salidasImages = new FrontQuinnImages { sprites = Sprites("background_exit_", 15) };
+			c.mirrorGlassImages = new FrontQuinnImages { sprites = Sprites("mirror_glass_", 8) };
+			c.quinnImagesGirado = new QuinnImagesGirado { right = Sprites("quinn_turn_right_", 9), left = Sprites("quinn_turn_left_", 9) };
+			c.brujulaRectTransform = (RectTransform)UI("Compass", canvas.transform).transform;
+			c.brujulaRectTransform.gameObject.AddComponent<Image>().sprite = new Sprite("compass");
+			AdvanceButton advance = PuzzleButton("AdvanceButton", canvas.transform, null).gameObject.AddComponent<AdvanceButton>();
+			advance.GetComponent<Button>().onClick.AddListener(advance.OnClick);
+			c.advanceButton = advance.gameObject;
+			for (int i = 0; i < 2; i++)
+			{
+				OrientationButton turn = PuzzleButton(i == 0 ? "TurnLeftButton" : "TurnRightButton", canvas.transform, null).gameObject.AddComponent<OrientationButton>();
+				turn.orientation = i == 0 ? -1 : 1;
+				turn.GetComponent<Button>().onClick.AddListener(turn.OnClick);
+			}
+			Auto(c);
+			c.fader.alpha = 0;
+			c.fader.blocksRaycasts = false;
+			c.fader.gameObject.AddComponent<Image>().color = Color.black;
+		}
+
+		/// <summary>
+		/// Final battle (puzzle_17): the monster with its animation states (its events as the clips' ends), Quinn's
+		/// speech bubbles and the player's reply button.
+		/// </summary>
+		static void Scene27()
+		{
+			GameObject canvas = UI("Puzzle17");
+			canvas.AddComponent<Canvas>();
+			GameObject monster = Sprite2D("Monster", null, "monster", 0, 20).gameObject;
+			MonsterEvents events = monster.AddComponent<MonsterEvents>();
+			monster.AddComponent<Animator>().runtimeAnimatorController = new RuntimeAnimatorController("Monster")
+				.AddState("Idle", 1, true)
+				.AddState("Attack", 4, false, "Idle", a => events.OnMonsterHitsGround())
+				.AddState("Hurt", 1, false, "Idle", a => events.OnMonsterAnimationEnds())
+				.AddState("TakeQuinn", 1.5f, false, "Idle", a => events.OnMonsterTakesQuinn());
+			FinalBattleController c = UI("FinalBattle", canvas.transform).AddComponent<FinalBattleController>();
+			c.monsterAnimator = monster.GetComponent<Animator>();
+			c.bubbles = new FinalBattleBubbleText[3];
+			for (int i = 0; i < 3; i++)
+			{
+				GameObject bubble = UI("QuinnBubble" + i, canvas.transform);
+				((RectTransform)bubble.transform).sizeDelta = new Vector2(120, 20);
+				bubble.AddComponent<CanvasGroup>();
+				bubble.AddComponent<Image>().sprite = new Sprite("bubble");
+				c.bubbles[i] = bubble.AddComponent<FinalBattleBubbleText>();
+				c.bubbles[i].text = UI("Text", bubble.transform).AddComponent<Text>();
+				c.bubbles[i].YShow = -30;
+			}
+			c.replyButton = PuzzleButton("ReplyButton", canvas.transform, c.OnReplyPressed);
+			c.replyText = UI("ReplyText", c.replyButton.transform).AddComponent<Text>();
+			c.quinnSentences = new[] { "It's coming at me!", "It's too strong, I can't hold it!", "It's weak now... one last time!" };
+			c.replySentences = new[] { "Dodge it, Quinn!", "Hit it back!", "Don't give up!", "You can do this!" };
+		}
+	}
+}
