@@ -141,5 +141,107 @@ namespace Host
 			c.quinnSentences = new[] { "It's coming at me!", "It's too strong, I can't hold it!", "It's weak now... one last time!" };
 			c.replySentences = new[] { "Dodge it, Quinn!", "Hit it back!", "Don't give up!", "You can do this!" };
 		}
+
+		// Spheres: each level's circles on a grid (x, y in circle steps; part 0 up, then clockwise, so a circle's part 3
+		// touches the left neighbour's part 1 and its part 2 the lower neighbour's part 0), and the start sprites of each
+		// circle's four parts ("pieza" + digit), a few turns away from the level's win table.
+		static readonly int[][] sphereGrid = { new[] { 0, 0, -1, 0, 0, -1 }, new[] { 0, 0, -1, 0, 0, -1, -1, -1, -2, 0, 0, -2 },
+			new[] { 0, 0, -1, 0, 0, -1, -1, -1, -2, 0, 0, -2, -1, -2, -2, -1 } };
+		static readonly string[][] sphereStarts = { new[] { "1144", "4414", "4144" }, new[] { "4444", "2444", "4433", "4344", "2422", "3433" },
+			new[] { "3333", "4351", "3425", "5541", "1141", "2225", "4524", "4154" } };
+
+		/// <summary>
+		/// Spheres (puzzle_10): three levels of four-part circles, each level's holder inactive until it is played. A
+		/// circle turns a quarter to the right when clicked; the pad's d-pad moves the focus and Action1 turns.
+		/// </summary>
+		static void Scene19()
+		{
+			Transform root = Make("Puzzle10").transform;
+			ControllerPuzzle10 c = root.gameObject.AddComponent<ControllerPuzzle10>();
+			LookForCollider2D look = root.gameObject.AddComponent<LookForCollider2D>();
+			look.layersMask = 1;
+			look.startRaycastOffcast = 0;
+			c.background = Sprite2D("Background", root, "background_spheres", 0, 0);
+			c.backgroundAlternateImage = new Sprite("background_spheres_alternate");
+			c.hintGreyAlternateImage = new Sprite("hint_grey_alternate");
+			c.pieza4AlternateImage = new Sprite("pieza4_alternate");
+			c.circleHint = Sprite2D("CircleHint", root, "circle_hint", 0, 0).gameObject;
+			c.levelHolders = new GameObject[3];
+			for (int level = 0; level < 3; level++)
+			{
+				GameObject holder = Make("Level" + (level + 1), root);
+				holder.SetActive(false);
+				LevelP10 l = level == 0 ? (LevelP10)holder.AddComponent<Level1ControllerP10>() : level == 1 ? holder.AddComponent<Level2ControllerP10>() : holder.AddComponent<Level3ControllerP10>();
+				l.hintGreyAlternate = c.hintGreyAlternateImage;
+				l.pieza4Alternate = c.pieza4AlternateImage;
+				l.centerAlternate = new Sprite("center_alternate");
+				int n = sphereStarts[level].Length;
+				l.circles = new GameObject[n];
+				l.hintControllers = new HintController[n];
+				l.hintsGrey = new SpriteRenderer[2 * n];
+				for (int i = 0; i < n; i++)
+				{
+					float x = 40 + 40 * sphereGrid[level][2 * i], y = 40 + 40 * sphereGrid[level][2 * i + 1];
+					GameObject circle = Make("Circle" + i, holder.transform);
+					circle.transform.localPosition = new Vector3(x, y, 0);
+					circle.AddComponent<BoxCollider2D>().size = new Vector2(30, 30);
+					CircleIntreaction turn = circle.AddComponent<CircleIntreaction>();
+					turn.id = i;
+					turn.type = CircleInteractionType.ROTATE_RIGHT;
+					turn.piezas = new GameObject[4];
+					for (int k = 0; k < 4; k++)
+						turn.piezas[k] = Sprite2D("Part" + k, circle.transform, "pieza" + sphereStarts[level][i][k], k == 1 ? 10 : k == 3 ? -10 : 0, k == 0 ? 10 : k == 2 ? -10 : 0).gameObject;
+					HintController hint = Make("Hint" + i, holder.transform).AddComponent<HintController>();
+					hint.hintPRE = Sprite2D("HintPre", hint.transform, "hint_pre", x, y + 18);
+					hint.hintPOST = Sprite2D("HintPost", hint.transform, "hint_post", x, y + 18);
+					circle.AddComponent<CircleHintLink>().hintController = hint;
+					l.hintControllers[i] = hint;
+					l.circles[i] = circle;
+					l.hintsGrey[2 * i] = Sprite2D("HintGrey" + i, holder.transform, "hint_grey", x, y - 18);
+					l.hintsGrey[2 * i + 1] = Sprite2D("Center" + i, holder.transform, "Rotation_brown", x, y);
+				}
+				c.levelHolders[level] = holder;
+			}
+		}
+
+		/// <summary>
+		/// Cryptex (puzzle_16): the inventory grid of the items owned, whose cells open the item's detail panel, closed by
+		/// its close button. The local variable storage serves when no story runs (then items 0-9 are owned).
+		/// </summary>
+		static void Scene22()
+		{
+			GameObject canvas = UI("Puzzle16");
+			canvas.AddComponent<Canvas>();
+			InventoryCryptexController c = UI("Inventory", canvas.transform).AddComponent<InventoryCryptexController>();
+			c.gameObject.AddComponent<FlowVariableStorage>();
+			c.itemsHolder = UI("ItemsHolder", c.transform);
+			c.itemInventoryPrefab = Engine.BuildPrefab(() =>
+			{
+				GameObject cell = UI("InventoryItem");
+				cell.AddComponent<Image>().sprite = new Sprite("item_cell");
+				CryptexInventarioItem item = cell.AddComponent<CryptexInventarioItem>();
+				item.itemImage = UI("ItemImage", cell.transform).AddComponent<Image>();
+				item.highlight = UI("Highlight", cell.transform);
+				item.highlight.AddComponent<Image>().sprite = new Sprite("item_highlight");
+				item.highlight.SetActive(false);
+				cell.AddComponent<Button>().onClick.AddListener(item.OnClick);
+				return cell;
+			});
+			CryptexItemDescriptionController d = UI("ItemDescription", canvas.transform).AddComponent<CryptexItemDescriptionController>();
+			d.gameObject.AddComponent<CanvasGroup>();
+			d.canvas = d.gameObject;
+			d.backgroundImage = d.gameObject.AddComponent<Image>();
+			d.backgroundImage.sprite = new Sprite("description_background");
+			d.closeImageGO = UI("CloseButton", d.transform);
+			Auto(d);
+			d.nameGO.AddComponent<Text>();
+			d.descriptionGO.AddComponent<Text>();
+			d.imageGO.AddComponent<Image>();
+			d.detailBackgroundGO.AddComponent<Image>().sprite = new Sprite("detail_background");
+			d.lineSeparatorGO.AddComponent<Image>().sprite = new Sprite("line_separator");
+			d.closeImageGO.AddComponent<Image>().sprite = new Sprite("close");
+			d.closeImageGO.AddComponent<Button>().onClick.AddListener(c.ClickCloseDetail);
+			c.descriptionController = d;
+		}
 	}
 }

@@ -3,13 +3,20 @@ using UnityEngine.UI;
 
 /// <summary>
 /// One cell of the cryptex inventory grid (InventoryCryptexController): the item's id and picture, a
-/// highlight the gamepad selection turns on and off, and a click that opens the item's detail.
+/// highlight the gamepad selection turns on and off, and a click that opens the item's detail. Each cell
+/// is named after its item (Item007).
 /// </summary>
 public class CryptexInventarioItem : MonoBehaviour
 {
 	public int id;
 	public Image itemImage;
 	public GameObject highlight;
+
+	void Start()
+	{
+		// The grid's cells are told apart by their item.
+		name = "Item" + id.ToString("D3");
+	}
 
 	public void ShowHighlight()
 	{

@@ -56,8 +56,6 @@ public class Level2ControllerP10 : LevelP10 {
 		winSituation[4] = new CircleWinTypes(4, "pieza2", "pieza2", "pieza2", "pieza2");
 		winSituation[5] = new CircleWinTypes(5, "pieza3", "pieza3", "pieza3", "pieza3");
 
-		// Level 2 shows itself right away in Awake; level 1 shows through its holder being
-		// activated.
-		Show();
+		// LevelP10.Start shows the level once its circles are awake, as for the other levels.
 	}
 }

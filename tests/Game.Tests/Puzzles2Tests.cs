@@ -132,5 +132,50 @@ namespace Game.Tests
 			host.Wait(2.5f);
 			Assert.Equal(new[] { 17 }, ended);
 		}
+
+		static void Turn(GameHost host, string command, int times)
+		{
+			for (int i = 0; i < times; i++) { host.Command(command); host.Wait(0.7f); }
+		}
+
+		[Fact]
+		public void SpheresTurnTheCirclesOfThreeLevels()
+		{
+			GameHost host = Start(19);
+			host.Wait(2);
+			ControllerPuzzle10 c = Find<ControllerPuzzle10>();
+			// A turn that does not win gives the input back; four turns bring a circle back.
+			host.Command("pad DPadDown");
+			Turn(host, "pad Action1", 1);
+			Assert.False(TestHost.Field<bool>(c, "isBlocked"));
+			Assert.Equal("pieza1", Level1ControllerP10.instance.circles[2].GetComponent<CircleIntreaction>().piezas[0].GetComponent<SpriteRenderer>().sprite.name);
+			Turn(host, "pad Action1", 3);
+			// The d-pad moves the focus to the circle below.
+			host.Command("pad DPadDown");
+			Turn(host, "pad Action1", 3);
+			Turn(host, "click Circle1", 3);
+			host.Wait(4);
+			Assert.False(c.levelHolders[0].activeSelf);
+			foreach (int circle in new[] { 5, 2, 1, 4 }) Turn(host, "click Circle" + circle, 3);
+			host.Wait(4);
+			foreach (int circle in new[] { 7, 6, 3, 0 }) Turn(host, "click Circle" + circle, 3);
+			host.Wait(3);
+			Assert.Equal(new[] { 10 }, ended);
+			Assert.Equal(0, Engine.exceptionCount);
+		}
+
+		[Fact]
+		public void CryptexInventoryOpensAnItemsDetail()
+		{
+			GameHost host = Start(22);
+			host.Wait(1);
+			CryptexItemDescriptionController d = Find<CryptexItemDescriptionController>();
+			host.Command("click Item003");
+			host.Wait(2);
+			Assert.True(d.isCanvasActive());
+			Assert.Equal("item_03_big", d.imageGO.GetComponent<Image>().sprite.name);
+			host.Command("click CloseButton");
+			Assert.False(d.isCanvasActive());
+		}
 	}
 }
