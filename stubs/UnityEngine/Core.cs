@@ -46,6 +46,7 @@ namespace UnityEngine
 		public static void LogError(object m) { Sink(LogType.Error, m == null ? "Null" : m.ToString()); }
 		public static void LogError(object m, Object context) { LogError(m); }
 		public static void LogErrorFormat(string f, params object[] a) { LogError(string.Format(f, a)); }
+		public static void LogErrorFormat(Object context, string f, params object[] a) { LogErrorFormat(f, a); }
 		public static void LogException(Exception e) { Sink(LogType.Exception, e.ToString()); }
 		public static void LogException(Exception e, Object context) { LogException(e); }
 		public static void Assert(bool c) { if (!c) Sink(LogType.Assert, "Assertion failed"); }
