@@ -36,6 +36,12 @@ namespace Host
 			Engine.SceneNames = Scenes.Names;
 			Engine.SceneBuilder = Scenes.Build;
 			Engine.PrefabBuilder = Prefabs.Build;
+			if (buildIndex != 0)
+			{
+				// As the editor plays one scene: the persistent objects of the boot come first.
+				Engine.BeginBuild();
+				try { Scenes.GeneralController(); } finally { Engine.EndBuild(); }
+			}
 			SceneManager.LoadScene(buildIndex);
 			Frames(1);
 		}

@@ -12,6 +12,7 @@ namespace Game.Tests
 		{
 			GameHost host = TestHost.Start(0);
 			GameObject go = Host.Scenes.Make("Hint");
+			Object.DontDestroyOnLoad(go);
 			SpriteRenderer sprite = go.AddComponent<SpriteRenderer>();
 			ShowHint hint = go.AddComponent<ShowHint>();
 			hint.redHint = new Sprite("hint_red");

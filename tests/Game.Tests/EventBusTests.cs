@@ -12,6 +12,7 @@ namespace Game.Tests
 		{
 			GameHost host = TestHost.Start(0);
 			GameObject go = Host.Scenes.Make("Text");
+			Object.DontDestroyOnLoad(go);
 			go.AddComponent<UnityEngine.UI.Text>();
 			TextFader fader = go.AddComponent<TextFader>();
 			host.Frames(1);
