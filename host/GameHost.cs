@@ -36,6 +36,8 @@ namespace Host
 			Engine.SceneNames = Scenes.Names;
 			Engine.SceneBuilder = Scenes.Build;
 			Engine.PrefabBuilder = Prefabs.Build;
+			// The project's script order: the stick snapshot of the input controller is taken after the readers' Update.
+			Engine.ExecutionOrder[typeof(InputController)] = 100;
 			if (buildIndex != 0)
 			{
 				// As the editor plays one scene: the persistent objects of the boot come first.

@@ -34,6 +34,8 @@ namespace UnityEngine
 		/// <summary>Called once a frame before Update, after Update (tweens) and after LateUpdate.</summary>
 		public static event Action BeforeUpdate, AfterUpdate, AfterLateUpdate;
 		public static int exceptionCount;
+		/// <summary>The project's script execution order: types listed run their messages after (or before) the rest.</summary>
+		public static readonly Dictionary<Type, int> ExecutionOrder = new Dictionary<Type, int>();
 		/// <summary>The folder of the saved data (PlayerPrefs, save files, persistent and cache paths); set by the host.</summary>
 		public static string DataFolder = ".";
 		/// <summary>The engine's Resources folder (Resources/ at the root, copied beside the program).</summary>
@@ -221,7 +223,8 @@ namespace UnityEngine
 
 		static IEnumerable<MonoBehaviour> LiveBehaviours()
 		{
-			return objects.ToArray().Where(g => !g.destroyed && g.activeInHierarchy).SelectMany(g => g.components.ToArray()).OfType<MonoBehaviour>();
+			return objects.ToArray().Where(g => !g.destroyed && g.activeInHierarchy).SelectMany(g => g.components.ToArray()).OfType<MonoBehaviour>()
+				.OrderBy(mb => { int o; return ExecutionOrder.TryGetValue(mb.GetType(), out o) ? o : 0; });
 		}
 
 		static void RunStarts()
