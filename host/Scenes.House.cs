@@ -396,7 +396,7 @@ namespace Host
 			{
 				InterludeStateBehaviour start = Block<InterludeStateBehaviour>("1_START_POOL", 1, 2);
 				start.isStartState = true;
-				InterludeStateBehaviour wander = Block<InterludeStateBehaviour>("1_ACTION_POOL", 2, 4);
+				InterludeStateBehaviour wander = Block<InterludeStateBehaviour>("1_ACTION_POOL", 2, 3);
 				DisruptInterludeBehaviour disrupt = ScriptableObject.CreateInstance<DisruptInterludeBehaviour>();
 				disrupt.initialTransitionID = 1;
 				disrupt.initialPositionAfterDisrupt = deskPosition;
