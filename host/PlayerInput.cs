@@ -45,6 +45,10 @@ namespace Host
 				if (g != null && g.enabled && g.ignoreParentGroups) break;
 			}
 			PointerEventData e = new PointerEventData(EventSystem.current) { position = go.transform.position };
+			// The mouse goes down on the object too, for the code that polls the mouse button and position.
+			Collider2D box = go.GetComponent<Collider2D>();
+			Vector3 point = box != null ? box.bounds.center : go.transform.position;
+			Input.PressMouse(0, Camera.main != null && !(go.transform is RectTransform) ? Camera.main.WorldToScreenPoint(point) : point);
 			if (hovered != go)
 			{
 				if (hovered != null) { ExecuteEvents.ExecuteHierarchy(hovered, e, ExecuteEvents.pointerExitHandler); Mouse(hovered, "OnMouseExit"); }
