@@ -96,6 +96,11 @@ namespace Host
 			content.exitGameMobileController = Panel<ExitGameMobileController>("ExitPanel", panels);
 			content.exitGameMobileController.items = new[] { ContentItem("ExitYes", StartMenuItemID.YES, "UI/[EXIT]", content.exitGameMobileController.transform), ContentItem("ExitNo", StartMenuItemID.NO, "X", content.exitGameMobileController.transform) };
 			content.exitGameMobileController.itemBackMobile = start.backItem;
+			content.loadChapterMobileController = LoadChapterPanel(panels);
+			content.loadNodeMobileController = Panel<LoadNodeMobileController>("LoadNodePanel", panels);
+			content.loadNodeMobileController.items = new[] { Loader("Puzzle01Item", "Chapter1", "E_3", 0, content.loadNodeMobileController.transform),
+				ContentItem("AchievementItem", StartMenuItemID.YES, "See full moon", content.loadNodeMobileController.transform) };
+			content.loadNodeMobileController.items[1].gameObject.AddComponent<ItemMobileCompleteAchievement>().achievementID = Achievement.AchievementID_See_Full_Moon;
 
 			CreditsPanel(menu.transform, canvas.transform);
 		}
@@ -257,6 +262,59 @@ namespace Host
 			return panel;
 		}
 
+		/// <summary>The debug chapter loader (when the build shows it): a chapter to start from, and a time away to force.</summary>
+		static LoadChapterMobileController LoadChapterPanel(Transform parent)
+		{
+			LoadChapterMobileController panel = Panel<LoadChapterMobileController>("LoadChapterPanel", parent);
+			panel.items = new[] { Loader("Chapter1Item", "Chapter1", "E_0", 0, panel.transform), Loader("Chapter2Item", "Chapter2", "E_0", 1, panel.transform) };
+			panel.timeAwayItems = new[] { StartMenuItemID.NO_TIME_AWAY, StartMenuItemID.TIME_AWAY_SHORT, StartMenuItemID.TIME_AWAY_LONG }.Select((id, i) =>
+			{
+				ItemTimeAway item = Add<ItemTimeAway>(id.ToString(), panel.transform);
+				item.id = i;
+				item.itemID = id;
+				item.loadChapterMobileController = panel;
+				Triggers(item.gameObject, null, null, null, item.DoClick);
+				return item;
+			}).ToArray();
+			panel.chaptersTriggerButtons = new ItemMobileLoadNode[0];
+			return panel;
+		}
+
+		static ItemContentMobile Loader(string name, string chapter, string node, int chapterNum, Transform parent)
+		{
+			ItemContentMobile item = ContentItem(name, StartMenuItemID.YES, chapter + " " + node, parent);
+			ItemMobileLoadNode load = item.gameObject.AddComponent<ItemMobileLoadNode>();
+			load.chapterID = chapter;
+			load.nodeID = node;
+			load.chapterNum = chapterNum;
+			load.yarnVariables = new ScriptableYarnValues { variables = new YarnVariableValue[0] };
+			return item;
+		}
+
+		/// <summary>
+		/// The chat's power button and its prompt (for the chat screen, scene 6): continue, or save and go back to the
+		/// menu. The prompt's parent stays hidden until the button (or the back key) asks.
+		/// </summary>
+		public static SaveDisconnectButton SaveDisconnect(Transform canvas)
+		{
+			GameObject holder = UI("DisconnectHolder", canvas);
+			SaveDisconnectPrompt prompt = UI("SaveDisconnectPrompt", holder.transform).AddComponent<SaveDisconnectPrompt>();
+			prompt.promptParent = UI("DisconnectPrompt", prompt.transform);
+			foreach (DisconnectID id in new[] { DisconnectID.CONTINUE, DisconnectID.DISCONNECT })
+			{
+				DisconnectButton button = Add<DisconnectButton>(id == DisconnectID.CONTINUE ? "KeepPlayingButton" : "DisconnectButton", prompt.promptParent.transform);
+				button.itemID = id;
+				button.saveDisconnectPrompt = prompt;
+				button.gameObject.AddComponent<Button>().onClick.AddListener(button.DoClick);
+				UI("Text", button.transform).AddComponent<Text>().text = id == DisconnectID.CONTINUE ? "Continue" : "Disconnect";
+			}
+			holder.SetActive(false);
+			SaveDisconnectButton power = MenuButton("PowerButton", "Power", canvas, null).gameObject.AddComponent<SaveDisconnectButton>();
+			power.saveDisconnectPromp = prompt;
+			power.GetComponent<Button>().onClick.AddListener(power.SaveDisconnectButtonPressed);
+			return power;
+		}
+
 		/// <summary>A question over the menu (a faded canvas group), with its text.</summary>
 		static T Warning<T>(string name, Transform canvas, string term) where T : Component
 		{
@@ -297,7 +355,7 @@ namespace Host
 			button.gameObject.AddComponent<Image>();
 			if (text.Contains("/[")) Localized(UI("Text", button.transform).AddComponent<Text>(), text);
 			else UI("Text", button.transform).AddComponent<Text>().text = text;
-			button.onClick.AddListener(onClick);
+			if (onClick != null) button.onClick.AddListener(onClick);
 			return button;
 		}
 

@@ -52,7 +52,7 @@ namespace UnityEngine
 		/// <summary>Forgets every object and timer: a fresh engine, as when the player starts the game again.</summary>
 		public static void Reset()
 		{
-			foreach (GameObject go in objects) go.destroyed = true;
+			foreach (GameObject go in objects) { go.destroyed = true; foreach (Component c in go.components) c.destroyed = true; }
 			objects.Clear(); states.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear(); deferred.Clear();
 			deferDepth = 0; exceptionCount = 0;
 			Time.Reset();

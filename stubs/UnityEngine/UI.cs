@@ -80,6 +80,10 @@ namespace UnityEngine
 				if (str[i] == '\n') { line++; col = 0; lines.Add(new UILineInfo { startCharIdx = i + 1, height = (int)h, topY = -line * h }); }
 				else col++;
 			}
+			// as the engine's generator: one more character, the end of the text, where a caret after the text goes
+			UICharInfo end = Char(s, col, line, w, h);
+			end.charWidth = 0;
+			characters.Add(end);
 			return lines.Count;
 		}
 
