@@ -291,30 +291,6 @@ namespace Host
 			return item;
 		}
 
-		/// <summary>
-		/// The chat's power button and its prompt (for the chat screen, scene 6): continue, or save and go back to the
-		/// menu. The prompt's parent stays hidden until the button (or the back key) asks.
-		/// </summary>
-		public static SaveDisconnectButton SaveDisconnect(Transform canvas)
-		{
-			GameObject holder = UI("DisconnectHolder", canvas);
-			SaveDisconnectPrompt prompt = UI("SaveDisconnectPrompt", holder.transform).AddComponent<SaveDisconnectPrompt>();
-			prompt.promptParent = UI("DisconnectPrompt", prompt.transform);
-			foreach (DisconnectID id in new[] { DisconnectID.CONTINUE, DisconnectID.DISCONNECT })
-			{
-				DisconnectButton button = Add<DisconnectButton>(id == DisconnectID.CONTINUE ? "KeepPlayingButton" : "DisconnectButton", prompt.promptParent.transform);
-				button.itemID = id;
-				button.saveDisconnectPrompt = prompt;
-				button.gameObject.AddComponent<Button>().onClick.AddListener(button.DoClick);
-				UI("Text", button.transform).AddComponent<Text>().text = id == DisconnectID.CONTINUE ? "Continue" : "Disconnect";
-			}
-			holder.SetActive(false);
-			SaveDisconnectButton power = MenuButton("PowerButton", "Power", canvas, null).gameObject.AddComponent<SaveDisconnectButton>();
-			power.saveDisconnectPromp = prompt;
-			power.GetComponent<Button>().onClick.AddListener(power.SaveDisconnectButtonPressed);
-			return power;
-		}
-
 		/// <summary>A question over the menu (a faded canvas group), with its text.</summary>
 		static T Warning<T>(string name, Transform canvas, string term) where T : Component
 		{

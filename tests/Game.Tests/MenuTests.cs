@@ -111,18 +111,31 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void ContinueGoesThroughTheIntroAndLoadingIntoTheGame()
+		public void ContinueGoesThroughTheIntroAndLoadingIntoTheChatAtTheChosenSpeed()
 		{
 			GameHost host = Menu();
-			Do(host, "click ContinueButton");
+			Do(host, "click SettingsItem", "wait 2", "click FastSpeed", "click BackButton", "wait 2", "click ContinueButton");
 			Assert.True(PlatformsWrapper.instance.isUserLoggedIn());
 			Assert.Equal(2, Scene);
 			Do(host, "click ContinueButton", "wait 2");
 			Assert.Equal(3, Scene);
 			host.Wait(7);
 			Assert.Equal(4, Scene);
-			Do(host, "key Mouse0", "wait 2");
-			Assert.Equal(5, Scene);
+			Do(host, "key Mouse0", "wait 6");
+			Assert.Equal(6, Scene);
+			Assert.Contains("Hello? Can anybody read this?", host.Screen());
+			Assert.Equal(0.015f, TestHost.Field<float>(Object.FindObjectOfType<SentenceIndexCallback>(), "current_K_CHARACTER_DELAY"));
+		}
+
+		[Fact]
+		public void QuittingTheChatReturnsToTheMenuAndContinueComesBack()
+		{
+			GameHost host = Menu();
+			Do(host, "click ContinueButton", "click ContinueButton", "wait 9", "key Mouse0", "wait 6", "click PowerButton", "click DisconnectButton", "wait 3");
+			Assert.Equal(2, Scene);
+			Do(host, "click ContinueButton", "wait 9", "key Mouse0", "wait 6");
+			Assert.Equal(6, Scene);
+			Assert.Contains("Hello? Can anybody read this?", host.Screen());
 		}
 
 		[Fact]
@@ -136,36 +149,16 @@ namespace Game.Tests
 			Assert.Equal("Chapter2", PlayerPrefsUtils.RetrieveChapter());
 		}
 
-		[Fact]
-		public void PowerButtonAsksThenGoesBackToTheMenu()
-		{
-			GameHost host = Menu();
-			EventManager.Instance.QueueEvent(new ChangeSceneEvent(6));
-			host.Wait(2);
-			Engine.BeginBuild();
-			Host.Scenes.SaveDisconnect(Host.Scenes.UI("ChatCanvas").transform);
-			Engine.EndBuild();
-			Do(host, "key Escape");
-			Assert.True(GameObject.Find("DisconnectPrompt").activeInHierarchy);
-			Do(host, "click DisconnectButton", "wait 2");
-			Assert.Equal(2, Scene);
-		}
-
 		// ---- the story's scenes, opened by FlowController's commands and ended by their controllers ----
 
-		/// <summary>The game's flow with its dialogue runner, as the game scene holds it, in the menu.</summary>
+		/// <summary>The game's flow and chat as the game scene holds them (the story waiting), over the menu.</summary>
 		static FlowController Flow(GameHost host)
 		{
 			Engine.BeginBuild();
-			GameObject go = Host.Scenes.Make("FlowController");
-			go.tag = "GameController";
-			FlowController flow = go.AddComponent<FlowController>();
-			flow.debugButtonsGO = Host.Scenes.Make("DebugButtons", go.transform);
-			flow.dialogRunner = go.AddComponent<Yarn.Unity.DialogueRunner>();
-			flow.dialogRunner.variableStorage = go.AddComponent<FlowVariableStorage>();
+			Host.Scenes.ChatObjects(false);
 			Engine.EndBuild();
 			host.Frames(2);
-			return flow;
+			return FlowController.instance;
 		}
 
 		static IEnumerator Until(IEnumerator command, bool[] ended)
