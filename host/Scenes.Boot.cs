@@ -46,9 +46,15 @@ namespace Host
 			Auto(general.AddComponent<GeneralAudioHolder>());
 			general.AddComponent<AnalyticsController>();
 			general.AddComponent<InputController>();
-			LoadingController loading = Auto(general.AddComponent<LoadingController>());
+			LoadingController loading = general.AddComponent<LoadingController>();
+			loading.loadingCanvas = UI("loadingCanvas", general.transform);
 			loading.loadingCanvas.AddComponent<Canvas>();
 			loading.loadingCanvas.SetActive(false);
+			loading.loadingText = UI("loadingText", loading.loadingCanvas.transform).AddComponent<Text>();
+			loading.warningHolder = UI("warningHolder", loading.loadingCanvas.transform);
+			loading.warningText = UI("warningText", loading.warningHolder.transform).AddComponent<Text>();
+			loading.decisionsText = UI("decisionsText", loading.warningHolder.transform).AddComponent<Text>();
+			loading.backgroundWaring = UI("backgroundWaring", loading.warningHolder.transform).AddComponent<Image>();
 			Make("EventSystem", general.transform).AddComponent<EventSystem>();
 
 			PlatformsWrapper platforms = Add<PlatformsWrapper>("PlatformsWrapper");

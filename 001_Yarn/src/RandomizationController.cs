@@ -85,6 +85,8 @@ public class RandomizationController : MonoBehaviour
 	{
 		LoadSaved();
 		sequences[id] = NewSequence(count, -1);
+		// The draw that follows a reset takes the first element of the new order.
+		sequences[id].position = -1;
 		SaveIfNeeded(id);
 	}
 
