@@ -103,6 +103,7 @@ namespace Host
 			content.loadNodeMobileController.items[1].gameObject.AddComponent<ItemMobileCompleteAchievement>().achievementID = Achievement.AchievementID_See_Full_Moon;
 
 			CreditsPanel(menu.transform, canvas.transform);
+			MenuPad(canvas.transform);
 		}
 
 		/// <summary>An item of the left menu: an icon (with its glow) that opens its panel.</summary>
