@@ -55,6 +55,8 @@ namespace Host
 			loading.warningText = UI("warningText", loading.warningHolder.transform).AddComponent<Text>();
 			loading.decisionsText = UI("decisionsText", loading.warningHolder.transform).AddComponent<Text>();
 			loading.backgroundWaring = UI("backgroundWaring", loading.warningHolder.transform).AddComponent<Image>();
+			general.AddComponent<LoadingScreenInputHandler>();
+			UI("LoadingMarker", loading.loadingCanvas.transform).AddComponent<Image>().gameObject.AddComponent<LoadingMarkerController>();
 			Make("EventSystem", general.transform).AddComponent<EventSystem>();
 
 			PlatformsWrapper platforms = Add<PlatformsWrapper>("PlatformsWrapper");
