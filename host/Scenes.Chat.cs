@@ -28,26 +28,32 @@ namespace Host
 			ChatObjects(true);
 		}
 
-		/// <summary>The chat's objects; those that survive scene loads are built only when none came from the scene
-		/// before. The debug canvas belongs to each scene.</summary>
+		/// <summary>The chat's objects, built only when none came from the scene before (they survive scene
+		/// loads).</summary>
 		public static void ChatObjects(bool startAtOnce)
 		{
-			Add<DebugMenuController>("DebugCanvas").gameObject.tag = "DebugCanvas";
-			if (FlowController.instance != null) return;
+			if (UnityEngine.Object.FindObjectsOfType<FlowController>().Length > 0) return;
 
 			GameObject runner = Make("FlowController");
 			runner.tag = "GameController";
-			FlowController flow = runner.AddComponent<FlowController>();
+			// the runner resets the storage when it starts, so it comes before the FlowController that fills it
 			DialogueRunner dialogue = runner.AddComponent<DialogueRunner>();
 			FlowVariableStorage storage = runner.AddComponent<FlowVariableStorage>();
 			storage.defaultVariables = new FlowVariableStorage.DefaultVariable[0];
 			dialogue.variableStorage = storage;
 			dialogue.dialogueUI = runner.AddComponent<DialogueUIController>();
+			FlowController flow = runner.AddComponent<FlowController>();
 			Make("YarnCustomCommands", runner.transform).AddComponent<YarnCustomCommands>();
 			flow.scriptName = "Chapter1";
 			flow.startNode = "E_0";
 			flow.isDebug = startAtOnce;
 			flow.dialogRunner = dialogue;
+			flow.debugButtonsGO = UI("DebugCanvas", runner.transform);
+			flow.debugButtonsGO.tag = "DebugCanvas";
+			DebugMenuController debugMenu = flow.debugButtonsGO.AddComponent<DebugMenuController>();
+			Button skip = UI("SkipButton", flow.debugButtonsGO.transform).AddComponent<Button>();
+			debugMenu.skipButton = skip.gameObject;
+			skip.onClick.AddListener(debugMenu.SkipScene);
 
 			GameObject screen = UI("ScreenController");
 			screen.tag = "ScreenController";

@@ -37,6 +37,7 @@ public class BondingController : MonoBehaviour
     private float minW = 16f;
 
     private BONDING_STATES currentBondingState;
+    private string bondingCaption;
 
     // Use this for initialization
     void Awake ()
@@ -173,8 +174,9 @@ public class BondingController : MonoBehaviour
         }
 
         Debug.Log("label " + label);
-        // Appends to the existing text, so each call adds another label after the previous one.
-        bondingLabel.text += " <color=#81FFEBFF>" + label + "</color>";
+        // The label follows the caption the screen was built with, once per opening.
+        if (bondingCaption == null) bondingCaption = bondingLabel.text;
+        bondingLabel.text = bondingCaption + " <color=#81FFEBFF>" + label + "</color>";
 
         float currentWidth = maxW * bondingPercent;
         if(bondingPercent < minBondingPercent)

@@ -37,6 +37,7 @@ public class TrustController : MonoBehaviour {
     string LOWEST_LABEL = "LOWEST";
 
     private Vector3 originalHolderPosition;
+    private string trustCaption;
     float yContent = -20f;
 
 	// Use this for initialization
@@ -184,6 +185,9 @@ public class TrustController : MonoBehaviour {
 
     void SetLabel(int nextValue)
     {
+        // The label follows the caption the screen was built with, once per opening.
+        if (trustCaption == null) trustCaption = trustLabel.text;
+        trustLabel.text = trustCaption;
 
         switch (nextValue)
         {

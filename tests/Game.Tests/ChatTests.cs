@@ -1,0 +1,87 @@
+using System;
+using System.Linq;
+using Host;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>The story chat through the scene table, on the small script Data/ChatTest.json.</summary>
+	[Collection("Engine")]
+	public class ChatTests
+	{
+		/// <summary>Scene 5 with the test script in place of the first chapter (before its start event comes).</summary>
+		static GameHost StartChat(string data = null)
+		{
+			GameHost host = TestHost.Start(5, data);
+			FlowController.instance.scriptName = "ChatTest";
+			return host;
+		}
+
+		static void Until(GameHost host, Func<bool> done, float seconds = 30, [System.Runtime.CompilerServices.CallerLineNumber] int line = 0)
+		{
+			for (int i = 0; i < seconds * 30 && !done(); i++) host.Frames(1);
+			Assert.True(done(), "line " + line + "\n" + host.Screen());
+		}
+
+		static bool Shows(GameHost host, string text) { return host.Screen().Contains("\"" + text + "\""); }
+
+		static int Count(GameHost host, string text) { return host.Screen().Split("\"" + text + "\"").Length - 1; }
+
+		/// <summary>Clicks the reply button that shows this text, then send once it is typed.</summary>
+		static void Reply(GameHost host, string button)
+		{
+			Until(host, () => Shows(host, button));
+			InputButtonScript reply = UnityEngine.Object.FindObjectsOfType<InputButtonScript>().First(b => b.buttonText.text == button);
+			host.Command("click " + reply.name);
+			// send once the reply is typed in full (a click before that only completes the typing)
+			SendButtonController send = UnityEngine.Object.FindObjectsOfType<SendButtonController>()[0];
+			Until(host, () => TestHost.Field<bool>(send, "isSentenceFinished"));
+			host.Command("click SendButton");
+		}
+
+		static string Variable(string name) { return FlowController.instance.variableStorage.GetValue(name).AsString; }
+
+		[Fact]
+		public void LinesShowAndTheChosenReplyLeadsToItsBranch()
+		{
+			GameHost host = StartChat();
+			Until(host, () => Shows(host, "Can you read me?"));
+			Assert.Equal(6, UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex);
+			Reply(host, "YES");
+			Until(host, () => Shows(host, "Good, you can read me."));
+			Assert.True(Shows(host, "Yes, I can read you."));
+			Assert.False(Shows(host, "You do not trust me."));
+			Assert.Equal("yes", Variable("$heard"));
+			Assert.Equal("3", Variable("$bonding"));
+		}
+
+		[Fact]
+		public void TheOtherReplyTakesItsBranchAndTheConditionReadsTheTrustFunction()
+		{
+			GameHost host = StartChat();
+			Reply(host, "NO");
+			Until(host, () => Shows(host, "You do not trust me."));
+			Assert.False(Shows(host, "Good, you can read me."));
+			Assert.Equal("no", Variable("$heard"));
+			Assert.Equal("-3", Variable("$currentTrustLevelHistory"));
+		}
+
+		[Fact]
+		public void ASecondSessionGoesOnFromTheSavedStepWithoutRepeatingTheChat()
+		{
+			string data = TestHost.NewDataFolder();
+			GameHost host = StartChat(data);
+			Until(host, () => Shows(host, "YES"));
+			host.Quit();
+
+			host = TestHost.Start(5, data);
+			Until(host, () => Shows(host, "YES"));
+			Assert.Equal(1, Count(host, "Can you read me?"));
+			Reply(host, "YES");
+			Until(host, () => Shows(host, "Good, you can read me."));
+			Assert.True(Shows(host, "I am here again. Where were we?"));
+			Assert.Equal(1, Count(host, "Can you read me?"));
+		}
+	}
+}
