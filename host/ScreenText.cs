@@ -1,5 +1,5 @@
-// What `screen` prints of one object: the texts it shows, its images and sprites by name, its buttons, input fields
-// and sliders. Disabled components, clear colours and objects under a CanvasGroup faded out show nothing.
+// What `screen` prints of one object: the texts it shows, its images and sprites by name, its buttons, input fields,
+// sliders and the sounds playing. Disabled components, clear colours and objects under a CanvasGroup faded out show nothing.
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
@@ -43,6 +43,7 @@ namespace Host
 			}
 			if (c is Slider) return "Slider " + ((Slider)c).value.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture);
 			if (c is UIBehaviour) return null;
+			if (c is AudioSource) { AudioSource a = (AudioSource)c; return a.isPlaying && !a.mute ? "playing [" + a.clip.name + "] volume " + a.volume.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture) : null; }
 			// other stand-ins that show text or a sprite (SpriteRenderer, ...)
 			System.Type t = c.GetType();
 			if (t.Namespace == null || !t.Namespace.StartsWith("UnityEngine")) return null;
