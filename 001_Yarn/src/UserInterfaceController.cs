@@ -783,6 +783,8 @@ public class UserInterfaceController : MonoBehaviour {
 
 	private void OnSendInputNameReleased(SendInputNameReleasedEvent e) {
 		AddSentenceToChat(e.inputName, Sentence.K_PLAYER_SENTENCE);
+		// Saved now: only a reply is saved at the end of its node, so the name would not come back with the chat.
+		PersistentDataController.instance.SaveSentence(PLAYER_SENTENCE_MARKER+e.inputName+ID_SEPARATOR+currentSentenceID);
 		scrollRect.isInteractable = true;
 		inventoryButton.interactable = true;
 	}
