@@ -57,11 +57,13 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheOtherReplyTakesItsBranchAndTheConditionReadsTheTrustFunction()
+		public void TheOtherReplyIsTypedWithItsCorrectionAndItsBranchReadsTheTrustFunction()
 		{
 			GameHost host = StartChat();
 			Reply(host, "NO");
 			Until(host, () => Shows(host, "You do not trust me."));
+			// "Nope{3}o." is typed as "Nope", three letters deleted, then "o."
+			Assert.True(Shows(host, "No."));
 			Assert.False(Shows(host, "Good, you can read me."));
 			Assert.Equal("no", Variable("$heard"));
 			Assert.Equal("-3", Variable("$currentTrustLevelHistory"));
