@@ -220,9 +220,10 @@ namespace Host
 
 			// the gamepad's view of all this
 			GameObject handler = UI("ChatInput", canvas.transform);
-			handler.AddComponent<LookForCollider2D>();
+			// the inventory's cells are on the default layer (the selected one moves to layer 10)
+			PadSearch(handler).layersMask = 1;
 			ChatScreenInputHandler pad = handler.AddComponent<ChatScreenInputHandler>();
-			pad.chatScreen = chatPanel;
+			pad.chatScreen = canvas;
 			pad.bondingScreen = bonding.bondingAnchor;
 			pad.inventoryPanelScreen = inventoryPanel;
 			pad.itemDescriptionScreen = description.gameObject;
@@ -255,6 +256,7 @@ namespace Host
 			pad.showInventoryPanelButton = tabs;
 			pad.fastForwardButton = fastForward;
 			Auto(pad);
+			foreach (Image hover in new[] { pad.chatHoverButton, pad.disconnectHoverButton }) { hover.sprite = new Sprite(hover.name); hover.gameObject.SetActive(false); }
 			buttons.inputHandler = pad;
 			Auto(chat);
 			Auto(flow);

@@ -36,6 +36,7 @@ public class InventoryItemIndexCallback : MonoBehaviour {
 	/// slot.
 	/// </summary>
 	void ScrollCellIndex(int idx) {
+		RecreateBoxCollider();
 		currentItemId = InventoryController.instance.GetItemIdForInventoryIndex(idx);
 		currentState = (InventoryController.ItemState)InventoryController.instance.GetItemState (currentItemId);
 
