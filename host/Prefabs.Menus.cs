@@ -61,7 +61,15 @@ namespace Host
 			menu.exitChilds = exit.gameObject.AddComponent<DeathMenuChilds>();
 			menu.exitChilds.childs = new[] { yes.gameObject, no.gameObject };
 
-			buttons.AddComponent<LookForCollider2D>();
+			// the pad's column: the searches start below a button's top (and right of an item's left edge)
+			Component[] column = { restart, change, restartGame, exit, yes, no };
+			for (int i = 0; i < column.Length; i++)
+			{
+				bool item = column[i] is ItemDeathButton;
+				column[i].transform.localPosition = new Vector3(i < 4 && item ? -100 : 0, i < 4 ? 100 - 50 * i : -50 * (i - 3), 0);
+				Scenes.PadBox(column[i], 200, 40, new Vector2(item ? 0 : 0.5f, 1));
+			}
+			Scenes.PadSearch(buttons);
 			DeathMenuInputHandler pad = buttons.AddComponent<DeathMenuInputHandler>();
 			pad.initialFocusButton = restart.gameObject;
 			pad.deathMenuChilds = menu.exitChilds;

@@ -12,7 +12,7 @@ namespace Host
 		const int UILayer = 5;
 
 		/// <summary>The focus search of a screen: rays start 20 px out from the focused button, on the UI layer.</summary>
-		static LookForCollider2D PadSearch(GameObject go)
+		internal static LookForCollider2D PadSearch(GameObject go)
 		{
 			LookForCollider2D look = go.AddComponent<LookForCollider2D>();
 			look.layersMask = 1 << UILayer;
@@ -20,15 +20,21 @@ namespace Host
 			return look;
 		}
 
-		/// <summary>A box over the button's rect (pivot at the top left when topLeft: the box lies right of and below it).</summary>
+		/// <summary>A box over the button's rect, whose pivot is at the top left when topLeft (the box lies right of and
+		/// below it).</summary>
 		static void PadBox(Component button, float width, float height, bool topLeft)
+		{
+			PadBox(button, width, height, topLeft ? new Vector2(0, 1) : new Vector2(0.5f, 0.5f));
+		}
+
+		internal static void PadBox(Component button, float width, float height, Vector2 pivot)
 		{
 			RectTransform rect = (RectTransform)button.transform;
 			rect.sizeDelta = new Vector2(width, height);
-			if (topLeft) rect.pivot = new Vector2(0, 1);
+			rect.pivot = pivot;
 			BoxCollider2D box = button.gameObject.AddComponent<BoxCollider2D>();
 			box.size = rect.sizeDelta;
-			if (topLeft) box.offset = new Vector2(width / 2, -height / 2);
+			box.offset = new Vector2((0.5f - pivot.x) * width, (0.5f - pivot.y) * height);
 			button.gameObject.layer = UILayer;
 		}
 
