@@ -99,7 +99,8 @@ namespace Host
 			scroll.cellPrefab = Engine.BuildPrefab(ChatSentenceCell);
 			chat.scrollRect = scroll;
 			chat.ChatScrollAnchor_GO = UI("ChatScrollAnchor", chatPanel.transform);
-			chat.sentenceTemplate = UI("SentenceTemplate", chatPanel.transform);
+			// beside the chat panel, not in it: lines still come (and are measured) while the inventory replaces the panel
+			chat.sentenceTemplate = UI("SentenceTemplate", canvas.transform);
 			// measures the lines of a new sentence, unseen
 			ChatText("Text", chat.sentenceTemplate.transform, 170).color = Color.clear;
 

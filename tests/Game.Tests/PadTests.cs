@@ -1,0 +1,162 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using Host;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>Every screen driven with the host's `pad` command only, through the screens' input handlers.</summary>
+	[Collection("Engine")]
+	public class PadTests
+	{
+		static int Scene { get { return SceneManager.GetActiveScene().buildIndex; } }
+
+		static void Do(GameHost host, params string[] commands)
+		{
+			foreach (string c in commands) host.Command(c.StartsWith("wait") ? c : "pad " + c);
+		}
+
+		static void Until(GameHost host, Func<bool> done, [System.Runtime.CompilerServices.CallerLineNumber] int line = 0)
+		{
+			for (int i = 0; i < 900 && !done(); i++) host.Frames(1);
+			Assert.True(done(), "line " + line + "\n" + host.Screen());
+		}
+
+		static bool Active(string name) { GameObject go = GameObject.Find(name); return go != null && go.activeInHierarchy; }
+
+		static FlowController Flow(GameHost host)
+		{
+			Engine.BeginBuild();
+			Host.Scenes.ChatObjects(false);
+			Engine.EndBuild();
+			host.Frames(2);
+			return FlowController.instance;
+		}
+
+		[Fact]
+		public void MenuItemsAreFocusedAndOpenedAndContinueLeadsThroughTheLoadingIntoTheChat()
+		{
+			GameHost host = TestHost.Start(0);
+			host.Wait(3);
+			// The first push focuses the first item; down goes to the settings, whose first entry takes the focus.
+			Do(host, "DPadDown", "DPadDown", "Action1", "wait 2");
+			Assert.Equal(1, GameObject.Find("TextSpeedPanel").GetComponent<CanvasGroup>().alpha);
+			Do(host, "DPadDown", "DPadDown", "Action1");
+			Assert.Equal(GameSettings.TextSpeed.FAST, GameSettings.instance.currentTextSpeed);
+			// Back closes the panel and gives the focus back to the item; right of it is Continue (sign-in, then play).
+			Do(host, "Action2", "wait 2", "DPadRight", "Action1", "Action1", "wait 9");
+			Assert.Equal(4, Scene);
+			Do(host, "Action1", "wait 6");
+			Assert.Equal(6, Scene);
+			Assert.Equal(0, Engine.exceptionCount);
+		}
+
+		[Fact]
+		public void ChatRepliesInventoryBondingAndQuitPromptAnswerThePad()
+		{
+			GameHost host = TestHost.Start(5);
+			FlowController.instance.scriptName = "PadChat";
+			// two items given, each shown in its description, closed with the confirm
+			for (int i = 0; i < 2; i++) { Until(host, () => InventoryController.instance.descriptionController.gameObject.activeSelf); Do(host, "Action1"); }
+			Do(host, "RightBumper", "DPadDown", "DPadDown", "Action1", "wait 1");
+			Assert.True(Active("ItemDescription"));
+			Do(host, "Action1", "LeftBumper");
+			Assert.False(Active("InventoryPanel"));
+			Do(host, "Action4");
+			Assert.True(Active("BondingScreen"));
+			Do(host, "Action1");
+			Assert.False(Active("BondingScreen"));
+
+			Until(host, () => Active("RightButton"));
+			// the replies' places are drawn at random: the stick goes to the side that shows KEEP
+			Do(host, GameObject.Find("RightButton").GetComponentInChildren<UnityEngine.UI.Text>().text == "KEEP" ? "DPadRight" : "DPadLeft", "Action1");
+			Until(host, () => TestHost.Field<bool>(UnityEngine.Object.FindObjectOfType<SendButtonController>(), "isSentenceFinished"));
+			Do(host, "Action2");
+			Until(host, () => host.Screen().Contains("\"Good.\""));
+			Assert.Equal("yes", FlowController.instance.variableStorage.GetValue("$kept").AsString);
+
+			Do(host, "Start", "DPadRight", "Action1");
+			Assert.False(Active("DisconnectPanel"));
+			Do(host, "Menu", "DPadLeft", "Action1", "wait 3");
+			Assert.Equal(2, Scene);
+			Assert.Equal(0, Engine.exceptionCount);
+		}
+
+		[Fact]
+		public void DeathMenuButtonsAnswerThePad()
+		{
+			GameHost host = TestHost.Start(2);
+			FlowController flow = Flow(host);
+			PlayerPrefsUtils.StoreChapter("Chapter2");
+			flow.StartCoroutine(flow.PlayKillScene("Kill1", "KillRoom"));
+			host.Wait(6);
+			// restart chapter, change chapter, restart game, exit; exit asks, down to yes
+			Do(host, "DPadDown", "DPadDown", "DPadDown", "DPadDown", "Action1", "DPadDown", "DPadDown", "DPadUp");
+			Assert.True(Active("ExitNoButton"));
+			Do(host, "Action1", "wait 2");
+			Assert.Equal(2, Scene);
+			Assert.Equal("Chapter2", PlayerPrefsUtils.RetrieveChapter());
+		}
+
+		[Fact]
+		public void StatsEndWithTheConfirm()
+		{
+			GameHost host = TestHost.Start(2);
+			FlowController flow = Flow(host);
+			bool[] ended = { false };
+			flow.StartCoroutine(Until(flow.PlayStatsScene("Chapter_1"), ended));
+			host.Wait(3);
+			Assert.Equal(10, Scene);
+			Do(host, "Action1", "wait 1");
+			Assert.True(ended[0]);
+		}
+
+		static IEnumerator Until(IEnumerator command, bool[] ended)
+		{
+			yield return command;
+			ended[0] = true;
+		}
+
+		[Fact]
+		public void MazeIsWalkedOutWithTheStickAndConfirm()
+		{
+			List<int> ended = new List<int>();
+			GameHost host = TestHost.Start(21);
+			EventManager.Instance.AddListener<PuzzleEndEvent>(e => ended.Add(e.puzzleID));
+			ControllerPuzzle12 c = UnityEngine.Object.FindObjectOfType<ControllerPuzzle12>();
+			// a hand on the right wall: turn right, then left until a step goes through (or into the exit)
+			for (int i = 0; i < 300 && ended.Count == 0; i++)
+			{
+				Do(host, "DPadRight", "wait 0.8");
+				for (int turns = 0; turns < 4 && ended.Count == 0; turns++)
+				{
+					string at = c.situationText.text;
+					Do(host, "Action1", "wait 0.8");
+					if (c.situationText.text != at) break;
+					Do(host, "DPadLeft", "wait 0.8");
+				}
+			}
+			Assert.Equal(12, ended[0]);
+		}
+
+		[Fact]
+		public void FurnacePartsAreSetAndTheLeverPulledWithThePad()
+		{
+			List<int> ended = new List<int>();
+			GameHost host = TestHost.Start(25);
+			EventManager.Instance.AddListener<PuzzleEndEvent>(e => ended.Add(e.puzzleID));
+			// left stick: the next part; right stick: its type (from A); south: set it; west: the lever
+			foreach (char type in "CAEBD")
+			{
+				Do(host, "LeftStickRight", "RightStickLeft", "RightStickLeft", "RightStickLeft", "RightStickLeft", "RightStickLeft");
+				for (int i = 0; i < type - 'A'; i++) Do(host, "RightStickRight");
+				Do(host, "Action1");
+			}
+			Do(host, "Action3", "wait 7");
+			Assert.Equal(new[] { 14 }, ended);
+		}
+	}
+}
