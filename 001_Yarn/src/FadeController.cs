@@ -175,6 +175,12 @@ public class FadeController : MonoBehaviour
 		}
 		else
 		{
+			// The intro is where a restart begins (a chapter, the game): the story the game
+			// scenes kept goes, as on the way back through the menu.
+			if (sceneToLoad == 3 && PersistentDataController.instance != null)
+			{
+				PersistentDataController.instance.GameCleanup();
+			}
 			SceneManager.LoadScene(sceneToLoad);
 		}
 	}

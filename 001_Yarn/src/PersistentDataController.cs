@@ -974,6 +974,8 @@ public class PersistentDataController : MonoBehaviour
 	public void ClearPersistentDataFromChapter(int chapterNumber, OnClearPersistentData callback)
 	{
 		Debug.Log("[[]] PersistentDataController - ClearPersistentDataFromChapter = " + chapterNumber);
+		// The restart begins a new session: the absence counted when the last one began is not counted again.
+		PlayerPrefsUtils.StoreLastSessionEndDate(TimeController.instance.GetSecureNow().ToBinary().ToString());
 
 		if(chapterNumber == 0)
 		{
