@@ -40,6 +40,7 @@ namespace Host
 		/// </summary>
 		static void Scene13()
 		{
+			MainCamera();
 			Transform root = Make("Puzzle01").transform;
 			ControllerPuzzle01 c = root.gameObject.AddComponent<ControllerPuzzle01>();
 			AlphaBlink blink = root.gameObject.AddComponent<AlphaBlink>();
@@ -69,6 +70,7 @@ namespace Host
 		/// </summary>
 		static void Scene21()
 		{
+			MainCamera();
 			GameObject canvas = UI("Puzzle12");
 			canvas.AddComponent<Canvas>();
 			ControllerPuzzle12 c = canvas.AddComponent<ControllerPuzzle12>();
@@ -114,6 +116,7 @@ namespace Host
 		/// </summary>
 		static void Scene27()
 		{
+			MainCamera();
 			GameObject canvas = UI("Puzzle17");
 			canvas.AddComponent<Canvas>();
 			GameObject monster = Sprite2D("Monster", null, "monster", 0, 20).gameObject;
@@ -156,6 +159,7 @@ namespace Host
 		/// </summary>
 		static void Scene19()
 		{
+			MainCamera();
 			Transform root = Make("Puzzle10").transform;
 			ControllerPuzzle10 c = root.gameObject.AddComponent<ControllerPuzzle10>();
 			LookForCollider2D look = root.gameObject.AddComponent<LookForCollider2D>();
@@ -210,6 +214,7 @@ namespace Host
 		/// </summary>
 		static void Scene22()
 		{
+			MainCamera();
 			GameObject canvas = UI("Puzzle16");
 			canvas.AddComponent<Canvas>();
 			InventoryCryptexController c = UI("Inventory", canvas.transform).AddComponent<InventoryCryptexController>();
