@@ -44,6 +44,20 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void StoryPlaysTheLightsPuzzleAndGoesOn()
+		{
+			GameHost host = Start(6);
+			foreach (string line in new[] { "wait 30", "type Alex", "click SendButton", "wait 30", "click LeftButton", "wait 3", "click SendButton", "wait 40" })
+				host.Command(line);
+			Assert.Equal(13, UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex);
+			Push(host, "LeftStickDown", 4);
+			Push(host, "RightStickDown", 13);
+			host.Wait(6);
+			Assert.Equal(new[] { 1 }, ended);
+			Assert.Equal(6, UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex);
+		}
+
+		[Fact]
 		public void LightsBypassInDebugMode()
 		{
 			GameHost host = Start(13);
