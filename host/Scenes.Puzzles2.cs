@@ -1,7 +1,6 @@
 // The puzzle scenes of lights (13), spheres (19), maze (21), cryptex inventory (22) and final battle (27): the objects
 // each puzzle's code looks up, wired as the scene would. Art is a blank placeholder named after what it shows.
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 namespace Host
@@ -35,8 +34,9 @@ namespace Host
 
 		/// <summary>
 		/// Lights (puzzle_01): two halves of a fluorescent tube, each a front, a back and a handler, that the player
-		/// slides up and down until both line up. Halves start hidden at the bottom of their travel (front -24); a
-		/// one-frame push of a stick moves a half three art pixels.
+		/// slides up and down (left stick, right stick) until both line up. The opening demo slides both halves up past their
+		/// travel (-24..24); the first push pins a half at the top, and each one-frame push then moves it three art pixels
+		/// (the left half lines up three pushes down, the right one twelve).
 		/// </summary>
 		static void Scene13()
 		{
