@@ -1,7 +1,6 @@
 // The puzzle scenes of lights (13), spheres (19), maze (21), cryptex inventory (22) and final battle (27): the objects
 // each puzzle's code looks up, wired as the scene would. Art is a blank placeholder named after what it shows.
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 namespace Host
@@ -35,11 +34,13 @@ namespace Host
 
 		/// <summary>
 		/// Lights (puzzle_01): two halves of a fluorescent tube, each a front, a back and a handler, that the player
-		/// slides up and down until both line up. Halves start hidden at the bottom of their travel (front -24); a
-		/// one-frame push of a stick moves a half three art pixels.
+		/// slides up and down (left stick, right stick) until both line up. The opening demo slides both halves up past their
+		/// travel (-24..24); the first push pins a half at the top, and each one-frame push then moves it three art pixels
+		/// (the left half lines up three pushes down, the right one twelve).
 		/// </summary>
 		static void Scene13()
 		{
+			MainCamera();
 			Transform root = Make("Puzzle01").transform;
 			ControllerPuzzle01 c = root.gameObject.AddComponent<ControllerPuzzle01>();
 			AlphaBlink blink = root.gameObject.AddComponent<AlphaBlink>();
@@ -69,6 +70,7 @@ namespace Host
 		/// </summary>
 		static void Scene21()
 		{
+			MainCamera();
 			GameObject canvas = UI("Puzzle12");
 			canvas.AddComponent<Canvas>();
 			ControllerPuzzle12 c = canvas.AddComponent<ControllerPuzzle12>();
@@ -114,6 +116,7 @@ namespace Host
 		/// </summary>
 		static void Scene27()
 		{
+			MainCamera();
 			GameObject canvas = UI("Puzzle17");
 			canvas.AddComponent<Canvas>();
 			GameObject monster = Sprite2D("Monster", null, "monster", 0, 20).gameObject;
@@ -156,6 +159,7 @@ namespace Host
 		/// </summary>
 		static void Scene19()
 		{
+			MainCamera();
 			Transform root = Make("Puzzle10").transform;
 			ControllerPuzzle10 c = root.gameObject.AddComponent<ControllerPuzzle10>();
 			LookForCollider2D look = root.gameObject.AddComponent<LookForCollider2D>();
@@ -210,6 +214,7 @@ namespace Host
 		/// </summary>
 		static void Scene22()
 		{
+			MainCamera();
 			GameObject canvas = UI("Puzzle16");
 			canvas.AddComponent<Canvas>();
 			InventoryCryptexController c = UI("Inventory", canvas.transform).AddComponent<InventoryCryptexController>();
