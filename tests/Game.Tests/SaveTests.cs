@@ -85,7 +85,12 @@ namespace Game.Tests
 			host.Quit();
 			MoveSessionEndBack(data, TimeSpan.FromHours(3));
 
-			host = TestHost.Start(5, data);
+			// the menu's clock of the time away shows the hours, then Continue
+			host = TestHost.Start(0, data);
+			host.Wait(3);
+			TimeSpan shown = TimeSpan.Parse(UnityEngine.Object.FindObjectOfType<ShowTotalAwayTimeText>().timeText.text);
+			Assert.InRange(shown.TotalSeconds, 3 * 3600 - 60, 3 * 3600 + 60);
+			foreach (string c in new[] { "click ContinueButton", "click ContinueButton", "wait 9", "key Mouse0" }) host.Command(c);
 			Until(host, () => Shows(host, "KEEP"));
 			Assert.Equal("MEDIUM", Variable("$TimeComeback"));
 			Assert.Equal("-1", Variable("$currentTrustLevelHistory"));
@@ -125,6 +130,82 @@ namespace Game.Tests
 			Assert.False(Shows(host, "The lamp is off now."));
 			Assert.Equal("on", Variable("$lamp"));
 			Assert.Equal("NO_TIME", Variable("$TimeComeback"));
+		}
+
+		// ---- rules ----
+
+		static void SetVariable(string name, string value) { FlowController.instance.variableStorage.SetValue(name, new Yarn.Value(value)); }
+
+		/// <summary>
+		/// Bands of 30 min, 2 h, 8 h, 24 h, 48 h and 28 days, scaled by the trust the character has (1.2 at 1, 1.25 at 3,
+		/// 0.5 at -3).
+		/// </summary>
+		[Theory]
+		[InlineData(0.45, "0", "NO_TIME")]
+		[InlineData(0.55, "0", "SHORT")]
+		[InlineData(0.55, "1", "NO_TIME")]
+		[InlineData(3, "0", "MEDIUM")]
+		[InlineData(9, "0", "LONG")]
+		[InlineData(26, "0", "EXCESSIVE_1")]
+		[InlineData(26, "3", "LONG")]
+		[InlineData(13, "-3", "EXCESSIVE_1")]
+		[InlineData(50, "0", "EXCESSIVE_2")]
+		[InlineData(29 * 24, "0", "EXCESSIVE_3")]
+		public void TheAbsenceIsClassedByItsLengthAndTheTrust(double hours, string trust, string expected)
+		{
+			TestHost.Start(5);
+			PlayerPrefsUtils.StoreLastSessionEndDate(TimeController.instance.GetSecureNow().AddHours(-hours).ToBinary().ToString());
+			SetVariable("$currentTrustLevelHistory", trust);
+			PersistentDataController.instance.StartPlayingCallback();
+			Assert.Equal(expected, Variable("$TimeComeback"));
+			Assert.Equal((int)(hours * 3600), PlayerPrefsUtils.RetrieveTotalTimeAway());
+		}
+
+		/// <summary>Hours away lower the trust (and a long absence the bonding), more so as the mood the character was left in.</summary>
+		[Theory]
+		[InlineData("SHORT", "ANGRY", "0", "5")]
+		[InlineData("MEDIUM", "CALM", "-1", "5")]
+		[InlineData("MEDIUM", "LONELY", "-2", "4")]
+		[InlineData("LONG", "IGNORED", "-2", "1")]
+		[InlineData("LONG", "ANGRY", "-3", "0")]
+		[InlineData("EXCESSIVE_1", "ANGRY", "0", "5")]
+		public void TrustAfterTheAbsenceFollowsItsLengthAndTheMoodLeft(string absence, string mood, string trust, string bonding)
+		{
+			TestHost.Start(5);
+			SetVariable("$currentTrustLevelHistory", "0");
+			SetVariable("$bonding", "5");
+			RelationModifier.ChangeRelationAfterAwayTime(1, absence, mood);
+			Assert.Equal(trust, Variable("$currentTrustLevelHistory"));
+			Assert.Equal(bonding, Variable("$bonding"));
+		}
+
+		[Fact]
+		public void AWipeKeepsTheSettingsTheTrophiesAndTheGlobalVariablesOnly()
+		{
+			TestHost.Start(5);
+			string folder = PersistenceWrapper.PersistenceFilesPath();
+			string[] progress = { "CURRENT_SAVE.txt", "CURRENT_SCRIPT.txt", "1_BASELINE_SAVE.txt", "1_BASELINE_SCRIPT.txt" };
+			foreach (string file in progress) File.WriteAllText(Path.Combine(folder, file), "$a=String:b");
+			File.WriteAllText(Path.Combine(folder, "GLOBAL_SAVE.txt"), "$gameCompleted=String:yes");
+			PlayerPrefsUtils.StoreChapter("Chapter2");
+			PlayerPrefsUtils.StoreSaveFileCount(1);
+			PlayerPrefsUtils.StoreTotalTimeAway(500);
+			PlayerPrefsUtils.StoreItemSeen(2);
+			PlayerPrefsUtils.StoreLanguage("es");
+			PlayerPrefsUtils.StoreTextSpeed(2);
+			PlayerPrefsUtils.StoreTrophy("ENDINGS1");
+
+			PersistentDataController.instance.ClearAllPersistentData();
+
+			Assert.All(progress, file => Assert.False(File.Exists(Path.Combine(folder, file))));
+			Assert.True(File.Exists(Path.Combine(folder, "GLOBAL_SAVE.txt")));
+			Assert.Equal("Unset", PlayerPrefsUtils.RetrieveChapter());
+			Assert.Equal(0, PlayerPrefsUtils.RetrieveSaveFileCount());
+			Assert.Equal(0, PlayerPrefsUtils.RetrieveTotalTimeAway());
+			Assert.Equal(0, PlayerPrefsUtils.RetrieveItemSeen(2));
+			Assert.Equal("es", PlayerPrefsUtils.RetrieveLanguage());
+			Assert.Equal(2, PlayerPrefsUtils.RetrieveTextSpeed(1));
+			Assert.Equal(1, PlayerPrefsUtils.RetrieveTrophy("ENDINGS1"));
 		}
 	}
 }
