@@ -132,6 +132,24 @@ namespace Game.Tests
 			Assert.Equal("NO_TIME", Variable("$TimeComeback"));
 		}
 
+		[Fact]
+		public void AnInterludeLeftHalfWayGoesOnWithItsTimeLessTheTimeAway()
+		{
+			string data = TestHost.NewDataFolder();
+			GameHost host = TestHost.Start(5, data);
+			FlowController.instance.scriptName = "SaveTestInterlude";
+			Until(host, () => InterludeController.instance != null && InterludeController.instance.remainingSeconds <= 40);
+			int left = InterludeController.instance.remainingSeconds;
+			host.Quit();
+
+			host = TestHost.Start(5, data);
+			PlayerPrefsUtils.StoreLastSessionEndDate(DateTime.Now.AddSeconds(-25).ToBinary().ToString());
+			Until(host, () => InterludeController.instance != null);
+			int away = PersistentDataController.instance.GetTimeAwaySinceLastSession();
+			Assert.InRange(away, 25, 27);
+			Assert.Equal(left - away, InterludeController.instance.remainingSeconds);
+		}
+
 		// ---- rules ----
 
 		static void SetVariable(string name, string value) { FlowController.instance.variableStorage.SetValue(name, new Yarn.Value(value)); }
