@@ -434,8 +434,8 @@ public class PersistentDataController : MonoBehaviour
 		// music.
 		FlowController.instance.variableStorage.SetValue("$CurrentMusicName", new Yarn.Value(string.Empty));
 		ResetStep();
-		// The baseline is snapshotted from the current files before this save, so it holds the
-		// chapter-end state as of the last save.
+		// Written first, so the baseline holds the chapter's end (the music cleared, the last lines).
+		DoSaveGame(fullSave: false, enqueueOperation: false);
 		CommitCurrentDataToBaseline();
 		DoSaveGame(fullSave: true, enqueueOperation: false);
 	}

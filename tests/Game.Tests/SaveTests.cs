@@ -129,6 +129,7 @@ namespace Game.Tests
 			Assert.Equal(1, Count(host, "The first chapter ends here."));
 			Assert.False(Shows(host, "The lamp is off now."));
 			Assert.Equal("on", Variable("$lamp"));
+			Assert.Equal("", Variable("$CurrentMusicName"));
 			Assert.Equal("NO_TIME", Variable("$TimeComeback"));
 		}
 
