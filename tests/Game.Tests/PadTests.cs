@@ -143,6 +143,34 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void SpheresAreTurnedWithTheFocusTheStickMoves()
+		{
+			List<int> ended = new List<int>();
+			GameHost host = TestHost.Start(19);
+			EventManager.Instance.AddListener<PuzzleEndEvent>(e => ended.Add(e.puzzleID));
+			ControllerPuzzle10 c = UnityEngine.Object.FindObjectOfType<ControllerPuzzle10>();
+			host.Wait(2);
+			// each level's circles that want three quarter turns
+			foreach (int[] level in new[] { new[] { 2, 1 }, new[] { 5, 2, 1, 4 }, new[] { 7, 6, 3, 0 } })
+			{
+				foreach (int circle in level)
+				{
+					GameObject target = GameObject.Find("Circle" + circle);
+					for (int i = 0; i < 6; i++)
+					{
+						CircleIntreaction at = TestHost.Field<CircleIntreaction>(c, "currentFocusedPiece");
+						if (at != null && at.gameObject == target) break;
+						Vector3 d = at == null ? Vector3.zero : target.transform.position - at.transform.position;
+						Do(host, Math.Abs(d.x) > Math.Abs(d.y) ? (d.x > 0 ? "DPadRight" : "DPadLeft") : d.y > 0 ? "DPadUp" : "DPadDown");
+					}
+					Do(host, "Action1", "wait 0.7", "Action1", "wait 0.7", "Action1", "wait 0.7");
+				}
+				host.Wait(4);
+			}
+			Assert.Equal(new[] { 10 }, ended);
+		}
+
+		[Fact]
 		public void FurnacePartsAreSetAndTheLeverPulledWithThePad()
 		{
 			List<int> ended = new List<int>();
