@@ -82,6 +82,9 @@ namespace Host
 			bonding.bondingTracker.sprite = new Sprite("bonding_bar");
 			bonding.handsGO = UI("Hands", bondingScreen.transform);
 			bonding.handsAnimator = Hands(bonding);
+			BondingLiquidsController mood = UI("Mood", bondingScreen.transform).AddComponent<BondingLiquidsController>();
+			mood.liquidsLabelText = ChatText("MoodLabel", mood.transform, 120);
+			mood.liquidsLabelText.text = "MOOD:";
 			TrustController trust = UI("Trust", bondingScreen.transform).AddComponent<TrustController>();
 			trust.trustLabel = ChatText("TrustLabel", trust.transform, 120);
 			trust.trustLabel.text = "TRUST:";

@@ -4,6 +4,7 @@ using UnityEngine;
 public class BondingLiquidsController : MonoBehaviour
 {
     public Text liquidsLabelText;
+    private string liquidsCaption;
     // Use this for initialization
     void Start () {
 		
@@ -15,8 +16,9 @@ public class BondingLiquidsController : MonoBehaviour
         // other mood labels.
         string characterStatus = FlowController.instance.variableStorage.GetValue("$CharacterStatus").AsString;
         string liquidsLabel = I2.Loc.ScriptLocalization.Get("Mood/" + characterStatus);
-        // Appends on every enable, so the label grows each time this object is shown again.
-        liquidsLabelText.text += "\n<color=#81FFEBFF>" + liquidsLabel + "</color>";
+        // The label follows the caption the screen was built with, once per opening.
+        if (liquidsCaption == null) liquidsCaption = liquidsLabelText.text;
+        liquidsLabelText.text = liquidsCaption + "\n<color=#81FFEBFF>" + liquidsLabel + "</color>";
     }
 	
 	// Update is called once per frame

@@ -85,9 +85,9 @@ public class TrustController : MonoBehaviour {
         float yContent = originalPosition.y;
         float yContentLocal = originalLocalPosition.y;
 
-        // The replay starts at -1, while RelationModifier's stored total starts at 0, so the label
-        // can differ from "$currentTrustLevelHistory".
-        int currentValue = -1;
+        // The replay starts at 0, as RelationModifier's stored total, so the label follows
+        // "$currentTrustLevelHistory".
+        int currentValue = 0;
         int nextValue = 0;
         int maxValue = 3;
         int minValue = -3;
