@@ -99,7 +99,7 @@ namespace Host
 			scroll.cellPrefab = Engine.BuildPrefab(ChatSentenceCell);
 			chat.scrollRect = scroll;
 			chat.ChatScrollAnchor_GO = UI("ChatScrollAnchor", chatPanel.transform);
-			chat.sentenceTemplate = UI("SentenceTemplate", chatPanel.transform);
+			chat.sentenceTemplate = UI("SentenceTemplate", canvas.transform);
 			// measures the lines of a new sentence, unseen
 			ChatText("Text", chat.sentenceTemplate.transform, 170).color = Color.clear;
 
