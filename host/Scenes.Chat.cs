@@ -163,7 +163,8 @@ namespace Host
 			GameObject handler = UI("ChatInput", canvas.transform);
 			handler.AddComponent<LookForCollider2D>();
 			ChatScreenInputHandler pad = handler.AddComponent<ChatScreenInputHandler>();
-			pad.chatScreen = chatPanel;
+			// the screen that holds the chat and its tabs (the inventory tab hides the chat panel, not the pad)
+			pad.chatScreen = canvas;
 			pad.disconnectScreen = disconnect;
 			pad.warningChatController = Auto(UI("ChatControlsWarning", canvas.transform).AddComponent<WarningChatController>());
 			pad.buttonsController = buttons;

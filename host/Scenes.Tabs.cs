@@ -65,9 +65,7 @@ namespace Host
 			description.imageGO.AddComponent<Image>();
 			description.closeImageGO = UI("CloseItemButton", description.transform);
 			description.closeImageGO.AddComponent<Image>().sprite = new Sprite("close");
-			Button close = description.closeImageGO.AddComponent<Button>();
-			close.onClick.AddListener(description.HideDescription);
-			close.onClick.AddListener(inventory.UpdateNewSignInventoryTab);
+			description.closeImageGO.AddComponent<Button>().onClick.AddListener(description.HideDescription);
 			Auto(description);
 			description.gameObject.SetActive(false);
 			inventory.descriptionController = description;

@@ -166,6 +166,7 @@ public class InventoryController : MonoBehaviour
 
         inventoryScrollRect.totalCount = itemsInPossessionCount;
         descriptionController.Initialize();
+        UpdateNewSignInventoryTab();
     }
 
     public int GetItemState(int itemId)
@@ -238,6 +239,8 @@ public class InventoryController : MonoBehaviour
     public void ItemDescriptionIsHidden()
     {
         finishedPauseGiveItem = true;
+        // The tab's new sign follows the items still unseen once a description closes.
+        UpdateNewSignInventoryTab();
     }
 
     private void HideItemDescription()

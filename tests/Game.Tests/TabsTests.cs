@@ -157,9 +157,16 @@ namespace Game.Tests
 			Assert.Equal((int)InventoryController.ItemState.NewItem, inventory.GetItemState(7));
 			Assert.Equal(1, PlayerPrefsUtils.RetrieveItemSeen(4));
 			Assert.DoesNotContain("ItemDescription", host.Screen());
+			// seen with the pad: the newest is seen, the other keeps the tab's new sign
+			foreach (string control in new[] { "RightBumper", "LeftStickDown", "Action1" }) host.Command("pad " + control);
+			Until(host, () => Shows(host, "Image: [item_04_big]"));
+			host.Command("pad Action1");
+			Assert.Equal((int)InventoryController.ItemState.InPossesion, inventory.GetItemState(4));
+			Assert.Contains("NewSign: [new_item]", host.Screen());
 			// read back from the story's variables: by id, the highest first
 			inventory.LoadInventoryData();
 			Assert.Equal(new[] { 7, 4 }, new[] { inventory.GetItemIdForInventoryIndex(0), inventory.GetItemIdForInventoryIndex(1) });
+			Assert.True(inventory.newSignGO.activeSelf);
 		}
 
 		[Theory]
