@@ -99,7 +99,6 @@ namespace Host
 			scroll.cellPrefab = Engine.BuildPrefab(ChatSentenceCell);
 			chat.scrollRect = scroll;
 			chat.ChatScrollAnchor_GO = UI("ChatScrollAnchor", chatPanel.transform);
-			// beside the chat panel, not in it: lines still come (and are measured) while the inventory replaces the panel
 			chat.sentenceTemplate = UI("SentenceTemplate", canvas.transform);
 			// measures the lines of a new sentence, unseen
 			ChatText("Text", chat.sentenceTemplate.transform, 170).color = Color.clear;
@@ -141,65 +140,6 @@ namespace Host
 			Trigger(send.gameObject, EventTriggerType.PointerDown, send.SendButtonDown);
 			send.myButton.onClick.AddListener(() => send.SendButtonUp(false));
 
-			// the tabs: chat and inventory
-			GameObject chatTab = UI("ChatTab", canvas.transform);
-			chatTab.AddComponent<Image>().sprite = new Sprite("tab_chat");
-			GameObject inventoryTab = UI("InventoryTab", canvas.transform);
-			inventoryTab.AddComponent<Image>().sprite = new Sprite("tab_inventory");
-			TabButtonsScript tabs = inventoryTab.AddComponent<TabButtonsScript>();
-			tabs.chatButton = chatTab.AddComponent<Button>();
-			tabs.inventoryButton = inventoryTab.AddComponent<Button>();
-			tabs.chatPanel = chatPanel;
-			tabs.chatButton.onClick.AddListener(tabs.ChatButtonPressed);
-			tabs.inventoryButton.onClick.AddListener(tabs.InventoryButtonPressed);
-			chat.inventoryButton = tabs.inventoryButton;
-			GameObject inventoryPanel = UI("InventoryPanel", canvas.transform);
-			tabs.inventoryPanel = inventoryPanel;
-			InventoryLoopVerticalScrollRect items = UI("ItemsScroll", inventoryPanel.transform).AddComponent<InventoryLoopVerticalScrollRect>();
-			items.content = (RectTransform)UI("Content", items.transform).transform;
-			items.cellPrefab = Engine.BuildPrefab(() => { GameObject cell = UI("ItemCell"); Auto(cell.AddComponent<InventoryItemIndexCallback>()); return cell; });
-			ItemDescriptionController description = UI("ItemDescription", inventoryPanel.transform).AddComponent<ItemDescriptionController>();
-			description.ScreenCanvas_CODE = canvas.GetComponent<Canvas>();
-			description.nameGO = ChatText("Name", description.transform, 120).gameObject;
-			description.descriptionGO = ChatText("Description", description.transform, 120).gameObject;
-			description.imageGO = UI("Image", description.transform);
-			description.imageGO.AddComponent<Image>();
-			Auto(description);
-			description.gameObject.SetActive(false);
-			InventoryController inventory = Make("InventoryController", screen.transform).AddComponent<InventoryController>();
-			inventory.inventoryScrollRect = items;
-			inventory.tabScript = tabs;
-			inventory.descriptionController = description;
-			inventory.itemAssetArray = new InventoryController.ItemAsset[50];
-			inventory.inventoryButton = inventoryTab;
-			inventory.chatPanelImage = chatPanelImage;
-			Auto(inventory);
-			inventoryPanel.SetActive(false);
-
-			// bonding and trust screen, opened from the webcam
-			BondingController bonding = UI("Bonding", canvas.transform).AddComponent<BondingController>();
-			bonding.bondingAnchor = UI("BondingScreen", bonding.transform);
-			bonding.bondingLabel = ChatText("BondingLabel", bonding.bondingAnchor.transform, 120);
-			bonding.bondingLabel.text = "BONDING:";
-			bonding.handsGO = UI("Hands", bonding.bondingAnchor.transform);
-			bonding.handsAnimator = bonding.handsGO.AddComponent<Animator>();
-			TrustController trust = UI("Trust", bonding.bondingAnchor.transform).AddComponent<TrustController>();
-			trust.trustLabel = ChatText("TrustLabel", trust.transform, 120);
-			trust.trustLabel.text = "TRUST:";
-			trust.canvasScaler = canvas.GetComponent<CanvasScaler>();
-			trust.graphElement = Engine.BuildPrefab(() => { GameObject g = UI("TrustLine"); g.AddComponent<Image>(); return g; });
-			Auto(trust);
-			Auto(bonding);
-			Button closeBonding = UI("CloseBondingButton", bonding.bondingAnchor.transform).AddComponent<Button>();
-			closeBonding.onClick.AddListener(bonding.HideBonding);
-			bonding.bondingAnchor.SetActive(false);
-			Button openBonding = UI("BondingButton", webcam).AddComponent<Button>();
-			openBonding.gameObject.AddComponent<Image>().sprite = new Sprite("bonding");
-			openBonding.onClick.AddListener(bonding.ShowBonding);
-			bonding.bondingLiquidsHalo.AddComponent<Image>().sprite = new Sprite("bonding_liquids");
-			chat.bondingLiquids = bonding.bondingLiquidsHalo;
-			chat.bondingController = bonding;
-
 			// quit prompt behind the power button
 			GameObject disconnect = UI("DisconnectPanel", canvas.transform);
 			SaveDisconnectPrompt prompt = Add<SaveDisconnectPrompt>("SaveDisconnectPrompt", disconnect.transform);
@@ -224,38 +164,21 @@ namespace Host
 			// the inventory's cells are on the default layer (the selected one moves to layer 10)
 			PadSearch(handler).layersMask = 1;
 			ChatScreenInputHandler pad = handler.AddComponent<ChatScreenInputHandler>();
+			// the screen that holds the chat and its tabs (the inventory tab hides the chat panel, not the pad)
 			pad.chatScreen = canvas;
-			pad.bondingScreen = bonding.bondingAnchor;
-			pad.inventoryPanelScreen = inventoryPanel;
-			pad.itemDescriptionScreen = description.gameObject;
 			pad.disconnectScreen = disconnect;
 			pad.warningChatController = Auto(UI("ChatControlsWarning", canvas.transform).AddComponent<WarningChatController>());
 			pad.buttonsController = buttons;
-			pad.bondingController = bonding;
 			pad.chatScroll = scroll;
-			pad.inventoryScroll = items;
-			pad.itemDescriptionController = description;
 			pad.chatLeftButton = buttons.leftFeedbackButton;
 			pad.chatCenterButton = buttons.centerFeedbackButton;
 			pad.chatRightButton = buttons.rightFeedbackButton;
-			pad.bondingButton = openBonding.gameObject.AddComponent<ShowInterlude>();
-			pad.stayButton = Auto(UI("StayButton", webcam).AddComponent<TimerToggleButton>());
-			PixelArtTimerController timer = UI("StayTimer", webcam).AddComponent<PixelArtTimerController>();
-			timer.gameObject.AddComponent<Image>();
-			timer.numbersSprites = new Sprite[10];
-			for (int i = 0; i < 10; i++) timer.numbersSprites[i] = new Sprite("digit_" + i);
-			Auto(timer);
-			foreach (GameObject digit in new[] { timer.hoursDecimal, timer.hoursNumeral, timer.minutesDecimal, timer.minutesNumeral, timer.secondsDecimal, timer.secondsNumeral, timer.dots_1, timer.dots_2 })
-				digit.AddComponent<Image>();
-			pad.stayButton.timerController = timer;
-			pad.stayButton.gameObject.AddComponent<Button>().onClick.AddListener(pad.stayButton.TimerPressed);
 			pad.powerButton = power;
 			pad.disconnectOkButton = leave;
 			pad.disconnectCancelButton = stay;
 			pad.sendButton = send;
-			pad.showChatPanelButton = tabs;
-			pad.showInventoryPanelButton = tabs;
 			pad.fastForwardButton = fastForward;
+			ChatTabs(canvas, chatPanel, webcam, chat, pad);
 			Auto(pad);
 			foreach (Image hover in new[] { pad.chatHoverButton, pad.disconnectHoverButton }) { hover.sprite = new Sprite(hover.name); hover.gameObject.SetActive(false); }
 			buttons.inputHandler = pad;
