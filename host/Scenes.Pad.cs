@@ -1,6 +1,5 @@
 // The gamepad's part of the scenes: the screens' input handlers with their references, and the boxes their focus
 // search (LookForCollider2D) casts rays at. The buttons a handler walks sit on the UI layer, which its search looks at.
-using System;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -20,13 +19,9 @@ namespace Host
 			return look;
 		}
 
-		/// <summary>A box over the button's rect, whose pivot is at the top left when topLeft (the box lies right of and
-		/// below it).</summary>
-		static void PadBox(Component button, float width, float height, bool topLeft)
-		{
-			PadBox(button, width, height, topLeft ? new Vector2(0, 1) : new Vector2(0.5f, 0.5f));
-		}
+		static readonly Vector2 TopLeft = new Vector2(0, 1), Middle = new Vector2(0.5f, 0.5f);
 
+		/// <summary>A box over the button's rect of that size and pivot, on the UI layer.</summary>
 		internal static void PadBox(Component button, float width, float height, Vector2 pivot)
 		{
 			RectTransform rect = (RectTransform)button.transform;
@@ -47,7 +42,7 @@ namespace Host
 		/// answers; the languages this build doesn't ship and the debug panels it hides stand in one unseen item.</summary>
 		static void MenuPad(Transform canvas)
 		{
-			foreach (ItemMobileButton item in canvas.GetComponentsInChildren<ItemMobileButton>(true)) PadBox(item, 60, 30, false);
+			foreach (ItemMobileButton item in canvas.GetComponentsInChildren<ItemMobileButton>(true)) PadBox(item, 60, 30, Middle);
 			foreach (string name in new[] { "LanguagesPanel", "TextSpeedPanel", "StatsPanel", "ClearPanel", "CloudPanel", "LoadNodePanel", "LoadChapterPanel", "ExitPanel" })
 			{
 				Transform panel = Named<Transform>(canvas, name);
@@ -56,14 +51,14 @@ namespace Host
 				for (int j = 0; j < items.Length; j++)
 				{
 					items[j].transform.localPosition = new Vector3(300, 50 - 40 * (j + first), 0);
-					PadBox(items[j], 180, 30, true);
+					PadBox(items[j], 180, 30, TopLeft);
 				}
 			}
 			BrightnessChangeButton[] brightness = canvas.GetComponentsInChildren<BrightnessChangeButton>(true);
 			for (int j = 0; j < brightness.Length; j++)
 			{
 				brightness[j].transform.localPosition = new Vector3(300 + 100 * j, -90, 0);
-				PadBox(brightness[j], 80, 30, true);
+				PadBox(brightness[j], 80, 30, TopLeft);
 			}
 
 			GameObject go = UI("MenuPadInput", canvas);
@@ -71,12 +66,12 @@ namespace Host
 			StartMenuScreenInputHandler pad = go.AddComponent<StartMenuScreenInputHandler>();
 			pad.continueButton = Named<ItemContinueMobileButton>(canvas, "ContinueButton");
 			pad.continueButton.transform.localPosition = new Vector3(150, -40, 0);
-			PadBox(pad.continueButton, 100, 30, false);
+			PadBox(pad.continueButton, 100, 30, Middle);
 			pad.loginButton = Named<LoginMobileButton>(canvas, "LoginButton");
 			pad.loginButton.transform.localPosition = new Vector3(150, -120, 0);
-			PadBox(pad.loginButton, 100, 30, false);
+			PadBox(pad.loginButton, 100, 30, Middle);
 			pad.backButton = Named<ItemBackMobile>(canvas, "BackButton");
-			PadBox(pad.backButton, 60, 30, false);
+			PadBox(pad.backButton, 60, 30, Middle);
 
 			pad.languagesScreen = Named<CanvasGroup>(canvas, "LanguagesPanel");
 			pad.statsScreen = Named<CanvasGroup>(canvas, "StatsPanel");
@@ -110,7 +105,7 @@ namespace Host
 			{
 				ItemContentMobile answer = Auto(Named<Transform>(canvas, answers[j]).gameObject.AddComponent<ItemContentMobile>());
 				answer.transform.localPosition = new Vector3(300 + 100 * j, -200, 0);
-				PadBox(answer, 80, 30, true);
+				PadBox(answer, 80, 30, TopLeft);
 				if (j == 0) pad.acceptWarningLanguageButton = answer; else pad.cancelWarningLanguageButton = answer;
 			}
 			GameObject unseen = UI("PadUnusedItem", go.transform);
