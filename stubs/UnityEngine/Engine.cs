@@ -20,7 +20,7 @@ namespace UnityEngine
 		static readonly List<InvokeCall> invokes = new List<InvokeCall>();
 		static readonly List<KeyValuePair<float, Object>> destroyQueue = new List<KeyValuePair<float, Object>>();
 		static readonly List<GameObject> deferred = new List<GameObject>();
-		static readonly Dictionary<string, MethodInfo> methodCache = new Dictionary<string, MethodInfo>();
+		static readonly Dictionary<(Type, string), MethodInfo> methodCache = new Dictionary<(Type, string), MethodInfo>();
 		static int deferDepth;
 		internal static bool buildingPrefab;
 		internal static Scene dontDestroyScene = new Scene(-1, "DontDestroyOnLoad", -1);
@@ -152,12 +152,11 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void TransformParentChanged(Transform t) { }
 
 		// ---- reflection calls of the game's messages ----
 		public static MethodInfo FindMethod(Type type, string name)
 		{
-			string key = type.FullName + ":" + name;
+			(Type, string) key = (type, name);
 			MethodInfo m;
 			if (methodCache.TryGetValue(key, out m)) return m;
 			for (Type t = type; t != null && m == null; t = t.BaseType)

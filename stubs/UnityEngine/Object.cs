@@ -260,7 +260,6 @@ namespace UnityEngine
 			}
 			bool nowActive = gameObject.activeInHierarchy;
 			if (wasActive != nowActive) Engine.HierarchyActiveChanged(gameObject, nowActive);
-			Engine.TransformParentChanged(this);
 		}
 		static float Div(float a, float b) { return b == 0 ? a : a / b; }
 		public Transform root { get { Transform t = this; while (t.parentValue != null) t = t.parentValue; return t; } }
