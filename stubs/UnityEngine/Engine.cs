@@ -325,7 +325,6 @@ namespace UnityEngine
 				if (y is IEnumerator && !(y is Coroutine)) { c.stack.Push((IEnumerator)y); continue; }
 				if (y is WaitForEndOfFrame) c.endOfFrame = true;
 				else if (y is WaitForSeconds) c.wait = Time.time + ((WaitForSeconds)y).seconds;
-				else if (y is WaitForSecondsRealtime) c.wait = Time.unscaledTime + ((WaitForSecondsRealtime)y).waitTime;
 				c.waitObject = y;
 				return;
 			}
@@ -509,7 +508,6 @@ namespace UnityEngine
 		internal bool Ready()
 		{
 			if (waitObject is WaitForSeconds) return Time.time + 1e-5f >= wait.Value;
-			if (waitObject is WaitForSecondsRealtime) return Time.unscaledTime + 1e-5f >= wait.Value;
 			if (waitObject is Coroutine) return ((Coroutine)waitObject).done;
 			if (waitObject is AsyncOperation) return ((AsyncOperation)waitObject).isDone;
 			return true;
