@@ -3,6 +3,7 @@ using System.Linq;
 using Host;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.TestHost;
 
 namespace Game.Tests
 {
@@ -17,30 +18,6 @@ namespace Game.Tests
 			FlowController.instance.scriptName = "ChatTest";
 			return host;
 		}
-
-		static void Until(GameHost host, Func<bool> done, float seconds = 30, [System.Runtime.CompilerServices.CallerLineNumber] int line = 0)
-		{
-			for (int i = 0; i < seconds * 30 && !done(); i++) host.Frames(1);
-			Assert.True(done(), "line " + line + "\n" + host.Screen());
-		}
-
-		static bool Shows(GameHost host, string text) { return host.Screen().Contains("\"" + text + "\""); }
-
-		static int Count(GameHost host, string text) { return host.Screen().Split("\"" + text + "\"").Length - 1; }
-
-		/// <summary>Clicks the reply button that shows this text, then send once it is typed.</summary>
-		static void Reply(GameHost host, string button)
-		{
-			Until(host, () => Shows(host, button));
-			InputButtonScript reply = UnityEngine.Object.FindObjectsOfType<InputButtonScript>().First(b => b.buttonText.text == button);
-			host.Command("click " + reply.name);
-			// send once the reply is typed in full (a click before that only completes the typing)
-			SendButtonController send = UnityEngine.Object.FindObjectsOfType<SendButtonController>()[0];
-			Until(host, () => TestHost.Field<bool>(send, "isSentenceFinished"));
-			host.Command("click SendButton");
-		}
-
-		static string Variable(string name) { return FlowController.instance.variableStorage.GetValue(name).AsString; }
 
 		[Fact]
 		public void LinesShowAndTheChosenReplyLeadsToItsBranch()

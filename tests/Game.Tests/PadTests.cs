@@ -5,6 +5,7 @@ using Host;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static Game.Tests.TestHost;
 
 namespace Game.Tests
 {
@@ -17,12 +18,6 @@ namespace Game.Tests
 		static void Do(GameHost host, params string[] commands)
 		{
 			foreach (string c in commands) host.Command(c.StartsWith("wait") ? c : "pad " + c);
-		}
-
-		static void Until(GameHost host, Func<bool> done, [System.Runtime.CompilerServices.CallerLineNumber] int line = 0)
-		{
-			for (int i = 0; i < 900 && !done(); i++) host.Frames(1);
-			Assert.True(done(), "line " + line + "\n" + host.Screen());
 		}
 
 		static bool Active(string name) { GameObject go = GameObject.Find(name); return go != null && go.activeInHierarchy; }
@@ -113,6 +108,8 @@ namespace Game.Tests
 			Do(host, "Action1", "wait 1");
 			Assert.True(ended[0]);
 		}
+
+		static void Until(GameHost host, Func<bool> done, [System.Runtime.CompilerServices.CallerLineNumber] int line = 0) { TestHost.Until(host, done, 30, line); }
 
 		static IEnumerator Until(IEnumerator command, bool[] ended)
 		{

@@ -5,6 +5,7 @@ using System.Text.Json.Nodes;
 using Host;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.TestHost;
 
 namespace Game.Tests
 {
@@ -23,27 +24,7 @@ namespace Game.Tests
 			return host;
 		}
 
-		static void Until(GameHost host, Func<bool> done, float seconds = 40, [System.Runtime.CompilerServices.CallerLineNumber] int line = 0)
-		{
-			for (int i = 0; i < seconds * 30 && !done(); i++) host.Frames(1);
-			Assert.True(done(), "line " + line + "\n" + host.Screen());
-		}
-
-		static int Count(GameHost host, string text) { return host.Screen().Split("\"" + text + "\"").Length - 1; }
-
-		static bool Shows(GameHost host, string text) { return Count(host, text) > 0; }
-
-		static void Reply(GameHost host, string button)
-		{
-			Until(host, () => Shows(host, button));
-			InputButtonScript reply = UnityEngine.Object.FindObjectsOfType<InputButtonScript>().First(b => b.buttonText.text == button);
-			host.Command("click " + reply.name);
-			SendButtonController send = UnityEngine.Object.FindObjectsOfType<SendButtonController>()[0];
-			Until(host, () => TestHost.Field<bool>(send, "isSentenceFinished"));
-			host.Command("click SendButton");
-		}
-
-		static string Variable(string name) { return FlowController.instance.variableStorage.GetValue(name).AsString; }
+		static void Until(GameHost host, Func<bool> done, float seconds = 40, [System.Runtime.CompilerServices.CallerLineNumber] int line = 0) { TestHost.Until(host, done, seconds, line); }
 
 		/// <summary>As the player's clock moves: the saved end of the last session, moved back.</summary>
 		static void MoveSessionEndBack(string data, TimeSpan time)

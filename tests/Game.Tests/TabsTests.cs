@@ -5,6 +5,7 @@ using Host;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Game.Tests.TestHost;
 
 namespace Game.Tests
 {
@@ -14,15 +15,9 @@ namespace Game.Tests
 	[Collection("Engine")]
 	public class TabsTests
 	{
-		static void Until(GameHost host, Func<bool> done, float seconds = 60, [CallerLineNumber] int line = 0)
-		{
-			for (int i = 0; i < seconds * 30 && !done(); i++) host.Frames(1);
-			Assert.True(done(), "line " + line + "\n" + host.Screen());
-		}
+		static void Until(GameHost host, Func<bool> done, float seconds = 60, [CallerLineNumber] int line = 0) { TestHost.Until(host, done, seconds, line); }
 
 		static bool Shows(GameHost host, string text) { return host.Screen().Contains(text); }
-
-		static string Variable(string name) { return FlowController.instance.variableStorage.GetValue(name).AsString; }
 
 		static string Sprite(string name) { return GameObject.Find(name).GetComponent<Image>().sprite.name; }
 

@@ -1,6 +1,8 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using Host;
 using Xunit;
 
@@ -25,6 +27,32 @@ namespace Game.Tests
 			host.Start(scene);
 			return host;
 		}
+
+		/// <summary>Runs frames until done holds, for at most that many seconds of game time.</summary>
+		public static void Until(GameHost host, Func<bool> done, float seconds = 30, [CallerLineNumber] int line = 0)
+		{
+			for (int i = 0; i < seconds * 30 && !done(); i++) host.Frames(1);
+			Assert.True(done(), "line " + line + "\n" + host.Screen());
+		}
+
+		/// <summary>How many times the screen shows this text.</summary>
+		public static int Count(GameHost host, string text) { return host.Screen().Split("\"" + text + "\"").Length - 1; }
+
+		public static bool Shows(GameHost host, string text) { return Count(host, text) > 0; }
+
+		/// <summary>Clicks the reply button that shows this text, then send once it is typed.</summary>
+		public static void Reply(GameHost host, string button)
+		{
+			Until(host, () => Shows(host, button));
+			InputButtonScript reply = UnityEngine.Object.FindObjectsOfType<InputButtonScript>().First(b => b.buttonText.text == button);
+			host.Command("click " + reply.name);
+			// send once the reply is typed in full (a click before that only completes the typing)
+			SendButtonController send = UnityEngine.Object.FindObjectsOfType<SendButtonController>()[0];
+			Until(host, () => Field<bool>(send, "isSentenceFinished"));
+			host.Command("click SendButton");
+		}
+
+		public static string Variable(string name) { return FlowController.instance.variableStorage.GetValue(name).AsString; }
 
 		public static T Field<T>(object o, string name)
 		{
