@@ -5,7 +5,6 @@ using Host;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
-using static Game.Tests.TestHost;
 
 namespace Game.Tests
 {
