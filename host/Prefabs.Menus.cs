@@ -1,6 +1,7 @@
 // The prefabs of the menus and the story's interludes loaded by path: the intro clip, the cutscene clip (with its
-// title overlays), the kill scene's environment with the death's clip, the death canvas (also the interlude's
-// deathCanvasPrefab) and the inactivity warning. Clips are frame counters named after what they stand for.
+// title overlays), the kill scene's environment with the death's clip, the garbage death's prop (the house played
+// alone), the death canvas (also the interlude's deathCanvasPrefab) and the inactivity warning. Clips are frame
+// counters named after what they stand for.
 using GAF.Core;
 using UnityEngine;
 using UnityEngine.UI;
@@ -16,6 +17,7 @@ namespace Host
 		static GameObject Prefabs_CutScenes_CS_1_1_titles_es() { return Titles("CS_1_1_titles_es"); }
 
 		static GameObject Prefabs_DeathScenes_Environment_KillRoom() { return Clip<GAFMovieClip>("KillRoom", 90); }
+		static GameObject Prefabs_DeathScenes_Garbage_GarbageDeath() { return Titles("GarbageDeath"); }
 
 		/// <summary>A clip that waits to be played (the scene plays it once it has faded in).</summary>
 		static GameObject Clip<T>(string name, int frames) where T : GAFInternal.Core.GAFBaseClip
