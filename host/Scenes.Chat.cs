@@ -91,10 +91,12 @@ namespace Host
 			GameObject scrollObject = UI("ChatScroll", chatPanel.transform);
 			Size(scrollObject, 180, 200);
 			LoopVerticalScrollRect scroll = scrollObject.AddComponent<LoopVerticalScrollRect>();
+			// the newest line at the bottom: filled from the last item, the content held at the view's bottom
+			scroll.reverseDirection = true;
 			scroll.content = (RectTransform)UI("Content", scrollObject.transform).transform;
-			scroll.content.anchorMin = new Vector2(0, 1);
-			scroll.content.anchorMax = new Vector2(1, 1);
-			scroll.content.pivot = new Vector2(0.5f, 1);
+			scroll.content.anchorMin = new Vector2(0, 0);
+			scroll.content.anchorMax = new Vector2(1, 0);
+			scroll.content.pivot = new Vector2(0.5f, 0);
 			scroll.content.sizeDelta = Vector2.zero;
 			scroll.cellPrefab = Engine.BuildPrefab(ChatSentenceCell);
 			chat.scrollRect = scroll;
@@ -232,6 +234,10 @@ namespace Host
 			callback.bubble = bubble.AddComponent<Image>();
 			callback.bubbleRectTransform = (RectTransform)bubble.transform;
 			callback.text = ChatText("Text", bubble.transform, 170);
+			// spans the bubble, so the right inset the game sets (offsetMax) leaves the template's width for the lines
+			callback.text.rectTransform.anchorMin = Vector2.zero;
+			callback.text.rectTransform.anchorMax = Vector2.one;
+			callback.text.rectTransform.sizeDelta = Vector2.zero;
 			callback.spinner = UI("Spinner", cell.transform).AddComponent<Image>();
 			callback.spinner.sprite = new Sprite("typing");
 			Animator spinner = callback.spinner.gameObject.AddComponent<Animator>();

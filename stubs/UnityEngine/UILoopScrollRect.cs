@@ -2,6 +2,8 @@
 // LoopVerticalScrollRect and LoopHorizontalScrollRect: a scroll view over totalCount items that keeps only the cells
 // near the view. Cells are copies of cellPrefab under content, named "Cell N", laid out one after another along the
 // scroll axis; each is sent ScrollCellIndex(N) when it comes to show item N. Removed cells wait, inactive, for reuse.
+// In the reverse direction the content holds its end edge (bottom, or right) as it grows, and refills count back
+// from the last item.
 using System.Collections.Generic;
 using UnityEngine.EventSystems;
 
@@ -20,6 +22,8 @@ namespace UnityEngine.UI
 		public MovementType movementType = MovementType.Elastic;
 		public float elasticity = 0.1f, decelerationRate = 0.135f;
 		public bool shouldBounce = true, isInteractable = true;
+		/// <summary>Fills from the last item: RefillCells' offset counts from the end, the content keeps its end edge.</summary>
+		public bool reverseDirection;
 		public Vector2 velocity;
 
 		protected float threshold;
@@ -63,7 +67,7 @@ namespace UnityEngine.UI
 			if (itemTypeStart <= 0 || content == null) return 0;
 			itemTypeStart--;
 			float size = GetSize(MakeCell(itemTypeStart, true));
-			content.anchoredPosition += GetVector(size);
+			if (!reverseDirection) content.anchoredPosition += GetVector(size);
 			Layout();
 			return size;
 		}
@@ -73,7 +77,7 @@ namespace UnityEngine.UI
 			if (itemTypeEnd - itemTypeStart <= 1 || content == null) return 0;
 			itemTypeStart++;
 			float size = ReturnCell(0);
-			content.anchoredPosition -= GetVector(size);
+			if (!reverseDirection) content.anchoredPosition -= GetVector(size);
 			Layout();
 			return size;
 		}
@@ -82,6 +86,7 @@ namespace UnityEngine.UI
 		{
 			if (itemTypeEnd >= totalCount || content == null) return 0;
 			float size = GetSize(MakeCell(itemTypeEnd++, false));
+			if (reverseDirection) content.anchoredPosition -= GetVector(size);
 			Layout();
 			return size;
 		}
@@ -91,13 +96,16 @@ namespace UnityEngine.UI
 			if (itemTypeEnd - itemTypeStart <= 1 || content == null) return 0;
 			itemTypeEnd--;
 			float size = ReturnCell(content.childCount - 1);
+			if (reverseDirection) content.anchoredPosition += GetVector(size);
 			Layout();
 			return size;
 		}
 
 		// ---- layout: the cells one after another from the content's start edge (top, or left) ----
-		float StartEdge(RectTransform r, Rect rc)
+		/// <summary>The edge the content keeps as it grows: its start, or its end in the reverse direction.</summary>
+		float HeldEdge(RectTransform r, Rect rc)
 		{
+			if (reverseDirection) return Axis == 1 ? r.localPosition.y + rc.yMin : r.localPosition.x + rc.xMax;
 			return Axis == 1 ? r.localPosition.y + rc.yMax : r.localPosition.x + rc.xMin;
 		}
 
@@ -106,10 +114,10 @@ namespace UnityEngine.UI
 			int a = Axis;
 			float total = 0;
 			foreach (Transform t in content) total += GetSize((RectTransform)t);
-			float edge = StartEdge(content, content.rect);
+			float edge = HeldEdge(content, content.rect);
 			content.SetSizeWithCurrentAnchors((RectTransform.Axis)a, Mathf.Max(0, total - contentSpacing));
 			Vector3 p = content.localPosition;
-			p[a] += edge - StartEdge(content, content.rect);
+			p[a] += edge - HeldEdge(content, content.rect);
 			content.localPosition = p;
 			Rect cr = content.rect;
 			float pos = 0;
@@ -159,12 +167,13 @@ namespace UnityEngine.UI
 			content.localPosition = p;
 		}
 
-		/// <summary>Keeps the view inside the content (or the content at the view's start when it is shorter).</summary>
+		/// <summary>Keeps the view inside the content (or the content at the view's start, or end in the reverse
+		/// direction, when it is shorter).</summary>
 		void Clamp()
 		{
 			int a = Axis;
 			Bounds v = BoundsIn(View, View), c = BoundsIn(content, View);
-			if (c.size[a] <= v.size[a]) { Align(true); return; }
+			if (c.size[a] <= v.size[a]) { Align(!reverseDirection); return; }
 			float d = c.min[a] > v.min[a] ? v.min[a] - c.min[a] : c.max[a] < v.max[a] ? v.max[a] - c.max[a] : 0;
 			Vector3 p = content.localPosition;
 			p[a] += d;
@@ -177,16 +186,19 @@ namespace UnityEngine.UI
 		}
 
 		// ---- what the game calls ----
-		/// <summary>Rebuilds the cells from item offset, at the start of the view.</summary>
+		/// <summary>Rebuilds the cells from item offset, at the start of the view; in the reverse direction back from
+		/// item totalCount - offset, at the end of the view.</summary>
 		public void RefillCells(int offset = 0)
 		{
 			if (content == null) return;
 			StopMovement();
 			Clear();
-			itemTypeStart = itemTypeEnd = Mathf.Clamp(offset, 0, Mathf.Max(totalCount, 0));
+			itemTypeStart = itemTypeEnd = Mathf.Clamp(reverseDirection ? totalCount - offset : offset, 0, Mathf.Max(totalCount, 0));
 			Layout();
-			Align(true);
+			Align(!reverseDirection);
 			Fill(false);
+			// the offset items after the view's end lie below it, so the content's position tells how far it reaches
+			if (reverseDirection) while (NewItemAtEnd() > 0) { }
 		}
 
 		/// <summary>Rebuilds the cells back from item totalCount - offset, at the end of the view.</summary>
@@ -230,13 +242,14 @@ namespace UnityEngine.UI
 			content.localPosition = p;
 		}
 
-		/// <summary>Each frame: cells follow the content's position and count, and the content stays over the view.</summary>
+		/// <summary>Each frame: cells follow the content's position and count (an empty list fills from its first item, or its
+		/// last in the reverse direction), and the content stays over the view.</summary>
 		protected virtual void LateUpdate()
 		{
 			if (content == null) return;
 			int n = Mathf.Max(totalCount, 0);
 			while (itemTypeEnd > n && content.childCount > 0) { itemTypeEnd--; ReturnCell(content.childCount - 1); }
-			if (content.childCount == 0) itemTypeStart = itemTypeEnd = Mathf.Min(itemTypeStart, n);
+			if (content.childCount == 0) itemTypeStart = itemTypeEnd = reverseDirection ? n : Mathf.Min(itemTypeStart, n);
 			Fill(false);
 			if (movementType != MovementType.Unrestricted)
 				for (int i = 0; i < 10; i++) { Clamp(); if (!Fill(false)) break; }

@@ -22,7 +22,8 @@ namespace Game.Tests
 		[Fact]
 		public void LinesShowAndTheChosenReplyLeadsToItsBranch()
 		{
-			GameHost host = StartChat();
+			string data = TestHost.NewDataFolder();
+			GameHost host = StartChat(data);
 			Until(host, () => Shows(host, "Can you read me?"));
 			Assert.Equal(6, UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex);
 			Reply(host, "YES");
@@ -31,6 +32,16 @@ namespace Game.Tests
 			Assert.False(Shows(host, "You do not trust me."));
 			Assert.Equal("yes", Variable("$heard"));
 			Assert.Equal("3", Variable("$bonding"));
+
+			// more lines than the chat's view holds: the newest line shows with its replies, and again after a restart
+			Until(host, () => Shows(host, "LEFT"), 90);
+			Assert.True(Shows(host, "Which door now?"));
+			Assert.False(Shows(host, "Can you read me?"));
+			host.Quit();
+			host = TestHost.Start(5, data);
+			Until(host, () => Shows(host, "LEFT"));
+			Assert.True(Shows(host, "Which door now?"));
+			Assert.False(Shows(host, "Can you read me?"));
 		}
 
 		[Fact]
