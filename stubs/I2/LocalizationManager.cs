@@ -1,5 +1,6 @@
 // Stand-in for I2 Localization (I2.Loc): the language manager. Terms per language come from one data file,
-// Resources/I2Languages.json ({"languages":[{"name","code"}...], "terms":{"TERM":["text per language"...]}}).
+// Resources/I2Languages.json ({"languages":[{"name","code"}...], "terms":{"TERM":["text per language"...]}}). The current
+// language is kept by name in the saved preferences (key "I2 Language") and comes back on the next start.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -11,6 +12,7 @@ namespace I2.Loc
 	public static class LocalizationManager
 	{
 		public const string DataFile = "I2Languages.json";
+		const string LanguageKey = "I2 Language";
 		static readonly List<LanguageSource> sources = new List<LanguageSource>();
 		static bool loaded;
 		static string currentCode;
@@ -58,7 +60,11 @@ namespace I2.Loc
 		{
 			get
 			{
-				if (currentCode == null && Main != null && Main.mLanguages.Count > 0) currentCode = Main.mLanguages[0].Code;
+				if (currentCode == null && Main != null && Main.mLanguages.Count > 0)
+				{
+					int kept = Main.GetLanguageIndex(PlayerPrefs.GetString(LanguageKey));
+					currentCode = Main.mLanguages[kept < 0 ? 0 : kept].Code;
+				}
 				return currentCode ?? string.Empty;
 			}
 			set { SetLanguage(Main == null ? -1 : Main.GetLanguageIndexFromCode(value)); }
@@ -77,6 +83,7 @@ namespace I2.Loc
 			string code = Main.mLanguages[index].Code;
 			if (code == CurrentLanguageCode) return;
 			currentCode = code;
+			PlayerPrefs.SetString(LanguageKey, Main.mLanguages[index].Name);
 			foreach (Localize l in Engine.FindObjects(typeof(Localize)))
 				if (l.isActiveAndEnabled) l.OnLocalize();
 			if (OnLocalizeEvent != null) OnLocalizeEvent();

@@ -52,9 +52,10 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void LanguageAsksThenSwitchesTheTextsAndWipesTheProgress()
+		public void LanguageAsksThenSwitchesTheTextsAndWipesTheProgressAndIsKeptAfterARestart()
 		{
-			GameHost host = Menu();
+			string data = TestHost.NewDataFolder();
+			GameHost host = Menu(data);
 			PlayerPrefsUtils.StoreChapter("Chapter2");
 			Do(host, "click LanguagesItem", "wait 2", "click Spanish");
 			Assert.True(WarningChangeLanguage.instance.isShown);
@@ -63,6 +64,10 @@ namespace Game.Tests
 			Assert.Equal("es", I2.Loc.LocalizationManager.CurrentLanguageCode);
 			Assert.Contains("\"Idioma\"", host.Screen());
 			Assert.Equal("Unset", PlayerPrefsUtils.RetrieveChapter());
+			host.Quit();
+			host = Menu(data);
+			Assert.Equal("es", I2.Loc.LocalizationManager.CurrentLanguageCode);
+			Assert.Contains("\"Idioma\"", host.Screen());
 		}
 
 		[Fact]
