@@ -1,5 +1,6 @@
 // The puzzle scenes of lights (13), spheres (19), maze (21), cryptex inventory (22) and final battle (27): the objects
 // each puzzle's code looks up, wired as the scene would. Art is a blank placeholder named after what it shows.
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -112,7 +113,7 @@ namespace Host
 
 		/// <summary>
 		/// Final battle (puzzle_17): the monster with its animation states (its events as the clips' ends), Quinn's
-		/// speech bubbles and the player's reply button.
+		/// speech bubbles and the player's reply button; the sentences are terms, read in the current language.
 		/// </summary>
 		static void Scene27()
 		{
@@ -141,8 +142,8 @@ namespace Host
 			}
 			c.replyButton = PuzzleButton("ReplyButton", canvas.transform, c.OnReplyPressed);
 			c.replyText = UI("ReplyText", c.replyButton.transform).AddComponent<Text>();
-			c.quinnSentences = new[] { "It's coming at me!", "It's too strong, I can't hold it!", "It's weak now... one last time!" };
-			c.replySentences = new[] { "Dodge it, Quinn!", "Hit it back!", "Don't give up!", "You can do this!" };
+			c.quinnSentences = new[] { "Puzzle17/[QUINN_1]", "Puzzle17/[QUINN_2]", "Puzzle17/[QUINN_3]" }.Select(I2.Loc.ScriptLocalization.Get).ToArray();
+			c.replySentences = new[] { "Puzzle17/[REPLY_1]", "Puzzle17/[REPLY_2]", "Puzzle17/[REPLY_3]", "Puzzle17/[REPLY_4]" }.Select(I2.Loc.ScriptLocalization.Get).ToArray();
 		}
 
 		// Spheres: each level's circles on a grid (x, y in circle steps; part 0 up, then clockwise, so a circle's part 3
