@@ -166,6 +166,7 @@ namespace Host
 			Localized(UI("Title", panel.transform).AddComponent<Text>(), "UI/[BRIGHTNESS]");
 			panel.brightnessSlider.name = "BrightnessSlider";
 			panel.slider = panel.brightnessSlider;
+			panel.brightnessSlider.onValueChanged.AddListener(v => panel.OnBrightnessSliderChange());
 			panel.darkButton = BrightnessButton("DarkerButton", -1, panel);
 			panel.lightButton = BrightnessButton("LighterButton", 1, panel);
 			panel.achievementButton = ContentItem("AchievementsButton", StartMenuItemID.SHOW_ACHIEVEMENTS, "Achievements", panel.socialComponent.transform);
