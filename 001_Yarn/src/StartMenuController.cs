@@ -54,6 +54,9 @@ public class StartMenuController : MonoBehaviour
 	{
 		PersistentDataController.instance.ClearAllPersistentData();
 		EventManager.Instance.QueueEvent(new ClearDataEvent());
+		FindObjectOfType<ShowStayedTimeText>().DoUpdateStayedTimeText();
+		// The wiped game has no last session, so the time away counts again from now (the away clock shows zero).
+		TimeController.instance.InitializeTimeAway();
 	}
 
 	public void SetDefaultLanguage(GameObject languageItemObject)
