@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine.Social, UnityEngine.SocialPlatforms): sign-in answers one local user;
-// the achievements' progress is kept in the data folder (achievements.txt, "id=percent" lines); scores answer false.
+// the achievements' progress (achievements.txt, "id=percent" lines) and the best score of each leaderboard (scores.txt,
+// "board=score" lines) are kept in the data folder; signed out, reports answer false.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -67,7 +68,18 @@ namespace UnityEngine
 			if (callback != null) callback(true);
 		}
 
-		public static void ReportScore(long score, string board, Action<bool> callback) { if (callback != null) callback(false); }
+		static string ScoresFile { get { return Path.Combine(Engine.DataFolder, "scores.txt"); } }
+
+		/// <summary>Signed in, keeps the best score of each board in the data folder (scores.txt, "board=score" lines).</summary>
+		public static void ReportScore(long score, string board, Action<bool> callback)
+		{
+			if (!user.authenticated) { if (callback != null) callback(false); return; }
+			Dictionary<string, long> all = File.Exists(ScoresFile) ? File.ReadAllLines(ScoresFile).Select(l => l.Split('=')).ToDictionary(p => p[0], p => long.Parse(p[1])) : new Dictionary<string, long>();
+			long old;
+			all[board] = all.TryGetValue(board, out old) ? Math.Max(old, score) : score;
+			File.WriteAllLines(ScoresFile, all.Select(p => p.Key + "=" + p.Value));
+			if (callback != null) callback(true);
+		}
 		public static void ShowAchievementsUI() { }
 		public static void ShowLeaderboardUI() { }
 	}
