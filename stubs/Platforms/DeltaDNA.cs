@@ -1,6 +1,8 @@
-// Stand-in for the DeltaDNA analytics SDK (DeltaDNA): DDNA records the events in memory and sends nothing;
-// Singleton<T> is the behaviour base whose Instance finds the one T in the loaded scenes, or makes it.
+// Stand-in for the DeltaDNA analytics SDK (DeltaDNA): DDNA records the events in memory, writes each with its parameters
+// to the log and sends nothing; Singleton<T> is the behaviour base whose Instance finds the one T in the loaded scenes,
+// or makes it.
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 namespace DeltaDNA
@@ -28,7 +30,11 @@ namespace DeltaDNA
 		public bool HasStarted { get; private set; }
 		public readonly List<GameEvent> RecordedEvents = new List<GameEvent>();
 		public void StartSDK(string environmentKey, string collectUrl, string engageUrl) { HasStarted = true; }
-		public void RecordEvent(GameEvent gameEvent) { RecordedEvents.Add(gameEvent); }
+		public void RecordEvent(GameEvent gameEvent)
+		{
+			RecordedEvents.Add(gameEvent);
+			Debug.Log("[DDNA] " + gameEvent.Name + " " + string.Join(", ", gameEvent.Parameters.Select(p => p.Key + "=" + p.Value)));
+		}
 	}
 
 	public class GameEvent
