@@ -1,5 +1,6 @@
 // What `screen` prints of one object: the texts it shows, its images and sprites by name, its buttons, input fields,
-// sliders and the sounds playing. Disabled components, clear colours and objects under a CanvasGroup faded out show nothing.
+// sliders and the sounds playing. Disabled components and renderers, clear colours and objects under a CanvasGroup
+// faded out show nothing.
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
@@ -21,7 +22,7 @@ namespace Host
 			List<string> parts = new List<string>();
 			foreach (Component c in go.GetComponents<Component>())
 			{
-				if (c is Transform || (c is Behaviour && !((Behaviour)c).enabled)) continue;
+				if (c is Transform || (c is Behaviour && !((Behaviour)c).enabled) || (c is Renderer && !((Renderer)c).enabled)) continue;
 				string s = Shown(c);
 				if (!string.IsNullOrEmpty(s)) parts.Add(s);
 			}
