@@ -1,6 +1,7 @@
 // Stand-in for the console (Xbox One) SDK plugins: Users, ConsoleUtils, TextSystems, UnityPlugin, UnityAOT, Storage,
-// DataPlatform, NotificationCenter, as the game's Xbox* files call them. Connected storage and achievements keep their
-// data in files under Engine.DataFolder/console/<user id>/; every call answers at once, calling its callback.
+// DataPlatform, NotificationCenter, as the game's Xbox* files call them. One local user, always signed in; connected
+// storage and achievements keep their data in files under Engine.DataFolder/console/<user id>/; every call answers at
+// once, calling its callback.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -13,15 +14,64 @@ namespace Users
 	{
 		public int Id;
 		public string UID = "local";
+		public int Index;
+		public string GameDisplayName = "Player";
+	}
+
+	public enum AccountPickerOptions { AllowGuests }
+
+	public static class Picture
+	{
+		public enum Size { Medium }
+		public static uint GetDimension(Size size) { return 64; }
+	}
+
+	/// <summary>One local user, always signed in.</summary>
+	public static class UsersManager
+	{
+		public static readonly List<User> Users = new List<User> { new User() };
+		public static void RequestSignIn(AccountPickerOptions options, ulong controllerId) { }
+		public static User FindUserById(int id) { return Users.Find(u => u.Id == id); }
+
+		/// <summary>The picture stays blank; the callback answers success (0) at once.</summary>
+		public static bool GetGamerPictureAsync(int userIndex, int size, IntPtr texture, Action<uint, IntPtr, int> callback)
+		{
+			callback(0, texture, userIndex);
+			return true;
+		}
+	}
+
+	public class PresenceData { public string Key; }
+
+	public static class PresenceService
+	{
+		public static PresenceData CreatePresenceData(string serviceConfigId, string presenceKey, string[] tokens) { return new PresenceData { Key = presenceKey }; }
+		public static void SetPresenceAsync(int userId, bool isActive, PresenceData data, Action<UnityPlugin.AsyncStatus, UnityAOT.ActionAsyncOp> callback)
+		{
+			callback(UnityPlugin.AsyncStatus.Completed, new UnityAOT.ActionAsyncOp());
+		}
 	}
 }
 
 namespace ConsoleUtils
 {
 	public enum XboxOneOnlineState { XboxOneOnlineState_ConnectedOffline, XboxOneOnlineState_ConnectedOnline }
+
+	public static class ConsoleUtilsManager
+	{
+		public static XboxOneOnlineState GetOnlineState() { return XboxOneOnlineState.XboxOneOnlineState_ConnectedOnline; }
+		public static string PrimaryServiceConfigId() { return "00000000-0000-0000-0000-000000000000"; }
+	}
 }
 
-namespace TextSystems { }
+namespace TextSystems
+{
+	/// <summary>No keyboard comes up; nothing answers.</summary>
+	public static class TextSystemsManager
+	{
+		public static void VirtualKeyboardGetTextAsync(string defaultText, string title, string description, int inputScope) { }
+	}
+}
 namespace NotificationCenter { }
 
 namespace UnityPlugin

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine): drawing assets and components (Sprite, Texture, Font, Material,
-// Renderer, SpriteRenderer, MeshRenderer, Light, Camera). They hold their values and draw nothing.
+// Renderer, SpriteRenderer, MeshRenderer, Light, Camera, GL). They hold their values and draw nothing.
 using System;
 using System.Linq;
 
@@ -14,7 +14,20 @@ namespace UnityEngine
 		public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
 	}
 
-	public class Texture2D : Texture { }
+	public enum TextureFormat { BGRA32 }
+
+	public class Texture2D : Texture
+	{
+		public Texture2D() { }
+		public Texture2D(int width, int height, TextureFormat format, bool mipChain) { this.width = width; this.height = height; }
+		public IntPtr GetNativeTexturePtr() { return IntPtr.Zero; }
+	}
+
+	/// <summary>Native plugin calls draw nothing.</summary>
+	public static class GL
+	{
+		public static void IssuePluginEvent(IntPtr callback, int eventId) { }
+	}
 
 	/// <summary>A placeholder sprite: a name and a rect of pixels; new Sprite("name") for the host's art.</summary>
 	public class Sprite : Object
@@ -26,6 +39,10 @@ namespace UnityEngine
 		public Sprite(string name, float width = 100, float height = 100, float pixelsPerUnit = 100)
 		{
 			this.name = name; rect = new Rect(0, 0, width, height); pivot = new Vector2(width / 2, height / 2); this.pixelsPerUnit = pixelsPerUnit;
+		}
+		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
+		{
+			return new Sprite(texture.name, rect.width, rect.height, pixelsPerUnit) { pivot = pivot };
 		}
 		/// <summary>The sprite's box in its object's space (pivot at the origin), in world units.</summary>
 		public Bounds bounds { get { return new Bounds(new Vector3((rect.width / 2 - pivot.x) / pixelsPerUnit, (rect.height / 2 - pivot.y) / pixelsPerUnit, 0), new Vector3(rect.width / pixelsPerUnit, rect.height / pixelsPerUnit, 0)); } }
