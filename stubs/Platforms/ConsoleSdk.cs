@@ -41,11 +41,11 @@ namespace Users
 		}
 	}
 
-	public class PresenceData { public string Key; }
+	public class PresenceData { }
 
 	public static class PresenceService
 	{
-		public static PresenceData CreatePresenceData(string serviceConfigId, string presenceKey, string[] tokens) { return new PresenceData { Key = presenceKey }; }
+		public static PresenceData CreatePresenceData(string serviceConfigId, string presenceKey, string[] tokens) { return new PresenceData(); }
 		public static void SetPresenceAsync(int userId, bool isActive, PresenceData data, Action<UnityPlugin.AsyncStatus, UnityAOT.ActionAsyncOp> callback)
 		{
 			callback(UnityPlugin.AsyncStatus.Completed, new UnityAOT.ActionAsyncOp());
