@@ -1,4 +1,3 @@
-using System.Collections;
 using System.IO;
 using Host;
 using UnityEngine;
@@ -154,60 +153,62 @@ namespace Game.Tests
 			Assert.Equal("Chapter2", PlayerPrefsUtils.RetrieveChapter());
 		}
 
-		// ---- the story's scenes, opened by FlowController's commands and ended by their controllers ----
+		// ---- the story's scenes, as the shipped story calls them ----
 
-		/// <summary>The game's flow and chat as the game scene holds them (the story waiting), over the menu.</summary>
-		static FlowController Flow(GameHost host)
-		{
-			Engine.BeginBuild();
-			Host.Scenes.ChatObjects(false);
-			Engine.EndBuild();
-			host.Frames(2);
-			return FlowController.instance;
-		}
+		/// <summary>Frames until done holds, for at most that many seconds of game time.</summary>
+		static void Until(GameHost host, System.Func<bool> done, float seconds = 60, [System.Runtime.CompilerServices.CallerLineNumber] int line = 0) { TestHost.Until(host, done, seconds, line); }
 
-		static IEnumerator Until(IEnumerator command, bool[] ended)
-		{
-			yield return command;
-			ended[0] = true;
-		}
+		static bool Active(string name) { GameObject go = GameObject.Find(name); return go != null && go.activeInHierarchy; }
 
-		[Theory]
-		[InlineData("PlayStatsScene", 10)]
-		[InlineData("PlayPessoaSentence", 8)]
-		[InlineData("PlayCutScene", 7)]
-		[InlineData("PlayFinale", 29)]
-		[InlineData("PlayCredits", 28)]
-		public void StoryScenesOpenAndEndTheirCommand(string command, int scene)
-		{
-			GameHost host = Menu();
-			FlowController flow = Flow(host);
-			bool[] ended = new bool[1];
-			IEnumerator run = command == "PlayStatsScene" ? flow.PlayStatsScene("Chapter_1")
-				: command == "PlayPessoaSentence" ? flow.PlayPessoaSentence("S1", "1")
-				: command == "PlayCutScene" ? flow.PlayCutScene("CS_1_1")
-				: command == "PlayFinale" ? flow.PlayFinale() : flow.PlayCredits();
-			flow.StartCoroutine(Until(run, ended));
-			host.Wait(2);
-			Assert.Equal(scene, Scene);
-			if (scene == 10)
-			{
-				Assert.Contains("\"Chapter 1\"", host.Screen());
-				Do(host, "click ContinueButton");
-			}
-			for (int i = 0; i < 400 && !ended[0]; i++) host.Wait(1);
-			Assert.True(ended[0]);
-		}
-
+		/// <summary>From the menu through both chapters: the stats and the second chapter's title between them, the
+		/// key that kills (the death menu restarts the chapter), the house with the cat and the firefly, the wall, the
+		/// furnace and the battle, then the cutscene, the ending, the sentence, the credits and the finale.</summary>
 		[Fact]
-		public void ChapterSceneTypesTheTitle()
+		public void TheStoryPlaysEachSceneOnceToItsEndAndTheMenuCountsTheEnding()
 		{
 			GameHost host = Menu();
-			FlowController flow = Flow(host);
-			flow.StartCoroutine(flow.PlayStartChapterScene("Chapter_2", "The_key", "6.5"));
-			host.Wait(4);
-			Assert.Equal(11, Scene);
-			Assert.Contains("CHAPTER 2", host.Screen());
+			System.Collections.Generic.List<int> scenes = new System.Collections.Generic.List<int>();
+			SceneManager.sceneLoaded += (scene, mode) => scenes.Add(scene.buildIndex);
+			Do(host, "click ContinueButton", "click ContinueButton", "wait 9", "key Mouse0");
+			Until(host, () => Scene == 6 && FlowController.instance.nameInputField.gameObject.activeInHierarchy);
+			Do(host, "type Ann", "click SendButton");
+			TestHost.Reply(host, "HELP");
+			Until(host, () => Scene == 13);
+			host.Wait(3);
+			for (int i = 0; i < 4; i++) host.Command("pad LeftStickDown");
+			for (int i = 0; i < 13; i++) host.Command("pad RightStickDown");
+			Until(host, () => Active("CloseItemButton"));
+			Do(host, "click CloseItemButton");
+			Until(host, () => Scene == 10 && TestHost.Shows(host, "Chapter 1"), 90);
+			Do(host, "click ContinueButton", "wait 3");
+			Assert.Contains("\"CHAPTER 2\"", host.Screen());
+
+			TestHost.Reply(host, "USE IT");
+			Until(host, () => Active("KillButtons") && Alpha("KillButtons") == 1);
+			Do(host, "click ContinueButton");
+			Until(host, () => Scene == 4);
+			Do(host, "wait 6", "key Mouse0");
+			TestHost.Reply(host, "KEEP IT");
+			Until(host, () => Scene == 12);
+			Assert.True(Active("Cat") && Active("Firefly"));
+			Until(host, () => Scene == 6, 90);
+			TestHost.Reply(host, "WALL");
+			Until(host, () => Scene == 17);
+			foreach (string brick in BricksController.instance.solutionBricks) host.Command("click Brick_" + brick);
+			TestHost.Reply(host, "FURNACE");
+			Until(host, () => Scene == 25);
+			for (int i = 0; i < 5; i++) Do(host, "click Pieza_" + i, "click Visor_" + "CAEBD"[i]);
+			Do(host, "click Manivela");
+			Until(host, () => Scene == 27 && Object.FindObjectOfType<FinalBattleController>().replyButton.interactable);
+			for (int i = 0; i < 3; i++) Do(host, "click ReplyButton", "wait 1.5");
+			Until(host, () => Scene == 2, 400);
+
+			Assert.Equal(new[] { 3, 4, 5, 6, 13, 6, 12, 6, 10, 11, 6, 9, 3, 4, 5, 6, 12, 6, 17, 6, 25, 6, 27, 6, 7, 6, 8, 28, 29, 3, 2 }, scenes);
+			// the finished game starts anew from the menu; the ending's trophy stays
+			Assert.Equal("Unset", PlayerPrefsUtils.RetrieveChapter());
+			Do(host, "click StatsItem", "wait 2");
+			Assert.Contains("Count: \"1 / 7\"", host.Screen());
+			Assert.Equal(0, Engine.exceptionCount);
 		}
 
 		[Theory]
@@ -216,14 +217,11 @@ namespace Game.Tests
 		[InlineData("RestartGameButton", 3)]
 		public void KillSceneShowsTheDeathMenuWhoseButtonsLeave(string buttons, int scene)
 		{
-			GameHost host = Menu();
-			FlowController flow = Flow(host);
-			PlayerPrefsUtils.StoreChapter("Chapter2");
-			flow.StartCoroutine(flow.PlayKillScene("Kill1", "KillRoom"));
-			host.Wait(2);
-			Assert.Equal(9, Scene);
+			GameHost host = TestHost.Story("Chapter2", "E_0");
+			TestHost.Reply(host, "USE IT");
+			Until(host, () => Scene == 9);
 			Assert.Equal(0, Alpha("KillButtons"));
-			host.Wait(4);
+			host.Wait(6);
 			Assert.Equal(1, Alpha("KillButtons"));
 			foreach (string button in buttons.Split(' ')) Do(host, "click " + button);
 			host.Wait(2);

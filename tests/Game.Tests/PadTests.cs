@@ -82,10 +82,9 @@ namespace Game.Tests
 		[Fact]
 		public void DeathMenuButtonsAnswerThePad()
 		{
-			GameHost host = TestHost.Start(2);
-			FlowController flow = Flow(host);
-			PlayerPrefsUtils.StoreChapter("Chapter2");
-			flow.StartCoroutine(flow.PlayKillScene("Kill1", "KillRoom"));
+			GameHost host = TestHost.Story("Chapter2", "E_0");
+			TestHost.Reply(host, "USE IT");
+			Until(host, () => Scene == 9);
 			host.Wait(6);
 			// restart chapter, change chapter, restart game, exit; exit asks, down to yes
 			Do(host, "DPadDown", "DPadDown", "DPadDown", "DPadDown", "Action1", "DPadDown", "DPadDown", "DPadUp");

@@ -28,6 +28,16 @@ namespace Game.Tests
 			return host;
 		}
 
+		/// <summary>Scene 5 with the shipped story started at this node of this script, as the editor plays a fixed node.</summary>
+		public static GameHost Story(string script, string node, string data = null)
+		{
+			GameHost host = Start(5, data);
+			FlowController.instance.scriptName = script;
+			FlowController.instance.startNode = node;
+			FlowController.instance.startFromFixedNode = true;
+			return host;
+		}
+
 		/// <summary>Runs frames until done holds, for at most that many seconds of game time.</summary>
 		public static void Until(GameHost host, Func<bool> done, float seconds = 30, [CallerLineNumber] int line = 0)
 		{
