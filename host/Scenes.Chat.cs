@@ -71,7 +71,15 @@ namespace Host
 			chat.characterAnimation = flow.characterAnimator;
 
 			Transform webcam = UI("Webcam", canvas.transform).transform;
+			// the room behind the character, and the cracked glass shown once the device breaks
+			Image background = UI("WebcamBackground", webcam).AddComponent<Image>();
+			background.sprite = Auto(background.gameObject.AddComponent<BackgroundWebcamImageController>()).defaultImage;
+			Image glass = UI("BrokenGlass", webcam).AddComponent<Image>();
+			glass.sprite = new Sprite("broken_glass");
+			glass.gameObject.AddComponent<BrokenGlassWebcamController>();
 			flow.webCamAnimator = Auto(UI("WebcamEffects", webcam).AddComponent<WebCamEffectsAnimationSelector>());
+			flow.webCamAnimator.animatorBackground.runtimeAnimatorController = WebcamEffect("BackgroundEffects", WebCamAnimatorStateEvents.AnimationLayer.BACK, "Lightning");
+			flow.webCamAnimator.animatorForeground.runtimeAnimatorController = WebcamEffect("ForegroundEffects", WebCamAnimatorStateEvents.AnimationLayer.FORE, "Glitch");
 			LiquidsController liquids = UI("Liquids", webcam).AddComponent<LiquidsController>();
 			liquids.moodConfiguration = new[] {
 				new MoodConfiguration { moodName = "CALM", redLevel = 0, yellowLevel = 1, blackLevel = 0, blueLevel = 2 },
@@ -204,11 +212,21 @@ namespace Host
 			foreach (CharacterAnimationSelector.AnimationState state in Enum.GetValues(typeof(CharacterAnimationSelector.AnimationState)))
 				if (state > CharacterAnimationSelector.AnimationState.Writing && state != CharacterAnimationSelector.AnimationState.LookDown)
 					controller.AddState(state.ToString(), 1, false, null, null, ChatState(state, false));
-			selector.currentCharacterAnimator = UI("Character", canvas.transform).AddComponent<Animator>();
-			selector.currentCharacterAnimator.runtimeAnimatorController = controller;
+			// each animation set plays the same states (its own clips), under its own name
 			foreach (string set in new[] { "base", "angry", "scared", "sad", "device", "deviceScared", "deviceAngry", "deviceSad" })
-				Set(selector, set + "AnimationSet", controller);
+				Set(selector, set + "AnimationSet", new AnimatorOverrideController(controller) { name = set + "AnimationSet" });
+			selector.currentCharacterAnimator = UI("Character", canvas.transform).AddComponent<Animator>();
+			selector.currentCharacterAnimator.runtimeAnimatorController = selector.baseAnimationSet;
 			return selector;
+		}
+
+		/// <summary>A layer of the webcam's effects: none, or the effect, which clears its restore flag when it has
+		/// played.</summary>
+		static RuntimeAnimatorController WebcamEffect(string name, WebCamAnimatorStateEvents.AnimationLayer layer, string effect)
+		{
+			WebCamAnimatorStateEvents events = ScriptableObject.CreateInstance<WebCamAnimatorStateEvents>();
+			events.layer = layer;
+			return new RuntimeAnimatorController(name).AddState("None", 1, true).AddState(effect, 2, false, "None", null, events);
 		}
 
 		static CharacterAnimatorStateEvents ChatState(CharacterAnimationSelector.AnimationState state, bool interruptable)

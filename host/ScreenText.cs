@@ -1,5 +1,6 @@
 // What `screen` prints of one object: the texts it shows, its images and sprites by name, its buttons, input fields,
-// sliders and the sounds playing. Disabled components, clear colours and objects under a CanvasGroup faded out show nothing.
+// sliders, the state its animator plays (after the controller's name) and the sounds playing. Disabled components, clear
+// colours and objects under a CanvasGroup faded out show nothing.
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
@@ -43,6 +44,15 @@ namespace Host
 			}
 			if (c is Slider) return "Slider " + ((Slider)c).value.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture);
 			if (c is UIBehaviour) return null;
+			if (c is Animator)
+			{
+				Animator a = (Animator)c;
+				// nothing of it shows while its art is hidden
+				Graphic art = a.GetComponent<Graphic>();
+				if (art != null && (!art.enabled || art.color.a <= 0)) return null;
+				string state = (string)typeof(AnimatorStateInfo).GetField("name", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(a.GetCurrentAnimatorStateInfo(0));
+				return state == null ? null : "Animator " + (a.runtimeAnimatorController != null ? "[" + a.runtimeAnimatorController.name + "] " : "") + state;
+			}
 			if (c is AudioSource) { AudioSource a = (AudioSource)c; return a.isPlaying && !a.mute ? "playing [" + a.clip.name + "] volume " + a.volume.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture) : null; }
 			// other stand-ins that show text or a sprite (SpriteRenderer, ...)
 			System.Type t = c.GetType();

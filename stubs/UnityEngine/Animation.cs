@@ -154,7 +154,8 @@ namespace UnityEngine
 				p.pending = src.states[0];
 				p.pendingTime = 0;
 			}
-			if (p.pending != null) { Enter(p.pending, p.pendingTime); p.pending = null; return; }
+			// a state played from the behaviours of this change is entered on the next tick
+			if (p.pending != null) { RuntimeAnimatorController.State next = p.pending; p.pending = null; Enter(next, p.pendingTime); return; }
 			if (p.state == null) return;
 			if (src != null)
 				foreach (RuntimeAnimatorController.Transition t in src.transitions)

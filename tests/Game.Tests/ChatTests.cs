@@ -31,6 +31,10 @@ namespace Game.Tests
 			Assert.False(Shows(host, "You do not trust me."));
 			Assert.Equal("yes", Variable("$heard"));
 			Assert.Equal("3", Variable("$bonding"));
+			// the room the branch unlocks is reported, and its trophy counted and kept for the menu's stats
+			Assert.Contains(DeltaDNA.DDNA.Instance.RecordedEvents, e => e.Name == "onRoomUnlocked" && (int)e.Parameters["roomID"] == 1);
+			Assert.Equal(1, TrophyController.instance.GetTrophiesForRoomCategory().Count(t => t.isAchieved));
+			Assert.Equal(1, PlayerPrefsUtils.RetrieveTrophy("ROOMS1"));
 		}
 
 		[Fact]
