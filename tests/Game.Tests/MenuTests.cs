@@ -160,7 +160,7 @@ namespace Game.Tests
 
 		static bool Active(string name) { GameObject go = GameObject.Find(name); return go != null && go.activeInHierarchy; }
 
-		/// <summary>From the menu through both chapters: the stats and the second chapter's title between them, the
+		/// <summary>From the menu through both chapters: the pet question, the stats and the second chapter's title between them, the
 		/// key that kills (the death menu restarts the chapter), the house with the cat and the firefly, the wall, the
 		/// furnace and the battle, then the cutscene, the ending, the sentence, the credits and the finale.</summary>
 		[Fact]
@@ -179,6 +179,8 @@ namespace Game.Tests
 			for (int i = 0; i < 13; i++) host.Command("pad RightStickDown");
 			Until(host, () => Active("CloseItemButton"));
 			Do(host, "click CloseItemButton");
+			Until(host, () => TestHost.Shows(host, "CAT"), 120);
+			TestHost.Reply(host, "CAT");
 			Until(host, () => Scene == 10 && TestHost.Shows(host, "Chapter 1"), 90);
 			Do(host, "click ContinueButton", "wait 3");
 			Assert.Contains("\"CHAPTER 2\"", host.Screen());

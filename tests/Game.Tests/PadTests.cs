@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using Host;
 using UnityEngine;
@@ -20,15 +19,6 @@ namespace Game.Tests
 		}
 
 		static bool Active(string name) { GameObject go = GameObject.Find(name); return go != null && go.activeInHierarchy; }
-
-		static FlowController Flow(GameHost host)
-		{
-			Engine.BeginBuild();
-			Host.Scenes.ChatObjects(false);
-			Engine.EndBuild();
-			host.Frames(2);
-			return FlowController.instance;
-		}
 
 		[Fact]
 		public void MenuItemsAreFocusedAndOpenedAndContinueLeadsThroughTheLoadingIntoTheChat()
@@ -97,23 +87,14 @@ namespace Game.Tests
 		[Fact]
 		public void StatsEndWithTheConfirm()
 		{
-			GameHost host = TestHost.Start(2);
-			FlowController flow = Flow(host);
-			bool[] ended = { false };
-			flow.StartCoroutine(Until(flow.PlayStatsScene("Chapter_1"), ended));
-			host.Wait(3);
-			Assert.Equal(10, Scene);
-			Do(host, "Action1", "wait 1");
-			Assert.True(ended[0]);
+			GameHost host = TestHost.Story("Chapter1", "E_7");
+			Until(host, () => Scene == 10);
+			host.Wait(1);
+			Do(host, "Action1", "wait 2");
+			Assert.Equal(11, Scene);
 		}
 
 		static void Until(GameHost host, Func<bool> done, [System.Runtime.CompilerServices.CallerLineNumber] int line = 0) { TestHost.Until(host, done, 30, line); }
-
-		static IEnumerator Until(IEnumerator command, bool[] ended)
-		{
-			yield return command;
-			ended[0] = true;
-		}
 
 		[Fact]
 		public void MazeIsWalkedOutWithTheStickAndConfirm()
