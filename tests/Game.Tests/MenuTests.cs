@@ -1,8 +1,8 @@
 using System.IO;
 using Host;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
+using static Game.Tests.TestHost;
 
 namespace Game.Tests
 {
@@ -10,8 +10,6 @@ namespace Game.Tests
 	[Collection("Engine")]
 	public class MenuTests
 	{
-		static int Scene { get { return SceneManager.GetActiveScene().buildIndex; } }
-
 		static GameHost Menu(string data = null)
 		{
 			GameHost host = TestHost.Start(0, data);
@@ -158,8 +156,6 @@ namespace Game.Tests
 		/// <summary>Frames until done holds, for at most that many seconds of game time.</summary>
 		static void Until(GameHost host, System.Func<bool> done, float seconds = 60, [System.Runtime.CompilerServices.CallerLineNumber] int line = 0) { TestHost.Until(host, done, seconds, line); }
 
-		static bool Active(string name) { GameObject go = GameObject.Find(name); return go != null && go.activeInHierarchy; }
-
 		/// <summary>From the menu through both chapters: the pet question, the stats and the second chapter's title between them, the
 		/// key that kills (the death menu restarts the chapter), the house with the cat and the firefly, the wall, the
 		/// furnace and the battle, then the cutscene, the ending, the sentence, the credits and the finale.</summary>
@@ -168,16 +164,12 @@ namespace Game.Tests
 		{
 			GameHost host = Menu();
 			System.Collections.Generic.List<int> scenes = new System.Collections.Generic.List<int>();
-			SceneManager.sceneLoaded += (scene, mode) => scenes.Add(scene.buildIndex);
+			UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => scenes.Add(scene.buildIndex);
 			Do(host, "click ContinueButton", "click ContinueButton", "wait 9", "key Mouse0");
 			Until(host, () => Scene == 6 && FlowController.instance.nameInputField.gameObject.activeInHierarchy);
 			Do(host, "type Ann", "click SendButton");
 			TestHost.Reply(host, "HELP");
-			Until(host, () => Scene == 13);
-			host.Wait(3);
-			for (int i = 0; i < 4; i++) host.Command("pad LeftStickDown");
-			for (int i = 0; i < 13; i++) host.Command("pad RightStickDown");
-			Until(host, () => Active("CloseItemButton"));
+			ToTheItem(host);
 			Do(host, "click CloseItemButton");
 			Until(host, () => TestHost.Shows(host, "CAT"), 120);
 			TestHost.Reply(host, "CAT");

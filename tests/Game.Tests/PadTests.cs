@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 using Host;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
+using static Game.Tests.TestHost;
 
 namespace Game.Tests
 {
@@ -11,14 +11,10 @@ namespace Game.Tests
 	[Collection("Engine")]
 	public class PadTests
 	{
-		static int Scene { get { return SceneManager.GetActiveScene().buildIndex; } }
-
 		static void Do(GameHost host, params string[] commands)
 		{
 			foreach (string c in commands) host.Command(c.StartsWith("wait") ? c : "pad " + c);
 		}
-
-		static bool Active(string name) { GameObject go = GameObject.Find(name); return go != null && go.activeInHierarchy; }
 
 		[Fact]
 		public void MenuItemsAreFocusedAndOpenedAndContinueLeadsThroughTheLoadingIntoTheChat()

@@ -36,17 +36,6 @@ namespace Game.Tests
 			return host;
 		}
 
-		/// <summary>On from the reply: the lights puzzle lined up with the sticks, back to the chat, where the item is
-		/// given and its description opens.</summary>
-		static void ToTheItem(GameHost host)
-		{
-			Until(host, () => UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex == 13);
-			host.Wait(3);
-			for (int i = 0; i < 4; i++) host.Command("pad LeftStickDown");
-			for (int i = 0; i < 13; i++) host.Command("pad RightStickDown");
-			Until(host, () => Shows(host, "Description: \"An old metal flashlight."));
-		}
-
 		/// <summary>Scene 6 alone with these story variables, then the bonding screen opened.</summary>
 		static GameHost BondingWith(string variable, string value)
 		{

@@ -45,6 +45,21 @@ namespace Game.Tests
 			Assert.True(done(), "line " + line + "\n" + host.Screen());
 		}
 
+		/// <summary>On from the reply: the lights puzzle lined up with the sticks, back to the chat, where the item is
+		/// given and its description opens.</summary>
+		public static void ToTheItem(GameHost host)
+		{
+			Until(host, () => Scene == 13, 60);
+			host.Wait(3);
+			for (int i = 0; i < 4; i++) host.Command("pad LeftStickDown");
+			for (int i = 0; i < 13; i++) host.Command("pad RightStickDown");
+			Until(host, () => host.Screen().Contains("Description: \"An old metal flashlight."), 60);
+		}
+
+		public static int Scene { get { return UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex; } }
+
+		public static bool Active(string name) { UnityEngine.GameObject go = UnityEngine.GameObject.Find(name); return go != null && go.activeInHierarchy; }
+
 		/// <summary>How many times the screen shows this text.</summary>
 		public static int Count(GameHost host, string text) { return host.Screen().Split("\"" + text + "\"").Length - 1; }
 
