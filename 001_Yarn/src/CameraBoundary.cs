@@ -33,13 +33,12 @@ public class CameraBoundary : MonoBehaviour {
 		bool boundaryVerHit = true;
 		bool boundaryHorHit = true;
 
-		float screenHeight = Screen.height;
-		float screenWidth = Screen.width;
+		float screenHeight = verticalExtent * 2f;
+		float screenWidth = horizontalExtent * 2f;
 		float boundaryHeight = cameraBoundary.bounds.size.y;
 		float boundaryWidth = cameraBoundary.bounds.size.x;
 
-		// Screen size is in pixels and bounds in world units, so this compares only when one world
-		// unit is one pixel.
+		// View size and bounds are both in world units, so they compare directly.
 		if (screenHeight < boundaryHeight) {
 			boundaryVerHit = false;
 		}
