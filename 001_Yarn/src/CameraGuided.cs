@@ -62,6 +62,7 @@ public class CameraGuided : MonoBehaviour {
 		isGuided = true;
 		// Marks the target reached without a lerp, so waiting callers see an instant arrival.
 		targetReached = true;
+		m_isLerping = false;
 		cameraTransform.position = new Vector3(position.x, position.y, cameraZ);
 	}
 
