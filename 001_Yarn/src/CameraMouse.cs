@@ -60,9 +60,9 @@ public class CameraMouse : MonoBehaviour {
 	private void MousePanning() {
 		if (Input.GetMouseButton(0)) {
 			Vector3 mousePosition = Input.mousePosition - mouseOrigin;
-			// x is inverted so the scene follows the cursor; y is not inverted.
+			// x and y are inverted so the scene follows the cursor; y holds when the vertical axis is locked.
 			destX = cameraOrigin.x + mousePosition.x * -1;
-			destY = cameraOrigin.y + mousePosition.y;
+			destY = lockVerticalAxis ? cameraOrigin.y : cameraOrigin.y + mousePosition.y * -1;
 		}
 	}
 
