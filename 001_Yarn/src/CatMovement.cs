@@ -186,7 +186,7 @@ public class CatMovement : MonoBehaviour
             currentSpeed = targetSpeed;
         }
 
-        if (currentSpeed == 0)
+        if (targetSpeed == 0)
         {
             speedCounterX = 0.0f;
             catAnimation.Idle1();
