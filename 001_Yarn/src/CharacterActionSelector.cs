@@ -251,6 +251,7 @@ public class CharacterActionSelector : MonoBehaviour
             // finished. Only then is the normal action loop enabled.
             if (isPlayingInitialAnimation && currentActionTaskFinished)
             {
+                isPlayingInitialAnimation = false;
                 isExecutingActionList = true;
             }
 
@@ -751,6 +752,7 @@ public class CharacterActionSelector : MonoBehaviour
 
         taskListIndex = 0;
         taskListToReachTarget.Clear();
+        taskEndAnimationplayed = false;
 
         //Find the index of the next random action from the pool and fill the task list
         int randomActionIndex = actionIndex;
