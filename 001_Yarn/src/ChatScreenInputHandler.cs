@@ -427,11 +427,12 @@ public class ChatScreenInputHandler : MonoBehaviour {
             if (InputController.instance.WasReleasedInput(InputControlType.Menu)) {
                 PressUpOnElement(UIElement.OpenDisconnect);
                 FocusOnButton(currentFocusedButton, false);
-
+                currentFocusedButton = null;
             }
             if (InputController.instance.WasReleasedInput(InputControlType.Command) || InputController.instance.WasReleasedInput(InputControlType.Options) || InputController.instance.WasReleasedInput(InputControlType.Start)) {
                 PressUpOnElement(UIElement.OpenDisconnect);
                 FocusOnButton(currentFocusedButton, false);
+                currentFocusedButton = null;
 
 
             }
@@ -521,11 +522,13 @@ public class ChatScreenInputHandler : MonoBehaviour {
                 if (InputController.instance.WasReleasedInput(InputControlType.Menu) || InputController.instance.WasReleasedInput(InputControlType.Options) || InputController.instance.WasReleasedInput(InputControlType.Start)) {
                     PressUpOnElement(UIElement.OpenDisconnect);
                     FocusOnButton(currentFocusedButton, false);
+                    currentFocusedButton = null;
                 }
 
                 if (InputController.instance.WasReleasedInput(InputControlType.Command)) {
                     PressUpOnElement(UIElement.OpenDisconnect);
                     FocusOnButton(currentFocusedButton, false);
+                    currentFocusedButton = null;
                 }
 
 

@@ -51,6 +51,12 @@ namespace Game.Tests
 			Assert.False(Active("BondingScreen"));
 
 			Until(host, () => Active("RightButton"));
+			// a reply focused when the quit prompt opens is not pressed by the prompt's confirm
+			Do(host, "DPadRight", "Menu", "Action1");
+			Assert.True(Active("DisconnectPanel"));
+			Do(host, "DPadRight", "Action1");
+			Assert.False(Active("DisconnectPanel"));
+			Assert.DoesNotContain("reply_chosen", host.Screen());
 			// the replies' places are drawn at random: the stick goes to the side that shows KEEP
 			Do(host, GameObject.Find("RightButton").GetComponentInChildren<UnityEngine.UI.Text>().text == "KEEP" ? "DPadRight" : "DPadLeft", "Action1");
 			Until(host, () => TestHost.Field<bool>(UnityEngine.Object.FindObjectOfType<SendButtonController>(), "isSentenceFinished"));
