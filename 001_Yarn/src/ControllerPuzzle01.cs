@@ -563,11 +563,12 @@ public class ControllerPuzzle01 : MonoBehaviour
 	/// </summary>
 	void CheckWin()
 	{
+		bool was_won = left_done && right_done;
 		if (!left_done)
 			left_done = CheckLeft(true);
 		if(!right_done)
 			right_done = CheckRight(true);
-		if(left_done && right_done)
+		if(!was_won && left_done && right_done)
 		{
 			DoWin();
 		}

@@ -40,6 +40,9 @@ namespace Game.Tests
 			Assert.Equal(16.5f, c.left_front.localPosition.y);
 			Push(host, "RightStickDown", 13);
 			host.Wait(4);
+			// a push after the win ends the puzzle no second time
+			Push(host, "RightStickDown", 1);
+			host.Wait(4);
 			Assert.Equal(new[] { 1 }, ended);
 		}
 
