@@ -520,6 +520,7 @@ public class ElementsController : MonoBehaviour
                 CheckToDeactivatePersistent(ElementsID.OFFICE_SOFA_WITH_CUSHION, this.officeSofaWithCushion);
                 CheckToDeactivatePersistent(ElementsID.OFFICE_FIREPLACE_FRONT, this.fireplaceFront);
                 CheckToDeactivatePersistent(ElementsID.POLAR_BEAR, this.polarBear);
+                CheckToDeactivatePersistent(ElementsID.KITCHEN_DOOR_DEBRIS, this.kitchenDebris);
             }
             else
             {
