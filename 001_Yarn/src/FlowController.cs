@@ -779,6 +779,7 @@ public class FlowController : MonoBehaviour
         {
             yield return null;
         }
+        playingKillScene = false;
     }
 
     [YarnCommand("PlayMenu")]
