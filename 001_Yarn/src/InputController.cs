@@ -33,7 +33,7 @@ public class InputController : MonoBehaviour
     {
         // Any copy beyond the first removes itself, so the instance from an earlier scene
         // survives.
-        if (FindObjectsOfType(typeof(InputController)).Length > 1) {
+        if (FindObjectsOfType(typeof(InputController)).Length > 1 && instance != null) {
             if (instance != this) {//a stage may contain extra copies of InputController
                 Destroy(gameObject);
             }
