@@ -372,6 +372,8 @@ public class InteractiveBird : MonoBehaviour {
 			float adjutPositionX = transform.localPosition.x + (afterOrientationRepositionAmount * currentOrientation);
 			transform.localPosition = new Vector3(adjutPositionX, originalPosition.y, originalPosition.z);
 			DoFly();
+		}else {
+			isBirdFlying = false;
 		}
 		
 		yield return null;

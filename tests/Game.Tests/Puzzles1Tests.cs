@@ -39,7 +39,13 @@ namespace Game.Tests
 			Assert.Equal("brick_number_2", wrong.hintNumberSprite.sprite.name);
 			Assert.False(wrong.GetComponent<BoxCollider2D>().enabled);
 
-			foreach (string brick in BricksController.instance.solutionBricks) Run(host, "click Brick_" + brick);
+			string[] solution = BricksController.instance.solutionBricks;
+			foreach (string brick in solution.Take(solution.Length - 1)) Run(host, "click Brick_" + brick);
+			// the last brick goes in while the peacock turns before a flight
+			InteractiveBird bird = Object.FindObjectOfType<InteractiveBird>();
+			for (int i = 0; i < 20 && !TestHost.Field<bool>(bird, "isTurning"); i++) Run(host, "wait 2", "click Peacock");
+			Assert.True(TestHost.Field<bool>(bird, "isTurning"));
+			Run(host, "click Brick_" + solution.Last());
 			Assert.Equal("brick_hundido", GameObject.Find("Brick_3_4").GetComponent<SpriteRenderer>().sprite.name);
 			Assert.True(BricksController.instance.isGameEnded);
 			host.Wait(12);
