@@ -173,7 +173,7 @@ public class InteractiveBrick : MonoBehaviour {
     {
         if (!BricksController.instance.isGameEnded)
         {
-            EventManager.Instance.QueueEvent(new BrickInteractionEvent(BrickInteractionType.PRESS));
+            EventManager.Instance.QueueEvent(new BrickInteractionEvent(BrickInteractionType.RELEASE));
 
             if (isBlocked)
             {
