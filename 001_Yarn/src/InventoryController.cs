@@ -92,7 +92,10 @@ public class InventoryController : MonoBehaviour
         // We queue the event so the animation starts in the same frame as the tab pops up
         EventManager.Instance.QueueEvent(new GiveTrophyEvent("OBJECTS", itemIndex));
 
-        AddItemToInventory(itemIndex);
+        if (itemIndex < 50)
+        {
+            AddItemToInventory(itemIndex);
+        }
         GeneralAudioHolder.instance.PlayEffect("new_item", 1f, false, 1.5f);
 
         chatPanelImage.sprite = tab1;
