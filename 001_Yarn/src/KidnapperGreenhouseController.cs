@@ -196,16 +196,20 @@ public class KidnapperGreenhouseController : MonoBehaviour
 
                 break;
 
-            // The sprite's alpha is not restored here, so a later appearance shows him with
-            // whatever alpha the fade left.
+            // The sprite's alpha is restored once he is hidden, so a later appearance shows him
+            // as before the fade.
             case OnScreenAppearingType.EXTERNAL_LIMIT_GREENHOUSE:
                 // Fade out and disappear
+                float startAlpha = kidnapperImage.color.a;
                 kidnapperImage.DOFade(0.0f, SPEED_ALPHA).OnComplete(() => {
                     // Stop running
                     isKidnapperRunning = false;
 
                     // Deactivate Object
                     kidnapperGameObject.SetActive(false);
+                    Color restoredColor = kidnapperImage.color;
+                    restoredColor.a = startAlpha;
+                    kidnapperImage.color = restoredColor;
                 });
                 break;
         }
