@@ -122,8 +122,6 @@ public class Kitchen : BaseRoom
     /// </summary>
     private void ActivateOrganicElementsIfSuitable()
     {
-        walkTrip.ActivateElement();
-        
         if (FlowController.instance != null && FlowController.instance.variableStorage != null)
         {
             if (InterludeController.instance.isInterlude)
