@@ -198,6 +198,7 @@ public class LightsController : MonoBehaviour
         {
             // This reset must come before everything else. Otherwise lights from the previous
             // configuration would stay on, since the cases only switch lights on.
+            if (lightsArray[i] != null) lightsArray[i].DOKill();
             ConfigureLight(lightsArray[i], false, Color.white);
         }
 
@@ -435,8 +436,8 @@ public class LightsController : MonoBehaviour
         delay += duration;
 
         float intensity = 3.5f;
-        // Loops of -1 repeat forever. These tweens keep running until something kills them, even
-        // after the house is reconfigured.
+        // Loops of -1 repeat forever. These tweens keep running until something kills them, which
+        // the reset at the start of each house configuration does.
         GetLight(LightName.MAIN_ROOM_1).DOIntensity(intensity, intensityDuration).SetLoops(-1, LoopType.Yoyo).SetDelay(delay);
         GetLight(LightName.MAIN_ROOM_2).DOIntensity(intensity, intensityDuration).SetLoops(-1, LoopType.Yoyo).SetDelay(delay);
         GetLight(LightName.MAIN_ROOM_3).DOIntensity(intensity, intensityDuration).SetLoops(-1, LoopType.Yoyo).SetDelay(delay);
@@ -454,8 +455,9 @@ public class LightsController : MonoBehaviour
                 break;
 
             case InterludeLightsEvent.EventID.COMPUTER_MALFUNCTION:
-                GetLight(LightName.COMPUTER).gameObject.AddComponent<LightEffector>().enabled = true;
-                GetLight(LightName.COMPUTER).gameObject.AddComponent<LightEffector>().forceActive = true;
+                LightEffector computerEffector = GetLight(LightName.COMPUTER).gameObject.AddComponent<LightEffector>();
+                computerEffector.enabled = true;
+                computerEffector.forceActive = true;
                 break;
 
             case InterludeLightsEvent.EventID.BATHROOM_ON: //From WC to Computer
@@ -492,7 +494,7 @@ public class LightsController : MonoBehaviour
                 break;
 
             case InterludeLightsEvent.EventID.TURN_OFF_STAIR_LIGHT:
-                ShowLight(GetLight(LightName.OFFICE_LIGHT_POINT_2), 1f, 0, LightIntensity.OfficeLightPoint2);
+                GetLight(LightName.OFFICE_LIGHT_POINT_2).DOIntensity(0f, 1f);
                 break;
 
             case InterludeLightsEvent.EventID.WALKING_STAIRS_UP_TO_ATTIC:

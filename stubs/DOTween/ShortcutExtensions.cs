@@ -1,5 +1,5 @@
 // Stand-in for DOTween (DG.Tweening): the shortcut tweens on engine objects that the game calls (DOFade, DOColor,
-// DOMove..., DORotate, DOScale, DOPath, DOSizeDelta, DOIntensity). Single-axis tweens change only their axis.
+// DOMove..., DORotate, DOScale, DOPath, DOSizeDelta, DOIntensity), and DOKill. Single-axis tweens change only their axis.
 using System;
 using UnityEngine;
 using UnityEngine.UI;
@@ -82,6 +82,8 @@ namespace DG.Tweening
 
 	public static class ShortcutExtensions
 	{
+		/// <summary>Kills the tweens whose target is this component; complete first runs them to their end.</summary>
+		public static int DOKill(this Component target, bool complete = false) { return DOTween.Kill(target, complete); }
 		public static TweenerCore<Color, Color, ColorOptions> DOFade(this Image target, float endValue, float duration) { return Tweens.Alpha(target, () => target.color, c => target.color = c, endValue, duration); }
 		public static TweenerCore<Color, Color, ColorOptions> DOFade(this Text target, float endValue, float duration) { return Tweens.Alpha(target, () => target.color, c => target.color = c, endValue, duration); }
 		public static TweenerCore<Color, Color, ColorOptions> DOFade(this SpriteRenderer target, float endValue, float duration) { return Tweens.Alpha(target, () => target.color, c => target.color = c, endValue, duration); }
