@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
+using System.Globalization;
 using DG.Tweening;
 using UnityEngine.SceneManagement;
 
@@ -98,13 +99,13 @@ public class LoadNodeMobileController : MonoBehaviour, IContentMobileController
 
                 Yarn.Value val = null;
                 // Entries that fail to parse are skipped, and so are the Variable and Null types.
-                // Numbers are parsed with the current culture's format.
+                // Numbers are parsed with the invariant culture's format.
                 switch (elem.type)
                 {
                     case Yarn.Value.Type.Number:
 
                         float number;
-                        bool isFloat = float.TryParse(elem.value, out number);
+                        bool isFloat = float.TryParse(elem.value, NumberStyles.Float, CultureInfo.InvariantCulture, out number);
                         if (!isFloat)
                         {
                         }
