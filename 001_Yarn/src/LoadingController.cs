@@ -27,7 +27,7 @@ public class LoadingController : MonoBehaviour
     private float dotsTimer;
 
     private bool isLoading = true;
-    private bool canStartPlaying = true;
+    private bool canStartPlaying = false;
 
     private RectTransform backgroundWarningRectTrans;
     private RectTransform textWarningRectTrans;
@@ -154,6 +154,9 @@ public class LoadingController : MonoBehaviour
         {
             if (e.type == 0)
             {
+                canStartPlaying = false;
+                isLoading = true;
+                CycleDots();
                 loadingCanvas.SetActive(true);
                 FadeController.instance.DoFadeIn(false);
             }

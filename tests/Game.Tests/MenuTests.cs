@@ -133,9 +133,18 @@ namespace Game.Tests
 		public void QuittingTheChatReturnsToTheMenuAndContinueComesBack()
 		{
 			GameHost host = Menu();
-			Do(host, "click ContinueButton", "click ContinueButton", "wait 9", "key Mouse0", "wait 6", "click PowerButton", "click DisconnectButton", "wait 3");
+			Do(host, "click ContinueButton", "click ContinueButton");
+			// each time the loading screen shows, it reads loading until the load is done
+			Until(host, () => Scene == 4);
+			Do(host, "wait 0.2");
+			Assert.DoesNotContain("\"Loaded\"", host.Screen());
+			Do(host, "wait 9", "key Mouse0", "wait 6", "click PowerButton", "click DisconnectButton", "wait 3");
 			Assert.Equal(2, Scene);
-			Do(host, "click ContinueButton", "wait 9", "key Mouse0", "wait 6");
+			Do(host, "click ContinueButton");
+			Until(host, () => Scene == 4);
+			Do(host, "wait 0.2");
+			Assert.DoesNotContain("\"Loaded\"", host.Screen());
+			Do(host, "wait 9", "key Mouse0", "wait 6");
 			Assert.Equal(6, Scene);
 			Assert.Contains("Hello? Can anybody read this?", host.Screen());
 		}
