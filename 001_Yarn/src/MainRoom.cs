@@ -105,7 +105,7 @@ public class MainRoom : BaseRoom
     }
 
     /// <summary>
-    /// pickingKey is not in this list. Once enabled, it stays live after a reset.
+    /// pickingKey is in this list, so it does not stay live after a reset.
     /// </summary>
     public override void ResetRoom()
     {
@@ -119,6 +119,7 @@ public class MainRoom : BaseRoom
         floorClues.DeactivateElement();
         searchingClues.DeactivateElement();
         standFour.DeactivateElement();
+        pickingKey.DeactivateElement();
         walkTrip.DeactivateElement();
         brokenPlates.DeactivateElement();
         bookTable.DeactivateElement();
