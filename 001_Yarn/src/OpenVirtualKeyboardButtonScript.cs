@@ -86,6 +86,7 @@ public class OpenVirtualKeyboardButtonScript : MonoBehaviour
     {
         // Resetting alpha makes the fade always start from transparent, even if a previous fade
         // was still running.
+        canvasGroup.DOKill();
         canvasGroup.alpha = 0;
         GeneralAudioHolder.instance.PlayEffect("Stay_Keyboard_appears", 1f, false, 1f);
 
