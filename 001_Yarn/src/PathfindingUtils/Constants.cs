@@ -237,7 +237,7 @@ namespace PathfindingUtils {
                     if (newConDestNodeCurrentCost == -1 || newCurrentCost < newConDestNodeCurrentCost) {
                         conDestNode.costSoFar = newCurrentCost;
 
-                        var h = HeuristicUtils.EuclideanDistanceSquared(end.position, conDestNode.position);
+                        var h = Mathf.Sqrt(HeuristicUtils.EuclideanDistanceSquared(end.position, conDestNode.position));
                         var newPriority = newCurrentCost + h;
 
                         conDestNode.heuristic = h;
