@@ -125,8 +125,6 @@ public class PlatformsWrapper : MonoBehaviour
     {
         Debug.Log("[OnRetrievedSavedData] fromCloud " + fromCloud);
 
-        if (fromCloud) { LoadInitialScene(); }
-
         // The flag, isDataRetrieved and the queued event are all set before permissions are
         // requested, so listeners see the data as retrieved.
         PlayerPrefsUtils.StoreFlagIsPlaying(0);
