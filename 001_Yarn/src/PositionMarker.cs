@@ -120,7 +120,7 @@ public class PositionMarker : MonoBehaviour
     {
         myImage.enabled = false;
 
-        blinkingTween.Kill(true);
+        blinkingTween?.Kill(true);
         blinkingTween = null;
     }
     #endregion
