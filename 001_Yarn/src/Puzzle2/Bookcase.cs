@@ -148,7 +148,7 @@ namespace Puzzle2
 		/// </summary>
 		public bool TryAddBook(Book book)
 		{
-			if (IsBookInside(book) == true)
+			if (IsBookInside(book, true) == true)
 			{
 				bool contains = ContainBook(book, true);
 
