@@ -170,7 +170,7 @@ public class RotatorController : MonoBehaviour
         {
             angleDestination = angleDestination + 360;
         }
-        else if (angleDestination > 360)
+        else if (angleDestination >= 360)
         {
             angleDestination = angleDestination - 360;
         }
@@ -224,7 +224,7 @@ public class RotatorController : MonoBehaviour
         currentRotation = masterTransform.transform.rotation.eulerAngles.z;
 
         // Recomputed from the transform so the step index matches what is shown.
-        anglePart = Mathf.FloorToInt(masterTransform.transform.rotation.eulerAngles.z / 11.25f);
+        anglePart = Mathf.RoundToInt(masterTransform.transform.rotation.eulerAngles.z / 11.25f) % 32;
 
         EventManager.Instance.QueueEvent(new RotatorStoppedEvent(senderID));
     }
@@ -244,7 +244,7 @@ public class RotatorController : MonoBehaviour
         }
 
         float anglePart2 = currentRotation / 11.25f;
-        int test2 = Mathf.RoundToInt(anglePart2);
+        int test2 = Mathf.RoundToInt(anglePart2) % 32;
         
         anglePart = test2;
     }
