@@ -480,22 +480,22 @@ public class StartMenuScreenInputHandler : MonoBehaviour
         BoxCollider2D[] boxColliderCopy = boxColliders;
         foreach (BoxCollider2D boxCollider in boxColliderCopy)
         {
+            if (boxCollider == null)
+            {
+                RefreshBoxColliders();
+                EnableButtonColliders(enable, currentScreen);
+                return;
+            }
             // While the warning is visible, colliders carrying LanguageTextPlugin stay off even
             // when enable is true. This keeps the neighbour search from landing on a language
             // button behind the warning.
-            if (currentScreen == Screen.WarningChangeLanguage && boxCollider.gameObject.GetComponent<LanguageTextPlugin>() != null)  //ignore the buttons in Languages screen while the warning is present
+            else if (currentScreen == Screen.WarningChangeLanguage && boxCollider.gameObject.GetComponent<LanguageTextPlugin>() != null)  //ignore the buttons in Languages screen while the warning is present
             {
                 boxCollider.enabled = false;
             }
             else if (currentScreen != Screen.Main && boxCollider.name == "ContinueButton")
             {
                 boxCollider.enabled = false;
-            }
-            else if (boxCollider == null)
-            {
-                RefreshBoxColliders();
-                BoxCollider2D newCollider = boxColliders[0];
-                newCollider.enabled = enable;
             }
             else
             {
@@ -799,6 +799,10 @@ public class StartMenuScreenInputHandler : MonoBehaviour
         else if (loadNodesScreen.alpha == 1)
         {
             return Screen.LoadNodes;
+        }
+        else if (brightnessScreen.alpha == 1)
+        {
+            return Screen.Brightness;
         }
         else
         {
