@@ -820,8 +820,8 @@ public class UserInterfaceController : MonoBehaviour {
 		inventoryButton.interactable = true;
 	}
 	public void DisableInteraction() {
-		scrollRect.isInteractable = true;
-		inventoryButton.interactable = true;
+		scrollRect.isInteractable = false;
+		inventoryButton.interactable = false;
 	}
 	public void RefillChat() {
 		scrollRect.RefillCells();
