@@ -126,6 +126,7 @@ public class XboxCanvasWarning : MonoBehaviour
         }
         else if (!show && showingWarning)
         {
+            holder.DOKill();
             holder.DOFade(0, SPEED);
             holder.blocksRaycasts = false;
             showingWarning = false;
