@@ -49,6 +49,8 @@ public class AlphaBlink : MonoBehaviour
 
 	private int totalElements;
 
+	private bool winAnimated;
+
 	void Awake()
 	{
 		base_alphas = new float[to_blink.Length];
@@ -91,7 +93,11 @@ public class AlphaBlink : MonoBehaviour
                 }
                 break;
 			case BlinkState.WIN:
-				showElementsAnimate();
+				if (!winAnimated)
+				{
+					winAnimated = true;
+					showElementsAnimate();
+				}
 				break;
         }
 
