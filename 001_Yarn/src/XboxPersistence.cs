@@ -181,11 +181,6 @@ public class XboxPersistence : PersistenceWrapper.IPersistencePlatform
             return;
         }
 
-        // Local persistent and global data are wiped as soon as the container opens, before the
-        // read.
-        PersistentDataController.DoDeleteAllPersistentData();
-        PersistentDataController.DeleteGlobalData();
-
         connectedStorage = storage;
 
         readAsyncMap = DataMap.Create();
@@ -209,11 +204,14 @@ public class XboxPersistence : PersistenceWrapper.IPersistencePlatform
     {
         if (!op.Success)
         {
-            // A failed read still reports success, but with null save data and the requested
-            // names.
-            retrieveSavedDataCallback(true, null, retrieveFilenames);
+            // A failed read reports failure, with null save data and the requested names.
+            retrieveSavedDataCallback(false, null, retrieveFilenames);
             return;
         }
+
+        // Local persistent and global data are wiped once the read has succeeded.
+        PersistentDataController.DoDeleteAllPersistentData();
+        PersistentDataController.DeleteGlobalData();
 
         string fileName = "master_save.txt";
 
