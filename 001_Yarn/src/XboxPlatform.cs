@@ -226,6 +226,8 @@ public class XboxPlatform : PlatformsWrapper.IGenericPlatform{
  
     
     private void GetUserPic(){
+    	if (gamerPic == null)
+    		ResetUserPic();
     	gamerPicLoaded = false;
 		Users.User xboxUser = Users.UsersManager.FindUserById(currentUser.Id);
 		bool result = Users.UsersManager.GetGamerPictureAsync(xboxUser.Index,(int) picSize, gamerPic.GetNativeTexturePtr(), (uint hresult, IntPtr texture, int id) =>
