@@ -70,6 +70,11 @@ namespace Yarn
 
             // Parse into JSON Object
             LocalizationNodeInfo[] nodeArray = ParseInput(text);
+            if (nodeArray == null)
+            {
+                logString.AppendLine("ERROR >> The script could not be parsed.");
+                return null;
+            }
 
             foreach (LocalizationNodeInfo node in nodeArray)
             {
@@ -720,11 +725,13 @@ namespace Yarn
                 {
                     // If is not a JSON nor Yarn file throw this error message.
                     dialogue.LogErrorMessage("Error parsing Yarn input: it's valid JSON, but it didn't match the data layout I was expecting.");
+                    return null;
                 }
                 catch (Json.InvalidJsonException e)
                 {
                     // Log error message.
                     dialogue.LogErrorMessage("Error parsing Yarn input: " + e.Message);
+                    return null;
                 }
             }
 
