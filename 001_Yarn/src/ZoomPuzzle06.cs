@@ -51,13 +51,13 @@ public class ZoomPuzzle06 : MonoBehaviour {
 		puzzleH = 262f*zoomInScale;
 
        	// calculamos las posiciones del drag
-		leftX = (puzzleW - Screen.width) * 0.5f;
+		leftX = Mathf.Abs(puzzleW - Screen.width) * 0.5f;
         rightX = leftX * -1;
         // Drag limits are half the overflow of the zoomed board past the screen. With
-        // originalScale 1: puzzleW is 1008, so on a 1920 wide screen leftX is -456 and rightX is
-        // 456, and the clamps in Update then reverse their order.
-        topY = ((puzzleH - Screen.height) * 0.5f) * -1f - topOffset;
-        bottomY = (puzzleH - Screen.height) * 0.5f - bottomOffset;
+        // originalScale 1: puzzleW is 1008, so on a 1920 wide screen leftX is 456 and rightX is
+        // -456, so the board moves within the spare width.
+        topY = (Mathf.Abs(puzzleH - Screen.height) * 0.5f) * -1f - topOffset;
+        bottomY = Mathf.Abs(puzzleH - Screen.height) * 0.5f - bottomOffset;
 
 		EventManager.Instance.AddListener<ZoomChangedEvent>(OnZoomChangedEvent);
 		EventManager.Instance.AddListener<BrickInteractionEvent>(OnBrickInteractionEvent);
@@ -226,6 +226,9 @@ public class ZoomPuzzle06 : MonoBehaviour {
 
 		float speedAdjusted = CalcSpeedAdjustment (isZoomedInDest);
 		print ("speedAdjusted: " + speedAdjusted);
+
+		CancelTween (scaleTween);
+		CancelTween (moveTween);
 
 		// The completion callback sets isZoomedIn only on zooming in, so drag stays disabled until
 		// the scale tween finishes; zooming out clears it before the tween starts.
