@@ -19,7 +19,7 @@ public class GeneralAudioHolder : MonoBehaviour {
     /// duplicate from reaching the assignment to instance in the meantime.
     /// </summary>
     void Awake() {
-        if (FindObjectsOfType(typeof(GeneralAudioHolder)).Length > 1) {
+        if (instance != null && instance != this) {
             Debug.LogWarning("Multiple instances of GeneralAudioHolder. Destroying this one.");
             Destroy(gameObject);
             return;
