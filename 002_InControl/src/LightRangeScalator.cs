@@ -16,6 +16,10 @@ public class LightRangeScalator : MonoBehaviour
 
     private void Start()
     {
+        if (!Application.isPlaying)
+        {
+            return;
+        }
         UpdateRange();
     }
 
