@@ -16,7 +16,7 @@ public class AnalyticsController : MonoBehaviour {
 	/// </summary>
 	void Awake()
     {
-        if(FindObjectsOfType(typeof(AnalyticsController)).Length > 1) {
+        if(FindObjectsOfType(typeof(AnalyticsController)).Length > 1 && instance != null) {
             Destroy(gameObject);
         } else {
 			instance = this;

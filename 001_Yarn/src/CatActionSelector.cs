@@ -96,7 +96,7 @@ public class CatActionSelector : MonoBehaviour
     {
         // Only the first instance registers; with duplicates, any copy that is not the registered
         // instance destroys its own GameObject.
-        if (FindObjectsOfType(typeof(CatActionSelector)).Length > 1)
+        if (FindObjectsOfType(typeof(CatActionSelector)).Length > 1 && instance != null)
         {
             // Another instance exists, lets destroy ourselves
             if (instance != this)

@@ -92,7 +92,7 @@ public class CharacterActionSelector : MonoBehaviour
     {
         // Only the first instance registers as the singleton and subscribes to events. Later
         // duplicates destroy their own GameObject.
-        if (FindObjectsOfType(typeof(CharacterActionSelector)).Length > 1)
+        if (FindObjectsOfType(typeof(CharacterActionSelector)).Length > 1 && instance != null)
         {
             if (CharacterActionSelector.instance != this)
             {

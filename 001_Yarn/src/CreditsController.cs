@@ -33,7 +33,7 @@ public class CreditsController : MonoBehaviour {
     void Awake() {
         // Unlike the node history, this keeps no instance across scenes; any extra copy simply
         // destroys itself.
-        if (FindObjectsOfType(typeof(CreditsController)).Length > 1) {
+        if (FindObjectsOfType(typeof(CreditsController)).Length > 1 && instance != null) {
             Destroy(gameObject);
         }
         else {

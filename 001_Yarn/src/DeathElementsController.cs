@@ -15,7 +15,7 @@ public class DeathElementsController : MonoBehaviour
     {
         // When more than one exists, any copy that is not instance destroys itself without
         // subscribing or calling Initialize. Only the kept instance reacts to events.
-        if (FindObjectsOfType(typeof(DeathElementsController)).Length > 1)
+        if (FindObjectsOfType(typeof(DeathElementsController)).Length > 1 && instance != null)
         {
             if (instance != this) {
                 Destroy(gameObject);

@@ -73,7 +73,7 @@ public class ElementsController : MonoBehaviour
         // The first controller found registers the listeners and becomes the instance. A later
         // copy destroys its own GameObject before registering anything, so events are never
         // handled twice.
-        if (FindObjectsOfType(typeof(ElementsController)).Length > 1)
+        if (FindObjectsOfType(typeof(ElementsController)).Length > 1 && instance != null)
         {
             if (instance != this)
             {

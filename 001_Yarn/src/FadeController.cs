@@ -40,7 +40,7 @@ public class FadeController : MonoBehaviour
 
 	private void Awake()
 	{
-		if (FindObjectsOfType(typeof(FadeController)).Length > 1)
+		if (FindObjectsOfType(typeof(FadeController)).Length > 1 && instance != null)
 		{
 			if (instance != this)
 			{

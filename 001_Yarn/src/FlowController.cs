@@ -70,7 +70,7 @@ public class FlowController : MonoBehaviour
     {
         // Only one controller survives scene loads; a later copy destroys itself before it can
         // overwrite the static instance or add listeners twice.
-        if (FindObjectsOfType(typeof(FlowController)).Length > 1)
+        if (FindObjectsOfType(typeof(FlowController)).Length > 1 && instance != null)
         {
             Destroy(gameObject);
             return;

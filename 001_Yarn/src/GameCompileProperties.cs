@@ -24,7 +24,7 @@ public class GameCompileProperties : MonoBehaviour
 
 	private void Awake()
 	{
-		if (FindObjectsOfType(typeof(GameCompileProperties)).Length > 1)
+		if (FindObjectsOfType(typeof(GameCompileProperties)).Length > 1 && instance != null)
 		{
 			if (instance != this)
 			{

@@ -32,7 +32,7 @@ public class GameSettings : MonoBehaviour
 
 	private void Awake()
 	{
-		if (FindObjectsOfType(typeof(GameSettings)).Length > 1)
+		if (FindObjectsOfType(typeof(GameSettings)).Length > 1 && instance != null)
 		{
 			if (instance != this)
 			{

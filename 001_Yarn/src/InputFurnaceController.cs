@@ -21,7 +21,7 @@ public class InputFurnaceController : MonoBehaviour {
 
     void Awake()
     {
-        if (FindObjectsOfType(typeof(InputFurnaceController)).Length > 1)
+        if (FindObjectsOfType(typeof(InputFurnaceController)).Length > 1 && instance != null)
         {
             Destroy(gameObject);
         }

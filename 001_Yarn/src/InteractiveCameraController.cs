@@ -21,7 +21,7 @@ public class InteractiveCameraController : MonoBehaviour
     {
         // This keeps the first registered instance and destroys the whole GameObject of any later
         // copy, along with its other components.
-        if (FindObjectsOfType(typeof(InteractiveCameraController)).Length > 1)
+        if (FindObjectsOfType(typeof(InteractiveCameraController)).Length > 1 && instance != null)
         {
             if (instance != this)
             {

@@ -61,7 +61,7 @@ public class InterludeController : MonoBehaviour {
     void Awake() {
         // When a second controller is found, only the non-instance copy is destroyed; the first
         // one keeps the listener and the setup.
-        if (FindObjectsOfType(typeof(InterludeController)).Length > 1) {
+        if (FindObjectsOfType(typeof(InterludeController)).Length > 1 && instance != null) {
             if (instance != this) {
                 Destroy(gameObject);
             }

@@ -9,7 +9,7 @@ public class InternetConnectionStatus : MonoBehaviour
 
 	private void Awake()
 	{
-		if (FindObjectsOfType(typeof(InternetConnectionStatus)).Length > 1)
+		if (FindObjectsOfType(typeof(InternetConnectionStatus)).Length > 1 && instance != null)
 		{
 			if (instance != this)
 			{

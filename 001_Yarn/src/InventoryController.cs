@@ -66,7 +66,7 @@ public class InventoryController : MonoBehaviour
     void Awake()
     {
         // A second instance returns early without taking over instance or subscribing to events.
-        if (FindObjectsOfType(typeof(InventoryController)).Length > 1)
+        if (FindObjectsOfType(typeof(InventoryController)).Length > 1 && instance != null)
         {
             return;
         }

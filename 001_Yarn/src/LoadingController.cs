@@ -37,7 +37,7 @@ public class LoadingController : MonoBehaviour
 
     private void Awake()
     {
-        if (FindObjectsOfType(typeof(LoadingController)).Length > 1)
+        if (FindObjectsOfType(typeof(LoadingController)).Length > 1 && instance != null)
         {
             Destroy(gameObject);
             return;

@@ -77,7 +77,7 @@ public class LocalizationController : MonoBehaviour
 
     private void Awake()
     {
-        if (FindObjectsOfType(typeof(LocalizationController)).Length > 1)
+        if (FindObjectsOfType(typeof(LocalizationController)).Length > 1 && instance != null)
         {
             Destroy(gameObject);
             return;

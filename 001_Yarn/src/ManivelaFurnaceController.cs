@@ -21,7 +21,7 @@ public class ManivelaFurnaceController : MonoBehaviour {
 
 	// Use this for initialization
 	void Awake () {
-        if (FindObjectsOfType(typeof(ManivelaFurnaceController)).Length > 1)
+        if (FindObjectsOfType(typeof(ManivelaFurnaceController)).Length > 1 && instance != null)
         {
             Destroy(gameObject);
         }

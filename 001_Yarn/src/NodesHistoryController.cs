@@ -19,7 +19,7 @@ public class NodesHistoryController : MonoBehaviour {
 
     void Awake() {
         //Check if the main instance has been set
-        if (FindObjectsOfType(typeof(NodesHistoryController)).Length > 1) {
+        if (FindObjectsOfType(typeof(NodesHistoryController)).Length > 1 && instance != null) {
             if(instance != this) {
                 Destroy(gameObject);
             }

@@ -26,7 +26,7 @@ public class OrganicWebcamAnimations : MonoBehaviour
 	void Awake()
 	{
 		// Keeps the first instance; a later copy destroys itself before it can register listeners.
-		if(FindObjectsOfType(typeof(OrganicWebcamAnimations)).Length > 1)
+		if(FindObjectsOfType(typeof(OrganicWebcamAnimations)).Length > 1 && instance != null)
 		{
 			Destroy(gameObject);
 		}

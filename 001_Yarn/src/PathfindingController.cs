@@ -30,7 +30,7 @@ public class PathfindingController : MonoBehaviour {
 
     private void Awake() {
         // A second controller destroys itself and the first one stays as the instance.
-        if (FindObjectsOfType(typeof(PathfindingController)).Length > 1) {
+        if (FindObjectsOfType(typeof(PathfindingController)).Length > 1 && instance != null) {
             if(instance != this) {
                 Destroy(this.gameObject);
             }

@@ -23,7 +23,7 @@ public class PersistentDataController : MonoBehaviour
 	{
 		// Only the first instance survives and persists across scenes. A duplicate created by a
 		// later scene load destroys itself.
-		if (FindObjectsOfType(typeof(PersistentDataController)).Length > 1)
+		if (FindObjectsOfType(typeof(PersistentDataController)).Length > 1 && instance != null)
 		{
 			if (instance != this)
 			{

@@ -25,7 +25,7 @@ public class PlatformsWrapper : MonoBehaviour
         // When a second wrapper appears, for example when the startup scene is reloaded, the
         // newcomer destroys itself and returns before SetupPlatforms. The surviving instance keeps
         // its platform object and state.
-        if (FindObjectsOfType(typeof(PlatformsWrapper)).Length > 1)
+        if (FindObjectsOfType(typeof(PlatformsWrapper)).Length > 1 && instance != null)
         {
             if (instance != this)
             {

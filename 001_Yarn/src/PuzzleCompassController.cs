@@ -42,7 +42,7 @@ public class PuzzleCompassController: MonoBehaviour
     {
         // Only the first instance survives; later copies destroy themselves so the static instance
         // stays on the first one.
-        if(FindObjectsOfType(typeof(PuzzleCompassController)).Length > 1)
+        if(FindObjectsOfType(typeof(PuzzleCompassController)).Length > 1 && instance != null)
         {
             Destroy(gameObject);
         } else

@@ -25,7 +25,7 @@ public class RandomizationController : MonoBehaviour
 
 	private void Awake()
 	{
-		if (FindObjectsOfType(typeof(RandomizationController)).Length > 1)
+		if (FindObjectsOfType(typeof(RandomizationController)).Length > 1 && instance != null)
 		{
 			if (instance != this)
 			{

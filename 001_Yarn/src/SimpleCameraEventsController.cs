@@ -37,7 +37,7 @@ public class SimpleCameraEventsController : MonoBehaviour
     {
         // Same single-instance rule as InteractiveCameraController. A destroyed copy returns
         // before subscribing, so only the kept one listens.
-        if (FindObjectsOfType(typeof(SimpleCameraEventsController)).Length > 1)
+        if (FindObjectsOfType(typeof(SimpleCameraEventsController)).Length > 1 && instance != null)
         {
             if (instance != this)
             {

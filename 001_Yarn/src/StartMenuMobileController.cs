@@ -44,7 +44,7 @@ public class StartMenuMobileController : MonoBehaviour {
 
 		// A second copy destroys itself and the existing instance keeps running, so Initialize
 		// runs only on the first copy.
-		if (FindObjectsOfType(typeof(StartMenuMobileController)).Length > 1) {
+		if (FindObjectsOfType(typeof(StartMenuMobileController)).Length > 1 && instance != null) {
 			if (instance != this) {
 				Destroy (gameObject);
 			}

@@ -97,7 +97,7 @@ public class TeletextContent : MonoBehaviour
     /// </summary>
     void Awake()
     {
-        if(FindObjectsOfType(typeof(TeletextContent)).Length > 1)
+        if(FindObjectsOfType(typeof(TeletextContent)).Length > 1 && instance != null)
         {
             Destroy(gameObject);
         }

@@ -36,7 +36,7 @@ public class TimeController : MonoBehaviour
 
 	private void Awake()
 	{
-		if (FindObjectsOfType(typeof(TimeController)).Length > 1)
+		if (FindObjectsOfType(typeof(TimeController)).Length > 1 && instance != null)
 		{
 			if (instance != this)
 			{

@@ -34,7 +34,7 @@ public class TrophyController : MonoBehaviour {
     {
         // When a duplicate exists, any copy that is not the registered instance destroys itself,
         // so the first one registered survives scene reloads.
-        if (FindObjectsOfType(typeof(TrophyController)).Length > 1)
+        if (FindObjectsOfType(typeof(TrophyController)).Length > 1 && instance != null)
         {
             if (instance != this)
             {

@@ -95,7 +95,7 @@ public class UserInterfaceController : MonoBehaviour {
 	void Awake(){
 		// Only one instance survives scene loads; any duplicates are destroyed before they
 		// register listeners.
-		if (FindObjectsOfType(typeof(UserInterfaceController)).Length > 1)
+		if (FindObjectsOfType(typeof(UserInterfaceController)).Length > 1 && instance != null)
 		{
 			if(instance != this){ Destroy(gameObject);}
 			return;

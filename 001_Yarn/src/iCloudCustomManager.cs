@@ -18,7 +18,7 @@ public class iCloudCustomManager : MonoBehaviour {
 	/// destroys its own GameObject and the first stays.
 	/// </summary>
 	void Awake(){ // Si existe otro nos destruimos
-		if(FindObjectsOfType(typeof(iCloudCustomManager)).Length > 1){
+		if(FindObjectsOfType(typeof(iCloudCustomManager)).Length > 1 && instance != null){
 			if(instance != this) Destroy(gameObject);
 		}
 		else{

@@ -24,7 +24,7 @@ public class AnimatorLateUpdater : MonoBehaviour
 	void Awake()
 	{
 		// Verify proper singleton status.
-		if (FindObjectsOfType(typeof(AnimatorLateUpdater)).Length > 1)
+		if (FindObjectsOfType(typeof(AnimatorLateUpdater)).Length > 1 && instance != null)
 		{
 			Debug.LogWarning("More than one AnimatorLateUpdater in scene. Destroying one!");
 			Destroy (gameObject);

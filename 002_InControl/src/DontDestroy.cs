@@ -9,7 +9,7 @@ public class DontDestroy : MonoBehaviour {
     /// persists across scene loads.
     /// </summary>
     void Awake() {
-        if (FindObjectsOfType(typeof(DontDestroy)).Length > 1) {
+        if (FindObjectsOfType(typeof(DontDestroy)).Length > 1 && instance != null) {
             if (instance != this) {
                 Destroy(gameObject);
             }

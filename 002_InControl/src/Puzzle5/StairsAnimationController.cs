@@ -26,7 +26,7 @@ namespace Puzzle5
         void Awake()
         {
             // A duplicate destroys itself, so instance keeps pointing to the first controller.
-            if (FindObjectsOfType(typeof(StairsAnimationController)).Length > 1)
+            if (FindObjectsOfType(typeof(StairsAnimationController)).Length > 1 && instance != null)
             {
                 Debug.LogWarning("More than one StairsAnimationController in scene. Destroying one!");
                 Destroy(gameObject);

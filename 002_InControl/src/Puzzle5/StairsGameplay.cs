@@ -75,7 +75,7 @@ namespace Puzzle5 {
 		void Awake () {
 			// Only one instance may exist; a duplicate removes its own GameObject and leaves the
 			// existing static instance alone.
-			if (FindObjectsOfType(typeof(StairsGameplay)).Length > 1) {
+			if (FindObjectsOfType(typeof(StairsGameplay)).Length > 1 && instance != null) {
 				Debug.LogWarning ("More than one StairsGameplay in scene. Destroying one!");
 				Destroy (this.gameObject);
 			} else {

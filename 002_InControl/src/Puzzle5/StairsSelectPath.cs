@@ -26,7 +26,7 @@ namespace Puzzle5 {
 		/// Same single-instance rule as StairsGameplay.
 		/// </summary>
 		void Awake () {
-			if (FindObjectsOfType(typeof(StairsSelectPath)).Length > 1) {
+			if (FindObjectsOfType(typeof(StairsSelectPath)).Length > 1 && instance != null) {
 				Debug.LogWarning ("More than one StairsGameController in scene. Destroying one!");
 				Destroy (this.gameObject);
 			} else {
