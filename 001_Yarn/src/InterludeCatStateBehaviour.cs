@@ -112,9 +112,9 @@ public class InterludeCatStateBehaviour : StateMachineBehaviour {
     }
 
 	override public void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) {
-        // Once finished, the animator is held at speed zero on every update.
+        // Once the final state has finished, the animator is held at speed zero on every update.
         if(executionEnded) {
-            if(animator.speed > 0.0f) {
+            if(isEndState && animator.speed > 0.0f) {
                 animator.speed = 0.0f;
             }
             return;
