@@ -152,8 +152,8 @@ public class FlowVariableStorage : VariableStorageBehaviour
                 case Value.Type.Number:
                     float fv = 0;
                     // If parsing fails, fv ends up 0, so a value like "abc" becomes 0. The parse
-                    // follows the current culture's number format.
-                    float.TryParse(defaultVariable.value, out fv);
+                    // follows the invariant culture's number format.
+                    float.TryParse(defaultVariable.value, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out fv);
                     v = fv;
                     break;
                 case Value.Type.String:

@@ -166,13 +166,13 @@ public class LoadChapterMobileController : MonoBehaviour, IContentMobileControll
 
             Yarn.Value val = null;
             // Entries that fail to parse are skipped, and so are the Variable and Null types.
-            // Numbers are parsed with the current culture's format.
+            // Numbers are parsed with the invariant culture's format.
             switch(elem.type)
             {
                 case Yarn.Value.Type.Number:
 
                     float number;
-                    bool isFloat = float.TryParse(elem.value, out number);
+                    bool isFloat = float.TryParse(elem.value, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out number);
                     if (!isFloat)
                     {
                     }
