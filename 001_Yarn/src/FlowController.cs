@@ -291,7 +291,7 @@ public class FlowController : MonoBehaviour
                 {
                     GameObject exitCanvasObj = Instantiate(Resources.Load("Prefabs/Exit/ExitCanvas")) as GameObject;
                     exitCanvasObj.SetActive(true);
-                    exitCanvasObj.GetComponentInChildren<WarningExit>().CheckBypassPuzzle();
+                    exitCanvasObj.GetComponentInChildren<WarningExit>().ChangeToPuzzle();
 
                     GameObject inactivityCanvasObj = Instantiate(Resources.Load("Prefabs/Inactivity/CanvasInactivity")) as GameObject;
                     inactivityCanvasObj.SetActive(true);

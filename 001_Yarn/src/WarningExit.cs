@@ -45,7 +45,7 @@ public class WarningExit : MonoBehaviour {
     /// <summary>
     /// A puzzle: only the exit, no countdown.
     /// </summary>
-    public void CheckBypassPuzzle() {
+    public void ChangeToPuzzle() {
         isTimeInterval = false;
         timeIntervalText.gameObject.SetActive(false);
     }

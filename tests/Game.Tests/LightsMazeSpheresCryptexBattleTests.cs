@@ -8,7 +8,7 @@ namespace Game.Tests
 {
 	/// <summary>The lights, maze, spheres, cryptex and final battle puzzles, played through their host scenes.</summary>
 	[Collection("Engine")]
-	public class Puzzles2Tests
+	public class LightsMazeSpheresCryptexBattleTests
 	{
 		readonly List<int> ended = new List<int>();
 

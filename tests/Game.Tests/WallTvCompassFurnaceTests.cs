@@ -8,7 +8,7 @@ namespace Game.Tests
 {
 	/// <summary>The wall, TV, compass and furnace puzzles played through the host's scenes and commands.</summary>
 	[Collection("Engine")]
-	public class Puzzles1Tests
+	public class WallTvCompassFurnaceTests
 	{
 		static readonly string[] ColorButtons = { "RedButton", "GreenButton", "YellowButton", "BlueButton" };
 
