@@ -106,7 +106,7 @@ public class ProgressDataViewer : MonoBehaviour {
 		string chapter = GetString("Chapter", "Unset");
 		int chapterNum = Utils.GetNumberOnString(chapter);
 		int timeStayed = GetInt("TotalTimeStayed", 0);
-		string timeStayedString = Utils.TotalSecondsToFormattedStrimTime(timeStayed);
+		string timeStayedString = Utils.TotalSecondsToFormattedTime(timeStayed);
 
 		// Each count reads as collected/total, e.g. 3 of 12 room trophies gives "3/12"; totals
 		// come from TrophyController.

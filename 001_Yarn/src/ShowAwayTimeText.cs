@@ -25,11 +25,11 @@ public class ShowAwayTimeText : MonoBehaviour
 
 	public void DoResetAwayTimeText()
 	{
-		timeText.text = Utils.TotalSecondsToFormattedStrimTime(0);
+		timeText.text = Utils.TotalSecondsToFormattedTime(0);
 	}
 
 	void OnUpdateAwayTimeEvent(UpdateAwayTimeEvent e)
 	{
-		timeText.text = Utils.TotalSecondsToFormattedStrimTime(Mathf.Max(0, e.totalAwaySeconds - PlayerPrefsUtils.RetrieveTotalTimeAway()));
+		timeText.text = Utils.TotalSecondsToFormattedTime(Mathf.Max(0, e.totalAwaySeconds - PlayerPrefsUtils.RetrieveTotalTimeAway()));
 	}
 }

@@ -24,11 +24,11 @@ public class ShowStayedTimeText : MonoBehaviour
 
 	public void DoUpdateStayedTimeText()
 	{
-		timeText.text = Utils.TotalSecondsToFormattedStrimTime(PlayerPrefsUtils.RetrieveTotalTimeStayed());
+		timeText.text = Utils.TotalSecondsToFormattedTime(PlayerPrefsUtils.RetrieveTotalTimeStayed());
 	}
 
 	void OnUpdateStayedTimeEvent(UpdateStayedTimeEvent e)
 	{
-		timeText.text = Utils.TotalSecondsToFormattedStrimTime(e.hours * 3600 + e.minutes * 60 + e.seconds);
+		timeText.text = Utils.TotalSecondsToFormattedTime(e.hours * 3600 + e.minutes * 60 + e.seconds);
 	}
 }

@@ -27,11 +27,11 @@ public class ShowTotalAwayTimeText : MonoBehaviour
 	/// </summary>
 	public void DoResetAwayTimeText()
 	{
-		timeText.text = Utils.TotalSecondsToFormattedStrimTime(PlayerPrefsUtils.RetrieveTotalTimeAway());
+		timeText.text = Utils.TotalSecondsToFormattedTime(PlayerPrefsUtils.RetrieveTotalTimeAway());
 	}
 
 	void OnUpdateAwayTimeEvent(UpdateAwayTimeEvent e)
 	{
-		timeText.text = Utils.TotalSecondsToFormattedStrimTime(e.totalAwaySeconds);
+		timeText.text = Utils.TotalSecondsToFormattedTime(e.totalAwaySeconds);
 	}
 }

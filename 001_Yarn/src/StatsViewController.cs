@@ -28,8 +28,8 @@ public class StatsViewController : MonoBehaviour
 	{
 		chapterText.text = chapterTitle.Replace("_", " ");
 		TimeController time = TimeController.instance;
-		stayedTimeText.text = Utils.TotalSecondsToFormattedStrimTime(time.stayedHours * 3600 + time.stayedMinutes * 60 + time.stayedSeconds);
-		awayTimeText.text = Utils.TotalSecondsToFormattedStrimTime(PlayerPrefsUtils.RetrieveTotalTimeAway());
+		stayedTimeText.text = Utils.TotalSecondsToFormattedTime(time.stayedHours * 3600 + time.stayedMinutes * 60 + time.stayedSeconds);
+		awayTimeText.text = Utils.TotalSecondsToFormattedTime(PlayerPrefsUtils.RetrieveTotalTimeAway());
 
 		TrophyController trophies = TrophyController.instance;
 		roomsText.text = CountAchieved(trophies.GetTrophiesForRoomCategory()) + " / " + trophies.totalRooms;

@@ -79,7 +79,7 @@ public static class Utils
 	/// <summary>
 	/// Seconds as hours, minutes and seconds: 3725 gives "01:02:05".
 	/// </summary>
-	public static string TotalSecondsToFormattedStrimTime(int totalSeconds)
+	public static string TotalSecondsToFormattedTime(int totalSeconds)
 	{
 		return string.Format("{0:00}:{1:00}:{2:00}", totalSeconds / 3600, (totalSeconds % 3600) / 60, totalSeconds % 60);
 	}
