@@ -456,19 +456,19 @@ public class ControllerPuzzle12 : MonoBehaviour
     	int tileData = data[currentColumn,currentRow].GetData(currentOrientation);
 
 		switch(tileData){
-			case 300:
+			case PROXIMITY1:
 				hint.SetActive(true);
 			    hint.GetComponent<Image>().sprite = hintImages[0];
 			break;
-			case 400:
+			case PROXIMITY2:
 				hint.SetActive(true);
 			    hint.GetComponent<Image>().sprite = hintImages[1];
 			break;
-			case 500:
+			case PROXIMITY3:
 				hint.SetActive(true);
 			    hint.GetComponent<Image>().sprite = hintImages[2];
 			break;
-			case 600:
+			case PROXIMITY4:
 				hint.SetActive(true);
 			    hint.GetComponent<Image>().sprite = hintImages[3];
 			break;
