@@ -207,11 +207,6 @@ public class UserInterfaceController : MonoBehaviour {
 		{
 			yield return null;
 		}
-		Yarn.Value bodingOpenedValue = FlowController.instance.variableStorage.GetGlobalValue("$bondingOpened");
-		string BOStringValue = bodingOpenedValue.stringValue;
-		string BOAsString = bodingOpenedValue.AsString;
-		float BOAsNumber = bodingOpenedValue.AsNumber;
-		string BOToString = bodingOpenedValue.ToString();
 		// The fading loop on bondingLiquids runs only while $bondingOpened has no string value;
 		// otherwise the object is hidden.
 		if(FlowController.instance.variableStorage.GetGlobalValue("$bondingOpened").stringValue == null)
