@@ -145,26 +145,26 @@ public class BondingController : MonoBehaviour
             currentBondingState = BONDING_STATES.LEVEL_1;
             label = GetLabel (LEVEL_1_LABEL);
             // Example: a bonding value of 3 gives 3/5 = 0.6 of the bar.
-            bondingPercent = (float)(((float)currentBondingNum) / 5f);
+            bondingPercent = currentBondingNum / 5f;
         }
         else if (currentBondingNum >= LEVEL_2 && currentBondingNum < LEVEL_3)
         {
             currentBondingState = BONDING_STATES.LEVEL_2;
             label = GetLabel (LEVEL_2_LABEL);
-            bondingPercent = (float)(((float)(currentBondingNum - LEVEL_2)) / 5f);
+            bondingPercent = (currentBondingNum - LEVEL_2) / 5f;
         }
         else if (currentBondingNum >= LEVEL_3 && currentBondingNum < LEVEL_4)
         {
             currentBondingState = BONDING_STATES.LEVEL_3;
             label = GetLabel (LEVEL_3_LABEL);
-            bondingPercent = (float)(((float)(currentBondingNum - LEVEL_3)) / 5f);
+            bondingPercent = (currentBondingNum - LEVEL_3) / 5f;
         }
         else if (currentBondingNum >= LEVEL_4 && currentBondingNum < LEVEL_5)
         {
             currentBondingState = BONDING_STATES.LEVEL_4;
             label = GetLabel (LEVEL_4_LABEL);
             // Example: a bonding value of 20 gives (20-15)/10 = 0.5.
-            bondingPercent = (float)((((float)(currentBondingNum - LEVEL_4)) / 10f));
+            bondingPercent = (currentBondingNum - LEVEL_4) / 10f;
         }
         else if (currentBondingNum >= LEVEL_5)
         {

@@ -98,9 +98,9 @@ public class AudioManager : MonoBehaviour
 			}
 			// Unchanged values return early, so the loop over every effect only runs on a real
 			// change.
-			if (instance.mMuteMusic == (bool)value) { return; }
+			if (instance.mMuteMusic == value) { return; }
 			
-			instance.mMuteMusic = (bool)value;
+			instance.mMuteMusic = value;
 			instance.mMusicArray[0].mute = instance.mMuteMusic;
 			instance.mMusicArray[1].mute = instance.mMuteMusic;
 		}
@@ -121,9 +121,9 @@ public class AudioManager : MonoBehaviour
 				Debug.LogWarning("AudioManager has not been initialized.");
 				return;	
 			}
-			if (instance.mMuteEffects == (bool)value) { return; }
+			if (instance.mMuteEffects == value) { return; }
 			
-			instance.mMuteEffects = (bool)value;
+			instance.mMuteEffects = value;
 			
 			// Only effects still in mEffects are affected. Effects played later take the flag in
 			// PlayEffect.
