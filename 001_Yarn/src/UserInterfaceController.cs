@@ -497,45 +497,45 @@ public class UserInterfaceController : MonoBehaviour {
 
 	private void SetChatSpeedValues(){
 		if (GameSettings.instance.isDebugMode) {
-			current_K_CHARACTER_DELAY = 0.001f;
-			current_K_MAX_DELAY = 0.05f;
-			current_K_FIXED_SPINNER_DELAY = 0.1f;
-			current_K_READING_TIME_FACTOR = 0.1f;
+			current_K_CHARACTER_DELAY = TimingValues.DEBUG_K_CHARACTER_DELAY;
+			current_K_MAX_DELAY = TimingValues.DEBUG_K_MAX_DELAY;
+			current_K_FIXED_SPINNER_DELAY = TimingValues.DEBUG_K_FIXED_SPINNER_DELAY;
+			current_K_READING_TIME_FACTOR = TimingValues.DEBUG_K_READING_TIME_FACTOR;
 		} else {
 			switch (GameSettings.instance.currentTextSpeed) {
 			case GameSettings.TextSpeed.DEFAULT: {
-					current_K_CHARACTER_DELAY = 0.04f;
-					current_K_MAX_DELAY = 3.0f;
-					current_K_FIXED_SPINNER_DELAY = 1.0f;
-					current_K_READING_TIME_FACTOR = 0.50f;
+					current_K_CHARACTER_DELAY = TimingValues.DEFAULT_K_CHARACTER_DELAY;
+					current_K_MAX_DELAY = TimingValues.DEFAULT_K_MAX_DELAY;
+					current_K_FIXED_SPINNER_DELAY = TimingValues.DEFAULT_K_FIXED_SPINNER_DELAY;
+					current_K_READING_TIME_FACTOR = TimingValues.DEFAULT_K_READING_TIME_FACTOR;
 					break;
 				}
 			case GameSettings.TextSpeed.SLOW: {
-					current_K_CHARACTER_DELAY = 0.05f;
-					current_K_MAX_DELAY = 3.5f;
-					current_K_FIXED_SPINNER_DELAY = 1.25f;
-					current_K_READING_TIME_FACTOR = 0.65f;
+					current_K_CHARACTER_DELAY = TimingValues.SLOW_K_CHARACTER_DELAY;
+					current_K_MAX_DELAY = TimingValues.SLOW_K_MAX_DELAY;
+					current_K_FIXED_SPINNER_DELAY = TimingValues.SLOW_K_FIXED_SPINNER_DELAY;
+					current_K_READING_TIME_FACTOR = TimingValues.SLOW_K_READING_TIME_FACTOR;
 					break;
 				}
 			case GameSettings.TextSpeed.FAST: {
-					current_K_CHARACTER_DELAY = 0.015f;
-					current_K_MAX_DELAY = 1.8f;
-					current_K_FIXED_SPINNER_DELAY = 0.75f;
-					current_K_READING_TIME_FACTOR = 0.35f;
+					current_K_CHARACTER_DELAY = TimingValues.FAST_K_CHARACTER_DELAY;
+					current_K_MAX_DELAY = TimingValues.FAST_K_MAX_DELAY;
+					current_K_FIXED_SPINNER_DELAY = TimingValues.FAST_K_FIXED_SPINNER_DELAY;
+					current_K_READING_TIME_FACTOR = TimingValues.FAST_K_READING_TIME_FACTOR;
 					break;
 				}
 			case GameSettings.TextSpeed.SLOWEST: {
-					current_K_CHARACTER_DELAY = 0.06f;
-					current_K_MAX_DELAY = 3.75f;
-					current_K_FIXED_SPINNER_DELAY = 1.5f;
-					current_K_READING_TIME_FACTOR = 0.80f;
+					current_K_CHARACTER_DELAY = TimingValues.SLOWEST_K_CHARACTER_DELAY;
+					current_K_MAX_DELAY = TimingValues.SLOWEST_K_MAX_DELAY;
+					current_K_FIXED_SPINNER_DELAY = TimingValues.SLOWEST_K_FIXED_SPINNER_DELAY;
+					current_K_READING_TIME_FACTOR = TimingValues.SLOWEST_K_READING_TIME_FACTOR;
 					break;
 				}
 			case GameSettings.TextSpeed.FASTEST: {
-					current_K_CHARACTER_DELAY = 0.002f;
-					current_K_MAX_DELAY = 1.0f;
-					current_K_FIXED_SPINNER_DELAY = 0.1f;
-					current_K_READING_TIME_FACTOR = 0.25f;
+					current_K_CHARACTER_DELAY = TimingValues.FASTEST_K_CHARACTER_DELAY;
+					current_K_MAX_DELAY = TimingValues.FASTEST_K_MAX_DELAY;
+					current_K_FIXED_SPINNER_DELAY = TimingValues.FASTEST_K_FIXED_SPINNER_DELAY;
+					current_K_READING_TIME_FACTOR = TimingValues.FASTEST_K_READING_TIME_FACTOR;
 					break;
 				}
 			}
