@@ -138,15 +138,15 @@ public class PersistentDataController : MonoBehaviour
 			{
 				case StartMenuItemID.TIME_AWAY_SHORT:
 					newEmotion = "SHORT";
-					FlowController.instance.variableStorage.SetValue("$MaxNodesToOverrideComeback", new Yarn.Value(3f));
+					FlowController.instance.variableStorage.SetValue("$MaxNodesToOverrideComeback", new Yarn.Value(TimeComeback.SHORT_TIME_MAX_NODES));
 					break;
 				case StartMenuItemID.TIME_AWAY_MEDIUM:
 					newEmotion = "MEDIUM";
-					FlowController.instance.variableStorage.SetValue("$MaxNodesToOverrideComeback", new Yarn.Value(6f));
+					FlowController.instance.variableStorage.SetValue("$MaxNodesToOverrideComeback", new Yarn.Value(TimeComeback.MEDIUM_TIME_MAX_NODES));
 					break;
 				case StartMenuItemID.TIME_AWAY_LONG:
 					newEmotion = "LONG";
-					FlowController.instance.variableStorage.SetValue("$MaxNodesToOverrideComeback", new Yarn.Value(10f));
+					FlowController.instance.variableStorage.SetValue("$MaxNodesToOverrideComeback", new Yarn.Value(TimeComeback.LONG_TIME_MAX_NODES));
 					break;
 				case StartMenuItemID.TIME_AWAY_EXCESSIVE_1:
 					newEmotion = "EXCESSIVE_1";
@@ -274,13 +274,13 @@ public class PersistentDataController : MonoBehaviour
 					switch(emotion)
                     {
 						case "SHORT":
-							FlowController.instance.variableStorage.SetValue("$MaxNodesToOverrideComeback", new Yarn.Value(3f));
+							FlowController.instance.variableStorage.SetValue("$MaxNodesToOverrideComeback", new Yarn.Value(TimeComeback.SHORT_TIME_MAX_NODES));
 							break;
 						case "MEDIUM":
-							FlowController.instance.variableStorage.SetValue("$MaxNodesToOverrideComeback", new Yarn.Value(6f));
+							FlowController.instance.variableStorage.SetValue("$MaxNodesToOverrideComeback", new Yarn.Value(TimeComeback.MEDIUM_TIME_MAX_NODES));
 							break;
 						case "LONG":
-							FlowController.instance.variableStorage.SetValue("$MaxNodesToOverrideComeback", new Yarn.Value(10f));
+							FlowController.instance.variableStorage.SetValue("$MaxNodesToOverrideComeback", new Yarn.Value(TimeComeback.LONG_TIME_MAX_NODES));
 							break;
 					}
 
