@@ -24,7 +24,7 @@ namespace Game.Tests
 			foreach (string c in commands) host.Command(c);
 		}
 
-		// ---- jobs ----
+		// ---- played as the player plays them ----
 
 		[Fact]
 		public void BootReachesTheMenu()
@@ -232,7 +232,7 @@ namespace Game.Tests
 			Assert.Equal(buttons == "ExitButton ExitYesButton" ? "Chapter2" : "Unset", PlayerPrefsUtils.RetrieveChapter());
 		}
 
-		// ---- rules ----
+		// ---- the rules that play rests on ----
 
 		[Theory]
 		[InlineData("LanguagesItem", "LanguagesPanel")]

@@ -36,7 +36,7 @@ namespace Game.Tests
 			File.WriteAllText(file, prefs.ToJsonString());
 		}
 
-		// ---- jobs ----
+		// ---- played as the player plays them ----
 
 		[Fact]
 		public void QuitThenContinueShowsTheSameChatWithTheVariablesAndTheItemAndGoesOnFromTheStep()
@@ -132,7 +132,7 @@ namespace Game.Tests
 			Assert.Equal(left - away, InterludeController.instance.remainingSeconds);
 		}
 
-		// ---- rules ----
+		// ---- the rules that play rests on ----
 
 		static void SetVariable(string name, string value) { FlowController.instance.variableStorage.SetValue(name, new Yarn.Value(value)); }
 

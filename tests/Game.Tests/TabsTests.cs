@@ -47,7 +47,7 @@ namespace Game.Tests
 			return host;
 		}
 
-		// ---- jobs ----
+		// ---- played as the player plays them ----
 
 		[Fact]
 		public void TheItemTheStoryGivesIsListedNewUntilSeenAndShowsItsDescription()
@@ -126,7 +126,7 @@ namespace Game.Tests
 			Assert.Equal("digit_" + TimeController.instance.stayedSeconds, Sprite("secondsNumeral"));
 		}
 
-		// ---- rules ----
+		// ---- the rules that play rests on ----
 
 		[Fact]
 		public void SilentGivesListOwnedItemsNewestFirstEachOnceWithoutTheDescription()
