@@ -257,9 +257,9 @@ public class LevelP10 : MonoBehaviour
     {
 
         GameObject circle = FindCircle(circleId);
-        CircleIntreaction cI = circle.GetComponent<CircleIntreaction>();
+        CircleIntreaction circleInteraction = circle.GetComponent<CircleIntreaction>();
 
-        GameObject pieceG = cI.piezas[pieceId];
+        GameObject pieceG = circleInteraction.piezas[pieceId];
 
         return pieceG;
     }
@@ -364,15 +364,15 @@ public class LevelP10 : MonoBehaviour
 
                     GameObject currentCircleObj = FindCircle(circleID);
 
-                    CircleHintLink cHtl = currentCircleObj.GetComponent<CircleHintLink>();
+                    CircleHintLink hintLink = currentCircleObj.GetComponent<CircleHintLink>();
 
                     // The per-circle hint is only toggled when the circle has a CircleHintLink.
-                    if (cHtl != null)
+                    if (hintLink != null)
                     {
                         if (testCircleWin)
-                            cHtl.Activate();
+                            hintLink.Activate();
                         else
-                            cHtl.Dectivate();
+                            hintLink.Dectivate();
                     }
                     break;
                 }

@@ -169,7 +169,7 @@ public class StartMenuMobileController : MonoBehaviour {
 	public void UpdateTextStats(TrophyController.TrophyRuntimeData[] trophyDataList, Text statsText, int total) {
 		if (trophyDataList != null) {
 			int totalList = trophyDataList.Length;
-			int total2 = 0;
+			int achievedCount = 0;
 
 			if (totalList > 0) {
 				for (int j = 0; j < totalList; j++) {
@@ -177,12 +177,12 @@ public class StartMenuMobileController : MonoBehaviour {
 					var isAchieved = trophyData.isAchieved;
 
 					if (isAchieved) {
-						total2 += 1;
+						achievedCount += 1;
 					}
 				}
 			}
 
-			statsText.text = total2.ToString () + " / " + total.ToString ();
+			statsText.text = achievedCount.ToString () + " / " + total.ToString ();
 		}
 	}
 
