@@ -602,13 +602,13 @@ namespace Yarn.Unity {
 				else if (step is Dialogue.CommandResult)
 				{
 					Dialogue.CommandResult commandResult = step as Dialogue.CommandResult;
-					Debug.Log("[[]] commandResult " + commandResult.command.text.Split(' ')[0]);
+					string commandName = commandResult.command.text.Split(' ')[0];
+					Debug.Log("[[]] commandResult " + commandName);
 					// While replaying below initialStep, only these commands run: screen,
 					// chapter-start and kill scenes as coroutines, and state setters immediately.
 					// PlayInputName also ends silent mode. All other commands are only counted.
 					if (currentStep < initialStep)
 					{
-						string commandName = commandResult.command.text.Split(' ')[0];
 						if (commandName == "PlayScreenScene" || commandName == "PlayStartChapterScene" || commandName == "PlayKillScene")
 						{
 							yield return DispatchCoroutine(commandResult.command.text);
@@ -632,7 +632,6 @@ namespace Yarn.Unity {
 						bool saveBeforeExecution = false;
 						if (commandResult.command.text.StartsWith("Play") || commandResult.command.text.StartsWith("Pause"))
 						{
-							string commandName = commandResult.command.text.Split(' ')[0];
 							// These scenes save with the step already advanced, so a resume after
 							// quitting mid-scene does not replay them.
 							if (commandName == "PlayCutScene" || commandName == "PlayRoomScene" || commandName == "PlayScriptedRoomScene" || commandName == "PlayInputName")
@@ -681,7 +680,6 @@ namespace Yarn.Unity {
 					{
 						// While skipping, only these command groups act. All others are passed
 						// without advancing the step.
-						string commandName = commandResult.command.text.Split(' ')[0];
 						if (commandResult.command.text.StartsWith("Play") || commandResult.command.text.StartsWith("Pause") || commandName == "ChangeChapter")
 						{
 							if (commandName == "PlayScreenScene" || commandName == "PlayMusic" || commandName == "PlayStatScene")
