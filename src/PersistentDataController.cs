@@ -43,7 +43,11 @@ public class PersistentDataController : MonoBehaviour
 
 	private void OnDestroy()
 	{
-		SafeQuit();
+		// A duplicate that destroyed itself in Awake never started playing, so it has nothing to save.
+		if (instance == this)
+		{
+			SafeQuit();
+		}
 	}
 
 	private void OnApplicationQuit()

@@ -43,7 +43,11 @@ namespace Game.Tests
 		{
 			string data = TestHost.NewDataFolder();
 			GameHost host = Chat(data);
+			// a scene that holds the controller again makes a copy, which leaves without quitting the game
+			int scene = Scene;
+			new GameObject("GeneralController").AddComponent<PersistentDataController>();
 			Until(host, () => Shows(host, "KEEP"));
+			Assert.Equal(scene, Scene);
 			host.Quit();
 
 			host = TestHost.Start(5, data);
