@@ -211,6 +211,7 @@ public class AudioManager : MonoBehaviour
 		}
 		if ( instance == null ) { 
 			Debug.LogWarning("AudioManager has not been initialized.");
+			return;
 		}
 		//stops the current music and play the new one.
 		if(transitionType == MusicTransitionTypes.FADE_IN_FADE_OUT)
@@ -237,6 +238,12 @@ public class AudioManager : MonoBehaviour
 		{
 			yield return new WaitForSeconds(changeDelay);
 		}
+		// Waits for FadeOutMusic to finish, so the source it is stopping is not the one that plays
+		// the new track.
+		while(instance.isMusicFadingOut)
+		{
+			yield return null;	
+		}
 		AudioSource lMusic = instance.mMusicArray[instance.mCurrentMusicId];
 		lMusic.Stop();
 		
@@ -256,6 +263,10 @@ public class AudioManager : MonoBehaviour
 	
 	public static void SetMusicVolume(float newVolume, float time)
 	{
+		if ( instance == null ) { 
+			Debug.LogWarning("AudioManager has not been initialized.");
+			return;	
+		}
 		if(instance != null && !instance.isMusicAvailable) 
 		{
 			return;	
@@ -267,6 +278,11 @@ public class AudioManager : MonoBehaviour
 	
 	public static IEnumerator FadeInFadeOutMusic(AudioClip aMusic, float aVolume = -1, bool aLoop = true, float fadeDuration = 1) 
 	{
+		// Waits for FadeOutMusic to finish, as its last step stops both sources.
+		while(instance.isMusicFadingOut)
+		{
+			yield return null;	
+		}
 		//stops the current music and play the new one.
 		AudioSource currentMusic = instance.mMusicArray[instance.mCurrentMusicId];
 		// The rate comes from the starting volume, so the fade lasts fadeDuration seconds.
@@ -361,6 +377,7 @@ public class AudioManager : MonoBehaviour
 		//stops the current music and play the new one.
 		if ( instance == null ) {
 			Debug.LogWarning("AudioManager has not been initialized.");
+			return;
 		}
 		if(instance != null && !instance.isMusicAvailable) 
 		{

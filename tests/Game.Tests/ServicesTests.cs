@@ -1,5 +1,7 @@
 using System.Collections.Generic;
+using System.Linq;
 using Host;
+using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
@@ -20,6 +22,21 @@ namespace Game.Tests
 			host.Wait(3);
 			Assert.Equal(28, SceneManager.GetActiveScene().buildIndex);
 			Assert.Equal(new[] { "3,2", "2,2", "0,28", "1,28" }, seen.FindAll(s => s.EndsWith(",2") || s.EndsWith(",28")).ToArray());
+		}
+
+		[Theory]
+		[InlineData(MusicTransitionTypes.FADE_IN_FADE_OUT)]
+		[InlineData(MusicTransitionTypes.IMMEDIATE_CHANGE)]
+		public void MusicStartedWhileTheLastFadesOutPlaysOnAfterTheFade(int transition)
+		{
+			GameHost host = TestHost.Start(2);
+			GeneralAudioHolder.instance.PlayMusic("music_chapter1", -1, true, MusicTransitionTypes.IMMEDIATE_CHANGE, 0f);
+			host.Wait(1);
+			GeneralAudioHolder.instance.StopMusicWithTransition(MusicTransitionTypes.FADE_IN_FADE_OUT, 1f);
+			GeneralAudioHolder.instance.PlayMusic("music_chapter2", -1, true, transition, 0.5f);
+			host.Wait(3);
+			AudioSource[] music = TestHost.Field<AudioSource[]>(Object.FindObjectOfType<AudioManager>(), "mMusicArray");
+			Assert.Single(music, s => s.isPlaying && s.volume > 0 && s.clip.name.EndsWith("music_chapter2"));
 		}
 	}
 }
