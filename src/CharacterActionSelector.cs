@@ -496,9 +496,10 @@ public class CharacterActionSelector : MonoBehaviour
                 }
                 else
                 {
-                    // In interlude mode this reads the scripted durations array, which must be
-                    // long enough to index with actionArrayIndex.
-                    actionDuration = scriptedSequenceDurations[actionArrayIndex];
+                    // Idle and AtDesk loop without an end event, so the pool's duration starts at
+                    // once.
+                    actionDuration = actionPoolSettings[actionArrayIndex].baseDuration +
+                        Random.Range(actionPoolSettings[actionArrayIndex].minRandomTime, actionPoolSettings[actionArrayIndex].maxRandomTime);
                     actionTimeCounter = 0.0f;
                 }
             }

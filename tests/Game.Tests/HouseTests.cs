@@ -106,6 +106,20 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void InterludeActionThatStartsIdleWaitsItsPoolDuration()
+		{
+			GameHost host = Chat();
+			FlowController.instance.StartCoroutine(FlowController.instance.PlayInterludeScene("1", "0", "10", "0"));
+			host.Wait(2);
+			ScriptableActionConfiguration idle = ScriptableObject.CreateInstance<ScriptableActionConfiguration>();
+			idle.roomNode = RoomEnum.OFFICE;
+			idle.startAnimation = "Idle";
+			CharacterActionSelector selector = CharacterActionSelector.instance;
+			selector.ConfigureActionPool(new[] { idle }, new[] { new ActionSettings { baseDuration = 4 } }, 1);
+			TestHost.Until(host, () => selector.currentAction == idle && TestHost.Field<float>(selector, "actionDuration") == 4f, 60);
+		}
+
+		[Fact]
 		public void PropsTheStoryChangedKeepTheirStateWhenTheHouseShowsAgain()
 		{
 			GameHost host = Chat();
