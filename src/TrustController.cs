@@ -40,8 +40,8 @@ public class TrustController : MonoBehaviour {
     private string trustCaption;
     float yContent = -20f;
 
-	// Use this for initialization
-	void Start () {
+	// Awake runs before the first OnEnable, whose DrawGraph may already move the holder.
+	void Awake () {
         scale = canvasScaler.scaleFactor;
 
         originalHolderPosition = linesHolder.transform.localPosition;
@@ -167,8 +167,7 @@ public class TrustController : MonoBehaviour {
             linesMask.enabled = false;
         }
 
-        // The label reflects the final replayed value from -3 to 3, and it is appended each time,
-        // never replaced.
+        // The label reflects the final replayed value from -3 to 3, after the screen's caption.
         SetLabel(nextValue);
 
         currentGraphLength = trustLevelHistoryList.Count;

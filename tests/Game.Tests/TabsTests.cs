@@ -177,6 +177,18 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheTrustGraphPastItsVisibleStepsShowsTheSameWhenOpenedAgain()
+		{
+			GameHost host = BondingWith("$trustLevelHistory", string.Join(",", Enumerable.Repeat("0", 30)));
+			Transform holder = UnityEngine.Object.FindObjectOfType<TrustController>().linesHolder.transform;
+			host.Command("click CloseBondingButton");
+			host.Command("click BondingButton");
+			host.Wait(2);
+			Assert.Equal(new Vector3(-25, -20, 0), holder.localPosition);
+			Assert.Contains("\"TRUST: <color=#81FFEBFF>Medium</color>\"", host.Screen());
+		}
+
+		[Fact]
 		public void ATrophyCountsOnceInItsCategory()
 		{
 			GameHost host = TestHost.Start(6);
