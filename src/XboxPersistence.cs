@@ -8,7 +8,7 @@ using UnityAOT;
 
 /// <summary>
 /// Connected Storage persistence. Every save writes one container holding master_save.txt plus one
-/// buffer per saveStrings entry, each as ASCII-encoded compressed JSON.
+/// buffer per saveStrings entry, each as UTF-8-encoded compressed JSON.
 /// </summary>
 public class XboxPersistence : PersistenceWrapper.IPersistencePlatform
 {
@@ -278,9 +278,8 @@ public class XboxPersistence : PersistenceWrapper.IPersistencePlatform
             serializer.TrySerialize(type, value, out data).AssertSuccessWithoutWarnings();
             string str = fsJsonPrinter.CompressedJson(data);
 
-            // ASCII turns every non-ASCII character into '?', so such text does not survive a save
-            // and reload.
-            byte[] byteArray = System.Text.Encoding.ASCII.GetBytes(str);
+            // UTF-8 keeps every character, and reads the ASCII of older saves the same.
+            byte[] byteArray = System.Text.Encoding.UTF8.GetBytes(str);
 
             return byteArray;
         }
@@ -295,7 +294,7 @@ public class XboxPersistence : PersistenceWrapper.IPersistencePlatform
 
     private object Deserialize(Type type, byte[] byteArray)
     {
-        string str = System.Text.Encoding.ASCII.GetString(byteArray);
+        string str = System.Text.Encoding.UTF8.GetString(byteArray);
 
         fsData data = fsJsonParser.Parse(str);
         object result = null;
