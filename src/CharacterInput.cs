@@ -28,6 +28,13 @@ public class CharacterInput : MonoBehaviour {
             inputSpeed = 0f;
         }
 
+        // MoveTo turns the character and sets a target one second ahead, as Update only moves a
+        // character that has a target.
+        if (inputSpeed != 0f)
+        {
+            charMovement.MoveTo(charMovement.transform.position + new Vector3(inputSpeed, 0f, 0f));
+        }
+
         // Move is called every frame, even with zero speed, so movement can stop on release.
         charMovement.Move(inputSpeed);
     }

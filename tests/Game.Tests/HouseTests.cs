@@ -120,6 +120,25 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ArrowKeysWalkTheCharacterWhileHeld()
+		{
+			GameHost host = Chat();
+			FlowController.instance.StartCoroutine(FlowController.instance.PlayInterludeScene("1", "0", "10", "0"));
+			host.Wait(2);
+			CharacterActionSelector.instance.enabled = false;
+			CharacterInput input = Character().gameObject.AddComponent<CharacterInput>();
+			input.charMovement = Character().GetComponent<CharacterMovement>();
+			host.Frames(1);
+			float start = Character().position.x;
+			for (int i = 0; i < 15; i++) host.Command("key LeftArrow");
+			Assert.InRange(Character().position.x, start - 40, start - 20);
+			Assert.Equal(-1, Character().localScale.x);
+			float stop = Character().position.x;
+			host.Wait(1);
+			Assert.Equal(stop, Character().position.x);
+		}
+
+		[Fact]
 		public void PropsTheStoryChangedKeepTheirStateWhenTheHouseShowsAgain()
 		{
 			GameHost host = Chat();
