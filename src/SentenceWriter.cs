@@ -279,8 +279,8 @@ public class SentenceWriter : MonoBehaviour
 
 		charCounter = 1;
 
-		// Multiplies a field, so each call slows the base span again by 2.5x; it is never reset.
-		K_SPEED_TIME_SPAN = 2.5f * K_SPEED_TIME_SPAN;
+		// The first letter waits 2.5 base spans; the letters after it take their own delays.
+		CURRENT_SPEED_TIME = 2.5f * K_SPEED_TIME_SPAN;
 
 		this.gameObject.SetActive(true);
 

@@ -214,6 +214,17 @@ namespace Game.Tests
 			Assert.Equal(0, Engine.exceptionCount);
 		}
 
+		[Fact]
+		public void TheChapterTitleWaitsLongerForItsFirstLetter()
+		{
+			GameHost host = TestHost.Start(11);
+			host.Wait(1);
+			ChapterTitleController.instance.SetChapterStart("CHAPTER 2", "The key", 6.5f);
+			host.Frames(2);
+			Assert.Equal("", GameObject.Find("ChapterTitle").GetComponent<UnityEngine.UI.Text>().text);
+			Until(host, () => host.Screen().Contains("\"CHAPTER 2\"") && host.Screen().Contains("\"The key\""));
+		}
+
 		[Theory]
 		[InlineData("ExitButton ExitYesButton", 2)]
 		[InlineData("ContinueButton", 3)]
